@@ -1,0 +1,7 @@
+namespace Bradanor.PrivaVio.IO
+{
+	public interface ILocalizable
+	{
+		void Localize(Localizer localizer);
+	}
+}

@@ -1,0 +1,30 @@
+namespace Bradanor.PrivaVio.Tools
+{
+    /// <summary>
+    /// Members take implicit numbers in order, so inserting one shifts every later value; None is
+    /// not last.
+    /// </summary>
+    public enum Tool
+    {
+        Zoom,
+        LayerBind,
+        Brush,
+        Colorizer,
+        Dyer,
+        Cleaner,
+        Diffuser,
+        Color,
+        Shiner,
+        FreeFormer,
+        Comb,
+        Scissors,
+        HairColor,
+        WorkAreaBinder,
+        Dropper,
+        Rotator,
+        Dodge,
+        MakeupCleaner,
+        None,
+        ColorizerHair
+    }
+}
