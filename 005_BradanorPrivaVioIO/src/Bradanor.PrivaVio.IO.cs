@@ -102,7 +102,7 @@ namespace Bradanor.PrivaVio.IO
 			}
 		}
 		
-		public string ToString(Bradanor.PrivaVio.Localizer localizer)
+		public string ToString(Localizer localizer)
 		{
 			// Without a localizer there is nothing to look names up in, so an empty string is
 			// returned.
@@ -118,42 +118,42 @@ namespace Bradanor.PrivaVio.IO
 				switch ((( Bradanor.PrivaVio.IO.EpiSubtypes )(this.subtype[0])))
 				{
 					case Bradanor.PrivaVio.IO.EpiSubtypes.PitFemale:
-					return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.HairFemale);
+					return localizer.GetString(XmlNodes.HairFemale);
 					case Bradanor.PrivaVio.IO.EpiSubtypes.PitChildren:
-					return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.HairChild);
+					return localizer.GetString(XmlNodes.HairChild);
 					case Bradanor.PrivaVio.IO.EpiSubtypes.PitMale:
 					default:
-					return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.HairMale);
+					return localizer.GetString(XmlNodes.HairMale);
 				}
 				case Bradanor.PrivaVio.IO.EpiTypes.PitBeard:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Beard);
+				return localizer.GetString(XmlNodes.Beard);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitAccess:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Access);
+				return localizer.GetString(XmlNodes.Access);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitNecklace:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Necklace);
+				return localizer.GetString(XmlNodes.Necklace);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitEyelash:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Eyelash);
+				return localizer.GetString(XmlNodes.Eyelash);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitEarRing:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.EarRing);
+				return localizer.GetString(XmlNodes.EarRing);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitEyebrow:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Eyebrow);
+				return localizer.GetString(XmlNodes.Eyebrow);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitEeyeshade:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Eyeshade);
+				return localizer.GetString(XmlNodes.Eyeshade);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitGlasses:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Glasses);
+				return localizer.GetString(XmlNodes.Glasses);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitHat:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Hat);
+				return localizer.GetString(XmlNodes.Hat);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitLens:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Lens);
+				return localizer.GetString(XmlNodes.Lens);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitLips:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Lips);
+				return localizer.GetString(XmlNodes.Lips);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitRouge:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Rouge);
+				return localizer.GetString(XmlNodes.Rouge);
 				case Bradanor.PrivaVio.IO.EpiTypes.PitStyle:
-				return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Style);
+				return localizer.GetString(XmlNodes.Style);
 			}
 			// Types not listed above, including 0, are named Undefined.
-			return localizer.GetString(Bradanor.PrivaVio.Localizer.XmlNodes.Undefined);
+			return localizer.GetString(XmlNodes.Undefined);
 		}
 		#endregion
 		#region Static functions

@@ -4,10 +4,7 @@ using System.IO;
 using System.Drawing;
 using Bradanor.PrivaVio.IO;
 using System.Windows.Forms;
-using Bradanor.PrivaVio.Database;
-using Bradanor.PrivaVio.Import;
 using System.Drawing.Imaging;
-using Bradanor.PrivaVio.Drawing;
 using System.Security.AccessControl;
 using System.Management;
 

@@ -23,5 +23,18 @@ namespace Bradanor.PrivaVio.IO
 		{
 
 		}
+
+		/// <summary>
+		/// Keeps the part information of a deserialized SPartInfo, read as SPartInfoSurrogate
+		/// reads it, and leaves the object itself as it is.
+		/// </summary>
+		public object SetObjectData(object obj, SerializationInfo info, StreamingContext context, ISurrogateSelector selector)
+		{
+			if (obj is SPartInfo)
+			{
+				m_PartInfo = (SPartInfo)new SPartInfoSurrogate(false).SetObjectData(obj, info, context, selector);
+			}
+			return obj;
+		}
 	}
 }

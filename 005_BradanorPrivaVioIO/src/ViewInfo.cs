@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Bradanor.PrivaVio.IO.PropertyGridTypeConverter;
 
 namespace Bradanor.PrivaVio.IO
 {

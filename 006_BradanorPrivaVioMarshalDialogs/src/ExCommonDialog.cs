@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
+using Bradanor.PrivaVio.Core;
 
 namespace Bradanor.PrivaVio.MarshalDialogs
 {

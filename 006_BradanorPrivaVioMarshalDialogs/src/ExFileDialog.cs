@@ -8,6 +8,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 namespace Bradanor.PrivaVio.MarshalDialogs
 {
 	/// <summary>
@@ -663,6 +664,56 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		///<summary>Occurs when the user clicks on the Open or Save button on a file dialog box.</summary>
 		[Description("Occurs when the user clicks on the Open or Save button on a file dialog box.")]
 		public event CancelEventHandler FileOk;
+
+		protected void OnFileOk(CancelEventArgs e)
+		{
+			if (FileOk != null)
+			{
+				FileOk(this, e);
+			}
+		}
+
+		/// <summary>
+		/// Shows the framework's file dialog in place of the Win32 one (comdlg32 and its hook do
+		/// not exist under Mono): the settings go in, its FileOk is raised as this FileOk with the
+		/// chosen file already copied back, and the result is copied back on OK.
+		/// </summary>
+		protected bool RunFileDialog(FileDialog dlg, IntPtr hwndOwner)
+		{
+			if (Title != null && Title.Trim() != String.Empty)
+			{
+				dlg.Title = Title;
+			}
+			dlg.Filter = Filter;
+			dlg.FilterIndex = FilterIndex;
+			dlg.InitialDirectory = InitialDirectory;
+			dlg.FileName = FileName;
+			dlg.CheckFileExists = CheckFileExists;
+			dlg.CheckPathExists = CheckPathExists;
+			dlg.DefaultExt = DefaultExt;
+			dlg.AddExtension = AddExtension;
+			dlg.RestoreDirectory = RestoreDirectory;
+			dlg.FileOk += new CancelEventHandler(this.InnerFileOk);
+			if (dlg.ShowDialog(Control.FromHandle(hwndOwner)) != DialogResult.OK)
+			{
+				return false;
+			}
+			CopyResult(dlg);
+			return true;
+		}
+
+		private void InnerFileOk(object sender, CancelEventArgs e)
+		{
+			CopyResult((FileDialog)sender);
+			OnFileOk(e);
+		}
+
+		private void CopyResult(FileDialog dlg)
+		{
+			m_strFileName = dlg.FileName;
+			m_strFileNames = dlg.FileNames;
+			m_nFilterIndex = dlg.FilterIndex;
+		}
 
 		///<summary>Occurs when the user clicks the OK button and a network sharing violation occurs for the selected file.</summary>
 		[Description("Occurs when the user clicks the OK button and a network sharing violation occurs for the selected file.")]

@@ -1,0 +1,18 @@
+// SHFILEINFO: the Win32 SHFILEINFO structure filled by SHGetFileInfo.
+using System;
+using System.Runtime.InteropServices;
+
+namespace Bradanor.PrivaVio.MarshalDialogs
+{
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+	internal struct SHFILEINFO
+	{
+		public IntPtr hIcon;
+		public int    iIcon;
+		public uint   dwAttributes;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+		public string szDisplayName;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+		public string szTypeName;
+	}
+}
