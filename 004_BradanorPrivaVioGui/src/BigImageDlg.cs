@@ -35,6 +35,7 @@ namespace Bradanor.PrivaVio.Gui
         private Image m_corner;
         private Image m_line;
 
+        public BigImageDlg() : this(TypeDialog.ForSnapShot) { }
         /// <summary>
         /// Создает экземпляр диалога <see cref="BigImageDlg"/>
         /// </summary>

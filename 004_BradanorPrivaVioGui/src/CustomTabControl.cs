@@ -398,7 +398,7 @@ namespace Bradanor.PrivaVio.Gui
 			if (TabPages.Count == 0 || SelectedIndex < 0 || SelectedIndex >= TabPages.Count)
 				return;
 
-			Rectangle btnBnd = TabPages[SelectedIndex].TagButton.Bounds;
+			Rectangle btnBnd = ((SkinButton)TabPages[SelectedIndex].TagButton).Bounds;
 			// Grown by 2 pixels so the outline passes around the button instead of over it.
 			btnBnd.Inflate(2, 2);
 			e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;

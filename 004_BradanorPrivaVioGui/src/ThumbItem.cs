@@ -23,6 +23,8 @@ namespace Bradanor.PrivaVio.Gui
             Active  = 1,
             Pressed = 2,
             Pushed  = 3,
+            Released = Active,
+            Disabled = Invalid,
             Invalid = 4
         }
         private Image m_img;
