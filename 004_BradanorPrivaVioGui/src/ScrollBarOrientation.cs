@@ -1,0 +1,11 @@
+namespace Bradanor.PrivaVio.Gui
+{
+	/// <summary>
+	/// Direction in which a SkinScrollBar runs.
+	/// </summary>
+	public enum ScrollBarOrientation
+	{
+		Horizontal,
+		Vertical
+	}
+}
