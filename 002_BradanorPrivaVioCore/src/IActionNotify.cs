@@ -6,7 +6,7 @@ namespace Bradanor.PrivaVio.Core{
     /// <summary>
     /// Summary description for IActionNotify.
     /// </summary>
-    public interface IActionNotify
+    public interface IActionNotify : IHintNotify
     {
         /// <summary>
         /// show hint and status of some workflows

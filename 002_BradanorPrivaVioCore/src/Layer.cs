@@ -462,7 +462,7 @@ namespace Bradanor.PrivaVio.Core
 
                     MakeupCollection makeups = Makeups;
 
-                    for (Makeup.ElementType type = Makeup.ElementType.Lips; type <= Makeup.ElementType.Colorizing; ++type)
+                    for (Makeup.ElementType type = Makeup.ElementType.Lips; type <= Makeup.ElementType.Colorizer; ++type)
                     {
                         if (makeups.Contains(type))
                         {
@@ -541,9 +541,9 @@ namespace Bradanor.PrivaVio.Core
                 {
                     MakeupCollection makeups = m_layerInfo.Makeups;
                     Color clr = Color.Empty;
-                    if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizing))
+                    if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizer))
                     {
-                        Makeup makeup = makeups[Makeup.ElementType.Colorizing] as Makeup;
+                        Makeup makeup = makeups[Makeup.ElementType.Colorizer] as Makeup;
                         clr = ColorTranslator.FromWin32((int)makeup["Color"]);
                     }
                     return clr;
@@ -558,9 +558,9 @@ namespace Bradanor.PrivaVio.Core
                     Makeup m = null;
                     Color oldcolor = Color.Transparent;
 
-                    if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizing))
+                    if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizer))
                     {
-                        m = makeups[Makeup.ElementType.Colorizing] as Makeup;
+                        m = makeups[Makeup.ElementType.Colorizer] as Makeup;
                         oldcolor = ColorTranslator.FromWin32((int)m["Color"]);
                     }
 
@@ -582,12 +582,12 @@ namespace Bradanor.PrivaVio.Core
                             throw ex;
                         }
                     }
-                    makeups.RemoveRange(Makeup.ElementType.Colorizing);
+                    makeups.RemoveRange(Makeup.ElementType.Colorizer);
                     if (value.IsEmpty == false)
                     {// add makeup information for this layer
                         if (m== null)
                         {
-                            m = new Makeup(Makeup.ElementType.Colorizing, null, RectangleF.Empty);
+                            m = new Makeup(Makeup.ElementType.Colorizer, null, RectangleF.Empty);
                         }
                         if (m.Values.Contains("Color"))
                         {

@@ -10,16 +10,16 @@ namespace Bradanor.PrivaVio.Core
         /// as ints.
         /// </summary>
         Project = 0,
-        Change = 1,
-        Marker = 2,
-        UPUSerName = 3,
-        UPFaceType = 4,
-        UPColorType = 5,
-        UPEdit = 6,
-        Groups = 7,
-        Tools = 8,
-        PrnStart = 9,
-        PrnOptions = 10,
-        PrnTemplate = 11,
+        Change = 11,
+        Marker = 1,
+        UPUSerName = 2,
+        UPFaceType = 3,
+        UPColorType = 4,
+        UPEdit = 5,
+        Groups = 6,
+        Tools = 7,
+        PrnStart = 8,
+        PrnOptions = 9,
+        PrnTemplate = 10,
 	}
 }

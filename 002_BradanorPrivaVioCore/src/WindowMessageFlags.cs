@@ -20,5 +20,8 @@ namespace Bradanor.PrivaVio.Core{
 		/// values.
 		/// </summary>
 		WM_CUSTOMDRAWSCROLLBAR = unchecked((int)0xFFFFF001),
+		PRF_CHECKVISIBLE = (int)WmPrintFlags.PRF_CHECKVISIBLE,
+		PRF_CLIENT = (int)WmPrintFlags.PRF_CLIENT,
+		PRF_CHILDREN = (int)WmPrintFlags.PRF_CHILDREN,
     }
 }

@@ -476,13 +476,13 @@ namespace Bradanor.PrivaVio.IO
 				PartInfo.reserved0    = info.GetInt32("reserved0");
 				PartInfo.reserved1    = info.GetInt32("reserved1");
 				PartInfo.reserved2    = info.GetInt32("reserved2");
-				switch (info.MemberCount)
-				{
-				case 9:
 					PartInfo.level_type   = info.GetInt32("level_type");
 					PartInfo.level_y      = info.GetInt32("level_y");
 				    PartInfo.level_x1     = info.GetInt32("level_x1");
 					PartInfo.level_x2     = info.GetInt32("level_x2");
+				switch (info.MemberCount)
+				{
+				case 9:
 					PartInfo.Contours = new Hashtable();
 					break;
 				case 10: 
@@ -490,6 +490,7 @@ namespace Bradanor.PrivaVio.IO
 					break;
 				case 11: 
 					PartInfo.Contours = (Hashtable)info.GetValue("Contours", typeof(Hashtable));
+					PartInfo.shadow = info.GetBoolean("shadow");
 					break;
 			  }
 			}

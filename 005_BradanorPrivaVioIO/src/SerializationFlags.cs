@@ -5,6 +5,8 @@ namespace Bradanor.PrivaVio.IO
 		Snapshot = 0,
 		WorkArea = 1,
 		Layer = 2,
-		OnlyPreview = 3
+		OnlyPreview = 3,
+		SaveBaseImage = 0x04,
+		SaveAll = 0xFC
 	}
 }
