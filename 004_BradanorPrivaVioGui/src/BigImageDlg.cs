@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Core;
-using Bradanor.PrivaVio.GlobalSettings;
 using Bradanor.PrivaVio.IO;
 
 namespace Bradanor.PrivaVio.Gui

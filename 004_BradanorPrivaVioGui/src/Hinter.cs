@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
-using Bradanor.PrivaVio.Model;
 using System.Drawing.Imaging;
 using System.Threading;
 

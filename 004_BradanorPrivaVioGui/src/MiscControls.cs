@@ -8,7 +8,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
-using Bradanor.Interop;
 
 namespace Bradanor.PrivaVio.Gui
 {

@@ -8,7 +8,6 @@ using System.Drawing.Drawing2D;
 
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
-using Bradanor.PrivaVio.Model;
 namespace Bradanor.PrivaVio.Gui
 {
 	/// <summary>

@@ -4,8 +4,6 @@ using System.Drawing;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
 using System.Drawing.Drawing2D;
-using Bradanor.PrivaVio.Engine;
-using Bradanor.PrivaVio.Model;
 
 namespace Bradanor.PrivaVio.Gui
 {

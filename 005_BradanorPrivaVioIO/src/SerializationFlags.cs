@@ -7,6 +7,7 @@ namespace Bradanor.PrivaVio.IO
 		Layer = 2,
 		OnlyPreview = 3,
 		SaveBaseImage = 0x04,
-		SaveAll = 0xFC
+		SaveAll = 0xFC,
+		None = 0
 	}
 }
