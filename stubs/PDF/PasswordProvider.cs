@@ -1,0 +1,11 @@
+// Stand-in for the SX PDF library (SX_PDF_LIB_NET), which no registry serves: the work is handed to PDFsharp.
+// PDFCreator (008) creates one but never hands it over; the documents are not encrypted.
+namespace SX_PDF_LIB_NET
+{
+	public class PasswordProvider
+	{
+		public PasswordProvider()
+		{
+		}
+	}
+}
