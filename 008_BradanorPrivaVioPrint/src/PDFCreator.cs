@@ -107,7 +107,6 @@ namespace Bradanor.PrivaVio.Print
 					PageSettings settings = doc.DefaultPageSettings;
 					IPDFPrinter printer = m_Doc.PDFPrinter;
 					printer.StartDoc();
-					WindowsGraphics dummy = settings.PrinterSettings.CreateMeasurementGraphics();
 
 					bool hasMorePages;
 
@@ -121,6 +120,22 @@ namespace Bradanor.PrivaVio.Print
 
 					Rectangle pageBounds = new Rectangle(0, 0, (settings.Landscape ? settings.PaperSize.Height : settings.PaperSize.Width),
 						(settings.Landscape ? settings.PaperSize.Width : settings.PaperSize.Height));
+
+					// Mono's PrinterSettings makes no measurement graphics (NotImplementedException). There a
+					// graphics over a bitmap of the page at 100 dpi, one pixel to 1/100 inch, shows the
+					// library the page instead.
+					Bitmap measurementPage = null;
+					WindowsGraphics dummy;
+					try
+					{
+						dummy = settings.PrinterSettings.CreateMeasurementGraphics();
+					}
+					catch (NotImplementedException)
+					{
+						measurementPage = new Bitmap(pageBounds.Width, pageBounds.Height);
+						measurementPage.SetResolution(100, 100);
+						dummy = WindowsGraphics.FromImage(measurementPage);
+					}
 
 					// This copies PrintDocument's order: BeginPrint once, then PrintPage until
 					// HasMorePages is false.
@@ -142,6 +157,10 @@ namespace Bradanor.PrivaVio.Print
 
 					printer.EndDoc();
 					dummy.Dispose();
+					if (measurementPage != null)
+					{
+						measurementPage.Dispose();
+					}
 					return true;
 				}
 
