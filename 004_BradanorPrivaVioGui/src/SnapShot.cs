@@ -456,11 +456,8 @@ namespace Bradanor.PrivaVio.Gui
 
             if (scrollToLast)
             {
-                // Page size in whole items. Each slot is counted as the item height plus twice the
-                // spacing. For example, with the down button top at 423, the up button bottom at
-                // 32, spacing 10 and item height 70: (423 - 32 - 10) / (70 + 20) = 381 / 90 = 4
-                // items.
-                int nItemsVisible = (downBtn.Top - upBtn.Bottom - ItemSpacing) / (ItemSize.Height + 2 * ItemSpacing);
+                // Page size in whole items, as DoLayout places them.
+                int nItemsVisible = VisibleItems;
                 // This scrolls so the last page ends on the newest item. For example, 6 items with
                 // 4 visible and start 0 gives start 2. If the items fit on one page, the strip
                 // goes back to the top.
@@ -503,6 +500,22 @@ namespace Bradanor.PrivaVio.Gui
             }
         }
 
+        /// <summary>
+        /// Items that fit between the buttons as DoLayout places them: the first half a spacing
+        /// below the up button (and twice the separator's height), each next one an item height
+        /// and three spacings lower, none reaching the down button. For the down button top at
+        /// 500, the up button bottom at 32, spacing 8 and item height 70: (500 - 32 - 4 - 70) /
+        /// (70 + 24) + 1 = 5 items.
+        /// </summary>
+        private int VisibleItems
+        {
+            get
+            {
+                int room = downBtn.Top - upBtn.Bottom - ItemSpacing / 2 - (m_sepSkin == null ? 0 : 2 * m_sepSkin.Height) - ItemSize.Height;
+                return room < 0 ? 0 : room / (ItemSize.Height + 3 * ItemSpacing) + 1;
+            }
+        }
+
         protected void DoLayout()
         {
             // Up is enabled only when the strip is scrolled down and there is something to show.
@@ -510,7 +523,7 @@ namespace Bradanor.PrivaVio.Gui
             if (Items.Count > 0)
             {
                 // Layout this control (paged..)
-                int nItemsVisible = (downBtn.Top - upBtn.Bottom - ItemSpacing) / (ItemSize.Height + 2 * ItemSpacing);
+                int nItemsVisible = VisibleItems;
 
                 // Down is enabled only while items remain past the current page.
                 downBtn.Enabled = (Items.Count > m_startItem + nItemsVisible);
@@ -721,7 +734,7 @@ namespace Bradanor.PrivaVio.Gui
 
         private void downBtn_Click(object sender, EventArgs e)
         {
-            int nItemsVisible = (downBtn.Top - upBtn.Bottom - ItemSpacing) / (ItemSize.Height + 2 * ItemSpacing);
+            int nItemsVisible = VisibleItems;
 
             // The start item advances only while items remain past the current page.
             if (Items.Count > m_startItem + nItemsVisible)
