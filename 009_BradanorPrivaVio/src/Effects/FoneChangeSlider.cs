@@ -10,7 +10,6 @@ using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Makeups;
 using Bradanor.PrivaVio.Gui;
-using Bradanor.PrivaVio.Markers;
 
 namespace Bradanor.PrivaVio.Effects
 {

@@ -14,9 +14,7 @@ namespace Bradanor.PrivaVio.Tools
 	using Bradanor.PrivaVio.IO;
 	using Bradanor.PrivaVio.Gui;
 	using Bradanor.PrivaVio.Core;
-	using Bradanor.PrivaVio.IO.Log;
 	using Bradanor.PrivaVio.Makeups;
-	using Bradanor.PrivaVio.Resources;
 
 	#endregion using
 

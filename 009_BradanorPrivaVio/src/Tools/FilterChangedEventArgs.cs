@@ -5,7 +5,6 @@ using System.Drawing.Design;
 
 
 using Bradanor.PrivaVio;
-using Bradanor.PrivaVio.Helper;
 using Microsoft.Win32;
 
 
