@@ -26,7 +26,7 @@ namespace Bradanor.PrivaVio.IO
                 resolver.Credentials = new NetworkCredential(username, password);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.XmlResolver = resolver;
-                XmlReader.Create("http://twitter.com/account/verify_credentials.xml", settings);
+                XmlReader.Create(Preferencer.Instance.GetAttribute(XmlNodes.Twitter, XmlAttributes.Location) + "/account/verify_credentials.xml", settings);
 
                 Name = username;
                 Pass = password;
@@ -65,7 +65,7 @@ namespace Bradanor.PrivaVio.IO
                 
                 
                 System.Net.ServicePointManager.Expect100Continue = false;
-                HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create("http://twitter.com/account/update_profile_image.xml");
+                HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(Preferencer.Instance.GetAttribute(XmlNodes.Twitter, XmlAttributes.Location) + "/account/update_profile_image.xml");
                 webRequest.PreAuthenticate = true;
                 webRequest.AllowWriteStreamBuffering = true;
                 string boundary = System.Guid.NewGuid().ToString();

@@ -433,7 +433,7 @@ namespace Bradanor.PrivaVio.Tools
 					x,y,
 					width,width);
 
-			Brush brush = null;
+			System.Drawing.Brush brush = null;
 			// Above 95 the circle is drawn solid and anti-aliased. Below that, it fades from the
 			// colour at the centre to transparent at the edge.
 			if(this.Intensivity > 95)

@@ -813,7 +813,7 @@ namespace Bradanor.PrivaVio.Tools
 			   DataTable dtC = new DataTable("makeup_patterns");
 				using (OleDbCommand dbcmd = new OleDbCommand(query, dbcon))
 				{
-					OleDbParameter p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Hair));
+					OleDbParameter p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Colorizer));
 					dbcmd.Parameters.Add(p);
 					using (OleDbDataAdapter da = new OleDbDataAdapter(dbcmd))
 					{
@@ -889,7 +889,7 @@ namespace Bradanor.PrivaVio.Tools
 				using (OleDbCommand dbcmd = new OleDbCommand(query, dbcon))
 				{
 					OleDbParameter p = null;
-					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Hair));
+					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Colorizer));
 					dbcmd.Parameters.Add(p);
 					using (OleDbDataAdapter da = new OleDbDataAdapter(dbcmd))
 					{

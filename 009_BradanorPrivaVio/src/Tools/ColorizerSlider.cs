@@ -364,7 +364,7 @@ namespace Bradanor.PrivaVio.Tools {
 			GraphicsPath path = new GraphicsPath();
 			path.AddEllipse(x,y,rad,rad);
 
-			Brush b = null;
+			System.Drawing.Brush b = null;
 			// Above 0.95 the preview is painted as a solid disc. Below that, a path gradient runs
 			// from SelectedColor at the centre to transparent at the edge, and FocusScales widens
 			// the solid core as Fade grows.

@@ -240,7 +240,7 @@ namespace Bradanor.PrivaVio.Tools {
             System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
             path.AddEllipse(xPos, yPos, penWidth, penWidth);
 
-            Brush baseBrush = null;
+            System.Drawing.Brush baseBrush = null;
             // Above 95 percent the brush is drawn solid with antialiasing; at or below it a path
             // gradient fades from pink at the centre to transparent at the edge.
             if(Intensivity>95){

@@ -323,7 +323,7 @@ namespace Bradanor.PrivaVio.Tools
                 this.saveDlg.InitialDirectory = folder_name;
                 this.saveDlg.Filter = m_localizer.GetString(IO.XmlNodes.FLT_PARTS);
 
-                string non_formated = work_area.ActiveLayer.LayerInfo.m_strFileName;
+                string non_formated = work_area.ActiveLayer.LayerInfo.FileName;
                 if ( non_formated != String.Empty )
                 {
                     // The layer's file name keeps its base name but moves into the catalog with

@@ -1218,7 +1218,7 @@ namespace Bradanor.PrivaVio.Tools
 			switch((EpiTypes)partInfo.type)
 			{
 				#region Hair (all)
-				case EpiTypes.hair:
+				case EpiTypes.PitHair:
 					this.IniCombo(XmlNodes.brand, this.comboSubType0, conn);		// Brand
 					this.IniCombo(XmlNodes.hairLenght, this.comboSubType1, conn);	// Lenght
 					this.IniCombo(XmlNodes.hairColorGroup, this.comboSubType2, conn);	// Color group
@@ -1230,14 +1230,14 @@ namespace Bradanor.PrivaVio.Tools
 				#endregion
 				#region Coil, Hat, Pager, Jewelry
 				case EpiTypes.coil:
-				case EpiTypes.hat:
+				case EpiTypes.PitHat:
 				case EpiTypes.pager:
 				case EpiTypes.jewelry:
 					this.IniCombo(XmlNodes.brand, this.comboSubType0, conn);
 					break;
 				#endregion
 				#region Glasses
-				case EpiTypes.glasses:
+				case EpiTypes.PitGlasses:
 					this.IniCombo(XmlNodes.photoType, this.comboSubType0, conn);
 					break;
 				#endregion
@@ -1287,7 +1287,7 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				// The corner radius of 10 matches the gradient panel's CornerRadius, so the form
 				// outline follows the drawn panel.
-				IntPtr rgnPtr = NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
+				IntPtr rgnPtr = Core.NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
 				Region = Region.FromHrgn(rgnPtr);
 			}
 			base.OnResize (e);

@@ -30,7 +30,9 @@ namespace Bradanor.PrivaVio.Tools {
 		{
 			None	= 0,
 			First	= 1,
-			Second	= 2
+			Second	= 2,
+			Erasor	= First,
+			SmartErasor	= Second
 		}
 
 		#endregion
@@ -304,7 +306,7 @@ namespace Bradanor.PrivaVio.Tools {
 		    GraphicsPath path = new GraphicsPath();
 		    path.AddEllipse(x, y, penWidth, penWidth);
 
-		    Brush brush = null;
+		    System.Drawing.Brush brush = null;
 		    // Above 95 the circle is filled solid and antialiased. Otherwise the colour fades from
 		    // the centre to a transparent rim.
 		    if (Intensivity > 95) {

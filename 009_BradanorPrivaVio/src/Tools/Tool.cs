@@ -25,6 +25,20 @@ namespace Bradanor.PrivaVio.Tools
         Dodge,
         MakeupCleaner,
         None,
-        ColorizerHair
+        ColorizerHair,
+
+        // Names other versions' callers use, each pointed at the member of the same meaning.
+        Nope = None,
+        DEFAULT = None,
+        ParamEditor = None,
+        ZOOM = Zoom,
+        ROTATE = Rotator,
+        Rotate = Rotator,
+        ColorizeHair = ColorizerHair,
+        Diffuse = Diffuser,
+        Free = FreeFormer,
+        Scissor = Scissors,
+        BrandColorer = HairColor,
+        Palette = HairColor
     }
 }

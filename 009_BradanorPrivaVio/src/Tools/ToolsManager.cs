@@ -273,6 +273,9 @@ namespace Bradanor.PrivaVio.Tools
                             case Tool.Dropper:
                                 m_toolObject = new Dropper(this);
                                 break;
+                            case Tool.WorkAreaBinder:
+                                m_toolObject = new WorkAreaBinder(this);
+                                break;
                         }
                         // This fires only after the new tool object is in place, so handlers can
                         // use args.ToolObject. The object is null for Tool.None.
