@@ -118,6 +118,7 @@ namespace Bradanor.PrivaVio.Effects {
             if (EffectApplyEvent != null) {
                 EffectApplyEvent(this, e);
             }
+            if (EffectObject != null) EffectObject.Apply();
             UpdatePreview();
         }
         public event EffectEventHandler EffectApply {
@@ -231,9 +232,9 @@ namespace Bradanor.PrivaVio.Effects {
 
                 toolTip.SetToolTip(applyBtn, localizer.GetHint(XmlNodes.Apply));
 
-                applyBtn.NormalSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.Skin);
-                applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.ActiveSkin);
-                applyBtn.PressedSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.PressedSkin);
+                applyBtn.NormalSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.NormalBitmap);
+                applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.ActiveBitmap);
+                applyBtn.PressedSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.PressedBitmap);
                 applyBtn.Text = localizer.GetString(XmlNodes.Apply);
             }
             catch (Exception e) {

@@ -625,7 +625,9 @@ namespace Bradanor.PrivaVio.Gui
 			// cbSize must hold the structure size before GetComboBoxInfo is called.
 			info.cbSize = Marshal.SizeOf(info);
 			// 取出 comboBox 內存綁定的所有資訊::
-			GetComboBoxInfo(this.Handle, ref info);
+			// Mono's user32 has no GetComboBoxInfo: the list is then left unhooked (the throw
+			// would otherwise leave the control half made).
+			try { GetComboBoxInfo(this.Handle, ref info); } catch (EntryPointNotFoundException) { return; }
 
 			// The listener hooks the drop-down list window that GetComboBoxInfo reports; it is
 			// rebuilt on every handle creation because a recreated handle brings a new list

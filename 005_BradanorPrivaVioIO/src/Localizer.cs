@@ -314,9 +314,8 @@ namespace Bradanor.PrivaVio.IO
 				if(objName == null || !File.Exists(dir + imgFolder.ToString() + objName.ToString()))
 					return null;
 
-				// Unlike GetSequentialImages, a load failure here is not caught and reaches the
-				// caller.
-				Image im = Image.FromFile(dir + imgFolder.ToString() + objName.ToString());
+				// Read through a file stream, which Mono maps (MONO_IOMAP); a load failure gives null.
+				Image im = HMImageLoader.ImageFromFile(dir + imgFolder.ToString() + objName.ToString());
 
 				return im;
 			}

@@ -163,6 +163,7 @@ namespace Bradanor.PrivaVio.IO
             LeftEyelash = 12,
             RightEyelash = 13,
             Colorizer = 14,
+            Background = 15,
         }
     }
 }

@@ -407,9 +407,9 @@ namespace Bradanor.PrivaVio.Effects
 				this.intensityLabel.Text = localizer.GetString(XmlNodes.IntensityTextBox);
 				this.weightLabel.Text = localizer.GetString(XmlNodes.WeightTextBox);
 				
-				this.applyBtn.NormalSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.Skin);
-				this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.SkinActive);
-				this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.SkinPressed);
+				this.applyBtn.NormalSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.NormalBitmap);
+				this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.ActiveBitmap);
+				this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.EffectApplyBtn, XmlAttributes.PressedBitmap);
 				this.applyBtn.Text = localizer.GetString(XmlNodes.EffectApplyBtn);
 			}
 			catch (Exception)

@@ -408,8 +408,8 @@ namespace Bradanor.PrivaVio.Effects
 		public void Localize(Localizer localizer)
 		{
 			removeBtn.NormalSkin	= localizer.GetImage(XmlNodes.BackgroundRemove);
-			removeBtn.ActiveSkin	= localizer.GetImage(XmlNodes.BackgroundRemove, XmlAttributes.ButtonActive);
-			removeBtn.PressedSkin	= localizer.GetImage(XmlNodes.BackgroundRemove, XmlAttributes.ButtonPressed);
+			removeBtn.ActiveSkin	= localizer.GetImage(XmlNodes.BackgroundRemove, XmlAttributes.ActiveBitmap);
+			removeBtn.PressedSkin	= localizer.GetImage(XmlNodes.BackgroundRemove, XmlAttributes.PressedBitmap);
 			removeBtn.Text			= localizer.GetString(XmlNodes.BackgroundRemove);
 
 			showContBtn.Text		= localizer.GetString(XmlNodes.BackgroundShowContour);
@@ -435,7 +435,7 @@ namespace Bradanor.PrivaVio.Effects
 
 				try
 				{
-					using (System.Drawing.Image currImage = Image.FromFile(currPath + "\\" + paths[i].ToString()))
+					using (System.Drawing.Image currImage = HMImageLoader.ImageFromFile(currPath + "\\" + paths[i].ToString()))
 					{
 						using (newThumbImage = DrawHelper.GetResampleThumb(currImage, newImageSize))
 						{
@@ -622,6 +622,8 @@ namespace Bradanor.PrivaVio.Effects
 
 						Makeup m = new Makeup(Makeup.ElementType.Background, null, RectangleF.Empty);
 						m["Background"] = foneCombo.SelectedIndex;
+						if (addUndo)
+							workArea.BaseLayer.AddUndo();
 						DrawFone((Bitmap)workArea.BaseLayer.BaseImage, m, resRomb);
 
 						workArea.Invalidate();
@@ -650,7 +652,7 @@ namespace Bradanor.PrivaVio.Effects
 					File.Exists(path + "\\" + m_ListLoadImages[foneCombo.SelectedIndex].ToString()) == false) 
                     return;
 
-				System.Drawing.Image curImage = Image.FromFile(path + "\\" + m_ListLoadImages[foneCombo.SelectedIndex].ToString());
+				System.Drawing.Image curImage = HMImageLoader.ImageFromFile(path + "\\" + m_ListLoadImages[foneCombo.SelectedIndex].ToString());
 				WorkArea w = WorkArea.Instance;
 				// The background is resampled to the work area's size.
 				w.BackImage = DrawHelper.GetResampleThumb(curImage, w.Size);
@@ -773,7 +775,7 @@ namespace Bradanor.PrivaVio.Effects
 				return;
 			}
 
-			object[] makObjs = workArea.BaseLayer.Makeups;
+			MakeupCollection makObjs = workArea.BaseLayer.Makeups;
 
 			SetEnables();
 		}

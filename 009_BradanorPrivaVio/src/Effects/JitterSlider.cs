@@ -357,9 +357,9 @@ namespace Bradanor.PrivaVio.Effects
 
 				degreeLabel.Text = localizer.GetString(XmlNodes.JitterSlider_Degree);
 
-                this.applyBtn.NormalSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.NormalSkin);
-                this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.ActiveSkin);
-                this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.PressedSkin);
+                this.applyBtn.NormalSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.NormalBitmap);
+                this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.ActiveBitmap);
+                this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.JitterSlider_ApplyBtn, XmlAttributes.PressedBitmap);
 				this.applyBtn.Text = localizer.GetString(XmlNodes.JitterSlider_ApplyBtn);
 			}
 			catch (Exception e)

@@ -487,9 +487,9 @@ namespace Bradanor.PrivaVio.Effects
 				toolTip.SetToolTip(cycleScrollBar, localizer.GetHint(XmlNodes.CYCLES));
 				toolTip.SetToolTip(applyBtn, localizer.GetHint(XmlNodes.APPLY_BUTTON));
 
-				applyBtn.NormalSkin	= localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.normalSkin);
-				applyBtn.ActiveSkin	= localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.activeSkin);
-				applyBtn.PressedSkin = localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.pressedSkin);
+				applyBtn.NormalSkin	= localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.NormalBitmap);
+				applyBtn.ActiveSkin	= localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.ActiveBitmap);
+				applyBtn.PressedSkin = localizer.GetImage(XmlNodes.APPLY_BUTTON, XmlAttributes.PressedBitmap);
 				applyBtn.Text = localizer.GetString(XmlNodes.APPLY_BUTTON);
 			}
 			catch(Exception ex)

@@ -382,10 +382,10 @@ namespace Bradanor.PrivaVio.Makeups
 					if (gammaIntensity > 0)
 					{
 						ArrayList aList = new ArrayList();
-						aList.Add(Makeup.ElementType.Contour);
+						aList.Add(Makeup.ElementType.SkinMakeup);
 						using (Bitmap buffer = EnumMakeup(wkarea.BaseLayer, aList))
 						{
-							MakeupCollection mkupCol = wkarea.BaseLayer.Makeups.GetRange(Makeup.ElementType.Eyebrow);
+							MakeupCollection mkupCol = wkarea.BaseLayer.Makeups.GetRange(Makeup.ElementType.LeftEyebrow);
 							using (Graphics g = Graphics.FromImage(buffer))
 							{
 								for (int i = 0; i < mkupCol.Count; i++)
@@ -399,7 +399,7 @@ namespace Bradanor.PrivaVio.Makeups
 									}
 								}
 
-								mkupCol = wkarea.BaseLayer.Makeups.GetRange(Makeup.ElementType.Eyebrow2);
+								mkupCol = wkarea.BaseLayer.Makeups.GetRange(Makeup.ElementType.RightEyebrow);
 								for (int i = 0; i < mkupCol.Count; i++)
 								{
 									Makeup mup = mkupCol.GetByIndex(i) as Makeup;
@@ -413,16 +413,16 @@ namespace Bradanor.PrivaVio.Makeups
 							}
 							
 							if (addUndo == false &&
-								wkarea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyebrow) == false)
+								wkarea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyebrow) == false)
 								return;
 
-							Makeup mkup = new Makeup(Makeup.ElementType.Eyebrow, null, RectangleF.Empty);
+							Makeup mkup = new Makeup(Makeup.ElementType.LeftEyebrow, null, RectangleF.Empty);
 							mkup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 							mkup["Intensity"] = Intensity;
 							ColorizeEyebrow((Bitmap)wkarea.BaseLayer.BaseImage, buffer, mkup, pf1, ef1);
 							OnMakeupReady(mkup);
 									
-							mkup = new Makeup(Makeup.ElementType.Eyebrow2, null, RectangleF.Empty);
+							mkup = new Makeup(Makeup.ElementType.RightEyebrow, null, RectangleF.Empty);
 							mkup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 							mkup["Intensity"] = Intensity;
 							ColorizeEyebrow((Bitmap)wkarea.BaseLayer.BaseImage, buffer, mkup, pf2, ef2);
@@ -430,13 +430,13 @@ namespace Bradanor.PrivaVio.Makeups
 						}
 					}
 					else
-						OnRemoveMakeup(ArrayList.Adapter(new object[]{Makeup.ElementType.Eyebrow, Makeup.ElementType.Eyebrow2}));
+						OnRemoveMakeup(ArrayList.Adapter(new object[]{Makeup.ElementType.LeftEyebrow, Makeup.ElementType.RightEyebrow}));
 
 					if (updateRelatedMakeups && wkarea.HasFrontPhoto &&	wkarea.BaseLayer.HasMakeup)
 					{
 						MakeupCollection mup = wkarea.BaseLayer.LayerInfo.Makeups;
-						if (mup.Contains(Makeup.ElementType.Eyeshade) ||
-							mup.Contains(Makeup.ElementType.Eyeshade2))
+						if (mup.Contains(Makeup.ElementType.LeftEyeshade) ||
+							mup.Contains(Makeup.ElementType.RightEyeshade))
 							EyeshadeSlider.Instance.Update(false, false);
 					}
 				}
@@ -530,7 +530,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			GraphicsPath gp = new GraphicsPath();
 			gp.AddCurve(ptsNew, 0.1f);
-			gp.Widen(new Pen(Color.Wheat, eyelidPath.GetBounds().Width/ 2.0f));
+			DrawHelper.Widen(gp, new Pen(Color.Wheat, eyelidPath.GetBounds().Width/ 2.0f));
 
 			Region rgn = new Region(gp);
 			eyelidPath.Reset();
@@ -1002,9 +1002,9 @@ namespace Bradanor.PrivaVio.Makeups
 
 			RectangleF[] rccArray = rangeList.ToArray(typeof(RectangleF)) as RectangleF[];
 
-			if (mup.Element == Makeup.ElementType.Eyebrow)
+			if (mup.Element == Makeup.ElementType.LeftEyebrow)
 				NormalizeRectArray(rccArray, true);
-			if (mup.Element == Makeup.ElementType.Eyebrow2)
+			if (mup.Element == Makeup.ElementType.RightEyebrow)
 				NormalizeRectArray(rccArray, false);
 
 			PointF[] centers = new PointF[rccArray.Length];
@@ -1089,14 +1089,14 @@ namespace Bradanor.PrivaVio.Makeups
 			if (DesignMode)
 				return;
 
-			bool b = base.OnRemoveMakeup(ArrayList.Adapter(new object[]{Makeup.ElementType.Eyebrow, Makeup.ElementType.Eyebrow2}), true);
+			bool b = base.OnRemoveMakeup(ArrayList.Adapter(new object[]{Makeup.ElementType.LeftEyebrow, Makeup.ElementType.RightEyebrow}), true);
 
 			WorkArea wkarea = WorkArea.Instance;
 			if (wkarea.HasFrontPhoto && wkarea.BaseLayer.HasMakeup)
 			{
 				MakeupCollection mup = wkarea.BaseLayer.LayerInfo.Makeups;
-				if (mup.Contains(Makeup.ElementType.Eyeshade) ||
-					mup.Contains(Makeup.ElementType.Eyeshade2))
+				if (mup.Contains(Makeup.ElementType.LeftEyeshade) ||
+					mup.Contains(Makeup.ElementType.RightEyeshade))
 					EyeshadeSlider.Instance.Update(false, false);
 			}
 
@@ -1114,8 +1114,8 @@ namespace Bradanor.PrivaVio.Makeups
 		private void applyBtn_Click(object sender, EventArgs e)
 		{
 			ArrayList aList = new ArrayList();
-			aList.Add(Makeup.ElementType.Eyebrow);
-			aList.Add(Makeup.ElementType.Eyebrow2);
+			aList.Add(Makeup.ElementType.LeftEyebrow);
+			aList.Add(Makeup.ElementType.RightEyebrow);
 			ApplyMakeup(aList);
 			SetEnables();
 		}
@@ -1130,9 +1130,9 @@ namespace Bradanor.PrivaVio.Makeups
 
 			WorkArea wkArea = WorkArea.Instance;
 			this.removeBtn.Enabled = wkArea.HasFrontPhoto && 
-				wkArea.BaseLayer.HasTypeMakeup(Makeup.ElementType.Eyebrow);
+				wkArea.BaseLayer.HasTypeMakeup(Makeup.ElementType.LeftEyebrow);
 
-			applyBtn.Enabled = intenScroll.Enabled && removeBtn.Enabled && wkArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyebrow);
+			applyBtn.Enabled = intenScroll.Enabled && removeBtn.Enabled && wkArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyebrow);
 
 			colorCombo.Enabled = colorCombo.Items.Count > 0;
 
@@ -1178,9 +1178,9 @@ namespace Bradanor.PrivaVio.Makeups
 
 			MakeupCollection makeupCol = ptrWorkArea.BaseLayer.Makeups;
 
-			if (makeupCol.ContainsForEdit(Makeup.ElementType.Eyebrow))
+			if (makeupCol.ContainsForEdit(Makeup.ElementType.LeftEyebrow))
 			{
-				Makeup mup = makeupCol[Makeup.ElementType.Eyebrow] as Makeup;
+				Makeup mup = makeupCol[Makeup.ElementType.LeftEyebrow] as Makeup;
 				SelectedColor = ColorTranslator.FromWin32(Convert.ToInt32(mup["Color"]));
 				if (SelectIndexForColor(colorCombo, SelectedColor) == false)
 					colorCombo.SelectedIndex = -1;
@@ -1203,7 +1203,7 @@ namespace Bradanor.PrivaVio.Makeups
 			SelectedColor = Color.Transparent;
 
 			LoadColorsForPalette(null, colorCombo, colorAnimator.BaseImage, 
-				Makeup.ElementType.Eyebrow, null, filterCheck.Checked);
+				Makeup.ElementType.LeftEyebrow, null, filterCheck.Checked);
 
 			RestoreSelections();
 		}
@@ -1214,10 +1214,10 @@ namespace Bradanor.PrivaVio.Makeups
 			 * Restore from undo stack
 			 */
 			WorkArea wkArea = WorkArea.Instance;
-			if (wkArea != null && wkArea.HasFrontPhoto && wkArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyebrow))
+			if (wkArea != null && wkArea.HasFrontPhoto && wkArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyebrow))
 			{
 				MakeupCollection makeupCol = wkArea.BaseLayer.Makeups;
-				Makeup mup = makeupCol[Makeup.ElementType.Eyebrow] as Makeup;
+				Makeup mup = makeupCol[Makeup.ElementType.LeftEyebrow] as Makeup;
 
 				Color nextColor = ColorTranslator.FromWin32(Convert.ToInt32(mup["Color"]));
 				m_selColor = nextColor;
@@ -1245,7 +1245,7 @@ namespace Bradanor.PrivaVio.Makeups
 		private void filterCheck_CheckedChanged(object sender, System.EventArgs e)
 		{
 			LoadColorsForPalette(null, colorCombo, colorAnimator.BaseImage, 
-				Makeup.ElementType.Eyebrow, null, filterCheck.Checked);
+				Makeup.ElementType.LeftEyebrow, null, filterCheck.Checked);
 
 			RestoreSelections();
 			SetEnables();
@@ -1296,11 +1296,11 @@ namespace Bradanor.PrivaVio.Makeups
 			colorLabel.Text = localizer.GetString(XmlNodes.makeup_color);
 			intenLabel.Text = localizer.GetString(XmlNodes.makeup_intensity);
 			applyBtn.NormalSkin = localizer.GetImage(XmlNodes.undo);
-			applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.undo, XmlAttributes.active);
-			applyBtn.PressedSkin = localizer.GetImage(XmlNodes.undo, XmlAttributes.pressed);
+			applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.undo, XmlAttributes.ActiveBitmap);
+			applyBtn.PressedSkin = localizer.GetImage(XmlNodes.undo, XmlAttributes.PressedBitmap);
 			removeBtn.NormalSkin = localizer.GetImage(XmlNodes.remove_all);
-			removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.remove_all, XmlAttributes.active);
-			removeBtn.PressedSkin = localizer.GetImage(XmlNodes.remove_all, XmlAttributes.pressed);
+			removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.remove_all, XmlAttributes.ActiveBitmap);
+			removeBtn.PressedSkin = localizer.GetImage(XmlNodes.remove_all, XmlAttributes.PressedBitmap);
 			applyBtn.Text = localizer.GetString(XmlNodes.undo);
 			removeBtn.Text = localizer.GetString(XmlNodes.remove_all);
 			showContBtn.Text = localizer.GetString(XmlNodes.showContour);

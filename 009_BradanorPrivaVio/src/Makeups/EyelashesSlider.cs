@@ -376,11 +376,11 @@ namespace Bradanor.PrivaVio.Makeups
    		    this.colorLabel.Text = localizer.GetString(XmlNodes.ColorText);
             this.colorAnimator.Cursor = HMCursors.HandCursor;
 			this.applyBtn.NormalSkin = localizer.GetImage(XmlNodes.ApplyButton);
-			this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.ApplyButton, XmlAttributes.ActiveImage);
-			this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.ApplyButton, XmlAttributes.PressedImage);
+			this.applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.ApplyButton, XmlAttributes.ActiveBitmap);
+			this.applyBtn.PressedSkin = localizer.GetImage(XmlNodes.ApplyButton, XmlAttributes.PressedBitmap);
 			this.removeBtn.NormalSkin = localizer.GetImage(XmlNodes.RemoveBtn);
-			this.removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.RemoveBtn, XmlAttributes.ActiveImage);
-			this.removeBtn.PressedSkin = localizer.GetImage(XmlNodes.RemoveBtn, XmlAttributes.PressedImage);
+			this.removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.RemoveBtn, XmlAttributes.ActiveBitmap);
+			this.removeBtn.PressedSkin = localizer.GetImage(XmlNodes.RemoveBtn, XmlAttributes.PressedBitmap);
 
 			// Tooltips
 			this.applyBtn.Text = localizer.GetString(XmlNodes.ApplyButton);
@@ -412,9 +412,9 @@ namespace Bradanor.PrivaVio.Makeups
 				{
 					SkinButton btn = m_formButtons[i] as SkinButton;
 					btn.NormalSkin = localizer.GetImage(node);
-					btn.ActiveSkin = localizer.GetImage(node, XmlAttributes.ActiveImage);
-					btn.PressedSkin = localizer.GetImage(node, XmlAttributes.PressedImage);
-					btn.SelectedSkin = localizer.GetImage(node, XmlAttributes.SelectedImage);
+					btn.ActiveSkin = localizer.GetImage(node, XmlAttributes.ActiveBitmap);
+					btn.PressedSkin = localizer.GetImage(node, XmlAttributes.PressedBitmap);
+					btn.SelectedSkin = localizer.GetImage(node, XmlAttributes.SelectedBitmap);
 					toolTip.SetToolTip(btn, localizer.GetHint(node));
 				}
 			}
@@ -488,8 +488,8 @@ namespace Bradanor.PrivaVio.Makeups
 
 			WorkArea wa = WorkArea.Instance;
 			removeBtn.Enabled = (wa.HasFrontPhoto &&
-				wa.BaseLayer.HasTypeMakeup(Makeup.ElementType.EyelashLeft));
-			applyBtn.Enabled = removeBtn.Enabled && wa.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.EyelashLeft);
+				wa.BaseLayer.HasTypeMakeup(Makeup.ElementType.LeftEyelash));
+			applyBtn.Enabled = removeBtn.Enabled && wa.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyelash);
 			// Colours can be picked only after a form is chosen, unless filtering is on, and only
 			// when the list has items.
 			colorCombo.Enabled = (filterCheck.Checked || this.Form != -1) && colorCombo.Items.Count > 0;
@@ -555,7 +555,7 @@ namespace Bradanor.PrivaVio.Makeups
 			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType(9));
 			if (wa.HasFrontPhoto)
 			{
-				Point pt = wa.BaseLayer.Location;
+				PointF pt = wa.BaseLayer.Location;
 				WorkAreaInfo wai = wa.WorkAreaInfo;
                 if (wai.Contours != null && wai.Contours.Contains("LeftEye") && wai.Contours.Contains("RightEye"))
 				{
@@ -601,7 +601,7 @@ namespace Bradanor.PrivaVio.Makeups
                                         double dist_2_e = Math.Sqrt((right_prc_e.X - center_e.X) * (right_prc_e.X - center_e.X) + (right_prc_e.Y - center_e.Y) * (right_prc_e.Y - center_e.Y));
 
                                         // Set type and position of eyelash
-                                        Makeup.ElementType elementType = Makeup.ElementType.EyelashLeft;
+                                        Makeup.ElementType elementType = Makeup.ElementType.LeftEyelash;
                                         float snX = 0, snY = 0;
                                         // A part is used only when it lies nearer the requested
                                         // eye; otherwise the next row is tried.
@@ -619,7 +619,7 @@ namespace Bradanor.PrivaVio.Makeups
                                             db.Offset(-(prc.Left + prc.Width / 2), -(prc.Top + prc.Height / 2));
                                             db = RectangleF.FromLTRB(db.Left * snX, db.Top * snY, db.Right * snX, db.Bottom * snY);
                                             db.Offset(right_prc_e);
-                                            elementType = Makeup.ElementType.EyelashRight;
+                                            elementType = Makeup.ElementType.RightEyelash;
                                         }
                                         else if (left && dist_1_e < dist_2_e)
                                         {
@@ -631,7 +631,7 @@ namespace Bradanor.PrivaVio.Makeups
                                             db.Offset(-(prc.Left + prc.Width / 2), -(prc.Top + prc.Height / 2));
                                             db = RectangleF.FromLTRB(db.Left * snX, db.Top * snY, db.Right * snX, db.Bottom * snY);
                                             db.Offset(left_prc_e);
-                                            elementType = Makeup.ElementType.EyelashLeft;
+                                            elementType = Makeup.ElementType.LeftEyelash;
                                         }
                                         else
                                         {
@@ -688,13 +688,13 @@ namespace Bradanor.PrivaVio.Makeups
 			WorkArea wa = WorkArea.Instance;
 
 			// Add related makeups
-			Makeup mup = new Makeup(Makeup.ElementType.EyelashLeft, null, RectangleF.Empty);
+			Makeup mup = new Makeup(Makeup.ElementType.LeftEyelash, null, RectangleF.Empty);
 			mup["Form"] = Form;
 			mup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 			// Both sides are raised before the rebuild, so the loops below find them in the base
 			// layer.
 			OnMakeupReady(mup);
-			mup = new Makeup(Makeup.ElementType.EyelashRight, null, RectangleF.Empty);
+			mup = new Makeup(Makeup.ElementType.RightEyelash, null, RectangleF.Empty);
 			mup["Form"] = Form;
 			mup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 			OnMakeupReady(mup);
@@ -702,7 +702,7 @@ namespace Bradanor.PrivaVio.Makeups
 			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType(9));
 			if (wa.HasFrontPhoto)				
 			{
-				Point pt = wa.BaseLayer.Location;
+				PointF pt = wa.BaseLayer.Location;
 				WorkAreaInfo wai = wa.WorkAreaInfo;
                 if (wai.Contours != null && wai.Contours.Contains("LeftEye") && wai.Contours.Contains("RightEye"))
 				{
@@ -737,7 +737,7 @@ namespace Bradanor.PrivaVio.Makeups
 					}
 
 					// Rebuild left eyelashes
-					MakeupCollection mups = wa.BaseLayer.Makeups.GetRange(Makeup.ElementType.EyelashLeft);
+					MakeupCollection mups = wa.BaseLayer.Makeups.GetRange(Makeup.ElementType.LeftEyelash);
 					for (int i = 0; i < mups.Count; i++)
 					{
 						Makeup _mup = mups.GetByIndex(i) as Makeup;
@@ -748,7 +748,7 @@ namespace Bradanor.PrivaVio.Makeups
 					}
 					
 					// Rebuild right eyelashes
-					mups = wa.BaseLayer.Makeups.GetRange(Makeup.ElementType.EyelashRight);
+					mups = wa.BaseLayer.Makeups.GetRange(Makeup.ElementType.RightEyelash);
 					for (int i = 0; i < mups.Count; i++)
 					{
 						Makeup _mup = mups.GetByIndex(i) as Makeup;
@@ -952,8 +952,8 @@ namespace Bradanor.PrivaVio.Makeups
 		{
 			if (DesignMode) return;
 			bool apply = OnRemoveMakeup(ArrayList.Adapter(new Makeup.ElementType[] {
-				Makeup.ElementType.EyelashLeft,
-				Makeup.ElementType.EyelashRight }), true);
+				Makeup.ElementType.LeftEyelash,
+				Makeup.ElementType.RightEyelash }), true);
 			if (apply)
 			{
 				colorCombo.SelectedIndex = -1;
@@ -967,8 +967,8 @@ namespace Bradanor.PrivaVio.Makeups
 		private void applyBtn_Click(object sender, EventArgs e)
 		{
 			ArrayList rc = new ArrayList();
-			rc.Add(Makeup.ElementType.EyelashLeft);
-			rc.Add(Makeup.ElementType.EyelashRight);
+			rc.Add(Makeup.ElementType.LeftEyelash);
+			rc.Add(Makeup.ElementType.RightEyelash);
 			ApplyMakeup(rc);
 			SetEnables();
 		}
@@ -1010,9 +1010,9 @@ namespace Bradanor.PrivaVio.Makeups
 			WorkArea wa = WorkArea.Instance;
 			if (wa == null || !wa.HasFrontPhoto) return;
 			MakeupCollection mups = wa.BaseLayer.Makeups;
-			if (mups.ContainsForEdit(Makeup.ElementType.EyelashLeft))
+			if (mups.ContainsForEdit(Makeup.ElementType.LeftEyelash))
 			{
-				Makeup mup = mups[Makeup.ElementType.EyelashLeft] as Makeup;
+				Makeup mup = mups[Makeup.ElementType.LeftEyelash] as Makeup;
 				SelectedColor = ColorTranslator.FromWin32(mup["Color"]);
 				// Set back
 				if (!SelectIndexForColor(this.colorCombo, SelectedColor))
@@ -1037,17 +1037,17 @@ namespace Bradanor.PrivaVio.Makeups
             // and builds nothing.
             Form = -1;
             SelectedColor = Color.Transparent;
-			LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.EyelashLeft, null, filterCheck.Checked);
+			LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.LeftEyelash, null, filterCheck.Checked);
 			RestoreSelections();
 		}
 
 		private void RestoreSelections()
 		{
 			WorkArea wa = WorkArea.Instance;
-			if (wa != null && wa.HasFrontPhoto && wa.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.EyelashLeft))
+			if (wa != null && wa.HasFrontPhoto && wa.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyelash))
 			{
 				MakeupCollection mups = wa.BaseLayer.Makeups;
-				Makeup mup = mups[Makeup.ElementType.EyelashLeft] as Makeup;
+				Makeup mup = mups[Makeup.ElementType.LeftEyelash] as Makeup;
 				// Writes the field directly so that restoring does not raise TuningChanged and
 				// start a rebuild with an undo entry.
 				Color col = ColorTranslator.FromWin32(Convert.ToInt32(mup["Color"]));
@@ -1074,7 +1074,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 		private void filterCheck_CheckedChanged(object sender, System.EventArgs e)
 		{
-            LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.EyelashLeft, null, filterCheck.Checked);
+            LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.LeftEyelash, null, filterCheck.Checked);
 			RestoreSelections();
 			SetEnables();
             colorCombo.Invalidate();

@@ -419,18 +419,18 @@ namespace Bradanor.PrivaVio.Makeups
 												XmlNodes.applyBtn);
 			applyBtn.ActiveSkin			= localizer.GetImage(
 												XmlNodes.applyBtn,
-												XmlAttributes.ActiveSkin);
+												XmlAttributes.ActiveBitmap);
 			applyBtn.PressedSkin		= localizer.GetImage(
 												XmlNodes.applyBtn,
-												XmlAttributes.PressedSkin);
+												XmlAttributes.PressedBitmap);
 			removeBtn.NormalSkin		= localizer.GetImage(
 															XmlNodes.removeBtn);
 			removeBtn.ActiveSkin		= localizer.GetImage(
 															XmlNodes.removeBtn,
-															XmlAttributes.ActiveSkin);
+															XmlAttributes.ActiveBitmap);
 			removeBtn.PressedSkin		= localizer.GetImage(
 															XmlNodes.removeBtn,
-															XmlAttributes.PressedSkin);
+															XmlAttributes.PressedBitmap);
 			applyBtn.Text				= localizer.GetString(XmlNodes.applyBtn);
 			removeBtn.Text				= localizer.GetString(
 																XmlNodes.removeBtn);
@@ -472,13 +472,13 @@ namespace Bradanor.PrivaVio.Makeups
 						localizer.GetImage((XmlNodes)n);
 					b.ActiveSkin					= 
 						localizer.GetImage((XmlNodes)n, 
-											XmlAttributes.ActiveSkin);
+											XmlAttributes.ActiveBitmap);
 					b.PressedSkin					= 
 						localizer.GetImage((XmlNodes)n, 
-											XmlAttributes.PressedSkin);
+											XmlAttributes.PressedBitmap);
 					b.SelectedSkin					= 
 						localizer.GetImage((XmlNodes)n, 
-											XmlAttributes.SelectedSkin);
+											XmlAttributes.SelectedBitmap);
 					toolTip.SetToolTip(b,			
 										localizer.GetHint((XmlNodes)n));
 				}
@@ -578,11 +578,11 @@ namespace Bradanor.PrivaVio.Makeups
 				!SelectedColor.Equals(Color.Transparent) && !(Form == -1);
 			WorkArea work			= WorkArea.Instance;
 			removeBtn.Enabled		= work.HasFrontPhoto && 
-							work.BaseLayer.HasTypeMakeup(ElementType.Eyeliner);
+							work.BaseLayer.HasTypeMakeup(ElementType.LeftEyeline);
 			applyBtn.Enabled		= intenScrollBar.Enabled && 
 									  removeBtn.Enabled	&& 
 									  work.BaseLayer.Makeups.ContainsForEdit(
-														ElementType.Eyeliner);
+														ElementType.LeftEyeline);
 			colorCombo.Enabled		= (filterCheck.Checked || Form != -1) && 
 										colorCombo.Items.Count > 0;
 			// Clearing the combo selection when no colour is set keeps the combo from showing a
@@ -627,7 +627,7 @@ namespace Bradanor.PrivaVio.Makeups
 				!SelectedColor.Equals(Color.Transparent) && 
 										!SelectedColor.IsEmpty)
 			{
-				Point loc		= work.BaseLayer.Location;
+				PointF loc		= work.BaseLayer.Location;
 				WorkAreaInfo wai= work.WorkAreaInfo;
 
 				if(wai.Contours == null || 
@@ -648,9 +648,9 @@ namespace Bradanor.PrivaVio.Makeups
 				// The contours are cloned because TransformPoints changes the arrays in place, and
 				// the stored contours must stay in display coordinates.
 				PointF[]	leftEye = (PointF[])
-								wai.Contours["LeftEye"].Clone();
+								((Array)wai.Contours["LeftEye"]).Clone();
 				PointF[]	rightEye = (PointF[])
-								wai.Contours["RightEye"].Clone();
+								((Array)wai.Contours["RightEye"]).Clone();
 
 				using(System.Drawing.Drawing2D.Matrix matrix = 
 											new System.Drawing.Drawing2D.Matrix())
@@ -668,11 +668,11 @@ namespace Bradanor.PrivaVio.Makeups
 				if(addUndo) work.BaseLayer.AddUndo();
 
 				ArrayList types = new ArrayList();
-				types.Add(ElementType.Foundation);
+				types.Add(ElementType.SkinMakeup);
 				types.Add(ElementType.LeftEyeshade);
 				types.Add(ElementType.RightEyeshade);
-				types.Add(ElementType.LeftCheek);
-				types.Add(ElementType.RightCheek);
+				types.Add(ElementType.LeftRouge);
+				types.Add(ElementType.RightRouge);
 
 				// Eyeliner is composed over a bitmap holding foundation, eyeshadow and blush, so
 				// it draws on top of them.
@@ -680,7 +680,7 @@ namespace Bradanor.PrivaVio.Makeups
 															 types))
 				{
 					MakeupCollection makas = work.BaseLayer.Makeups.GetRange(
-							ElementType.Eyeliner);
+							ElementType.LeftEyeline);
 
 					using(Graphics g = Graphics.FromImage(bmp))
 					{
@@ -703,7 +703,7 @@ namespace Bradanor.PrivaVio.Makeups
 						}
 						makas = 
 						work.BaseLayer.Makeups.GetRange(
-									ElementType.Eyeliner2);
+									ElementType.RightEyeline);
 						for(int n = 0; n < makas.Count; n++)
 						{
 							Makeup ma = 
@@ -725,11 +725,11 @@ namespace Bradanor.PrivaVio.Makeups
 					// Without undo and with no editable eyeliner, only the applied eyeliners are
 					// refreshed and no new pair is created.
 					if(!addUndo && !work.BaseLayer.Makeups.ContainsForEdit(
-														ElementType.Eyeliner))
+														ElementType.LeftEyeline))
 						return;
 
 					Makeup makeup = new Makeup(
-											ElementType.Eyeliner,
+											ElementType.LeftEyeline,
 											null, RectangleF.Empty);
 					makeup["Color"]			= 
 									ColorTranslator.ToWin32(SelectedColor);
@@ -744,7 +744,7 @@ namespace Bradanor.PrivaVio.Makeups
 					OnMakeupReady(makeup);
 
 					makeup = new Makeup(
-											ElementType.Eyeliner2,
+											ElementType.RightEyeline,
 											null, RectangleF.Empty);
 					makeup["Color"]			= 
 								ColorTranslator.ToWin32(SelectedColor);
@@ -770,8 +770,8 @@ namespace Bradanor.PrivaVio.Makeups
 					if(makas.Contains(ElementType.LeftEyeshade) || 
 					   makas.Contains(ElementType.RightEyeshade))
 						EyeshadeSlider.Instance.Update(false, false);
-					if(makas.Contains(ElementType.LeftCheek) || 
-					   makas.Contains(ElementType.RightCheek))
+					if(makas.Contains(ElementType.LeftRouge) || 
+					   makas.Contains(ElementType.RightRouge))
 						RougeSlider.Instance.Update(false, false);
 				}
 				work.Invalidate();
@@ -931,7 +931,7 @@ namespace Bradanor.PrivaVio.Makeups
 				float thick		= 
 					mup["Thickness"] * 2;
 				
-				gp.Widen( new Pen(Color.White, 
+				DrawHelper.Widen(gp, new Pen(Color.White, 
 					thick) );
 				rce = gp.GetBounds();
 
@@ -1020,7 +1020,7 @@ namespace Bradanor.PrivaVio.Makeups
 			// Eyeliner is painted with the left-eye contour and Eyeliner2 with the right. This
 			// flag mirrors the gradient and moves the wing to the outer corner of each eye.
 			bool bLR		= 
-				mup.Element == ElementType.Eyeliner;
+				mup.Element == ElementType.LeftEyeline;
 
 			Region rgnOut	= null;
 			Region rgnDown  = null;
@@ -1033,7 +1033,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			GraphicsPath gpCr		= new GraphicsPath();
 			ArrayList	 cr_shape	= null;
-			Brush brush				= null;
+			System.Drawing.Brush brush				= null;
 
 			float thick				= mup["Thickness"];
 
@@ -1346,7 +1346,7 @@ namespace Bradanor.PrivaVio.Makeups
 			{
 				// Widening by 2 px and re-tracing the outline gives a thin ring along the band's
 				// edge. Only that ring is softened.
-				path.Widen( new Pen(Color.Red, 2) );
+				DrawHelper.Widen(path, new Pen(Color.Red, 2) );
 				rgn		= new Region(path);
 				PointF[] pts	= DrawHelper.GetOutline(rgn);
 				path.Reset();
@@ -1731,8 +1731,8 @@ namespace Bradanor.PrivaVio.Makeups
 			if( DesignMode )
 				return;
 			bool bDone = OnRemoveMakeup(ArrayList.Adapter(
-				new ElementType[]{ElementType.Eyeliner,
-									 ElementType.Eyeliner2}), 
+				new ElementType[]{ElementType.LeftEyeline,
+									 ElementType.RightEyeline}), 
 										true);
 
 			WorkArea work = WorkArea.Instance;
@@ -1763,8 +1763,8 @@ namespace Bradanor.PrivaVio.Makeups
 		private void applyBtn_Click(object sender, EventArgs e)
 		{
 			ArrayList elementTypes = new ArrayList();
-			elementTypes.Add(ElementType.Eyeliner);
-			elementTypes.Add(ElementType.Eyeliner2);
+			elementTypes.Add(ElementType.LeftEyeline);
+			elementTypes.Add(ElementType.RightEyeline);
 
 			ApplyMakeup(elementTypes);
 			SetEnables();
@@ -1816,10 +1816,10 @@ namespace Bradanor.PrivaVio.Makeups
 				return;
 
 			MakeupCollection makeups	= work.BaseLayer.Makeups;
-			if( makeups.ContainsForEdit(ElementType.Eyeliner) )
+			if( makeups.ContainsForEdit(ElementType.LeftEyeline) )
 			{
 				Makeup makeup		= 
-					makeups[ElementType.Eyeliner] as Makeup;
+					makeups[ElementType.LeftEyeline] as Makeup;
 				SelectedColor		= 
 					ColorTranslator.FromWin32(
 					Convert.ToInt32(makeup["Color"])
@@ -1858,7 +1858,7 @@ namespace Bradanor.PrivaVio.Makeups
 			LoadColorsForPalette(null, 
 				this.colorCombo, 
 				this.colorAnimator.BaseImage,
-				ElementType.Eyeliner, 
+				ElementType.LeftEyeline, 
 				null, 
 				filterCheck.Checked );
 
@@ -1874,11 +1874,11 @@ namespace Bradanor.PrivaVio.Makeups
 		{
 			WorkArea work = WorkArea.Instance;
 			if(work != null && work.HasFrontPhoto && 
-				work.BaseLayer.Makeups.ContainsForEdit(ElementType.Eyeliner))
+				work.BaseLayer.Makeups.ContainsForEdit(ElementType.LeftEyeline))
 			{
 				MakeupCollection makeups	= work.BaseLayer.Makeups;
 					Makeup makeup		= 
-						makeups[ElementType.Eyeliner] as Makeup;
+						makeups[ElementType.LeftEyeline] as Makeup;
 				Color clr		= 
 					ColorTranslator.FromWin32(
 						Convert.ToInt32(makeup["Color"])
@@ -1917,7 +1917,7 @@ namespace Bradanor.PrivaVio.Makeups
 			LoadColorsForPalette(null, 
 				this.colorCombo, 
 				this.colorAnimator.BaseImage,
-				ElementType.Eyeliner, 
+				ElementType.LeftEyeline, 
 				null, 
 				filterCheck.Checked );
 

@@ -612,12 +612,12 @@ namespace Bradanor.PrivaVio.Makeups
 				= localizer.GetString(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowColorFilter);
 
 			this.applyBtn.NormalSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton);
-			this.applyBtn.ActiveSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton, IO.XmlAttributes.active);
-			this.applyBtn.PressedSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton, IO.XmlAttributes.click);
+			this.applyBtn.ActiveSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton, IO.XmlAttributes.ActiveBitmap);
+			this.applyBtn.PressedSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton, IO.XmlAttributes.PressedBitmap);
 
 			this.removeBtn.NormalSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton);
-			this.removeBtn.ActiveSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton, IO.XmlAttributes.active);
-			this.removeBtn.PressedSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton, IO.XmlAttributes.click);
+			this.removeBtn.ActiveSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton, IO.XmlAttributes.ActiveBitmap);
+			this.removeBtn.PressedSkin = localizer.GetImage(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton, IO.XmlAttributes.PressedBitmap);
 
 			this.toolTip.SetToolTip(this.applyBtn, localizer.GetHint(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowApplyButton));
 			this.toolTip.SetToolTip(this.removeBtn, localizer.GetHint(Bradanor.PrivaVio.IO.XmlNodes.EyeshadowRemoveButton));
@@ -648,9 +648,9 @@ namespace Bradanor.PrivaVio.Makeups
 				{
 					SkinButton btn = m_formButtons[i] as SkinButton;
 					btn.NormalSkin = localizer.GetImage(node);
-					btn.ActiveSkin = localizer.GetImage(node, IO.XmlAttributes.active);
-					btn.PressedSkin = localizer.GetImage(node, IO.XmlAttributes.click);
-					btn.SelectedSkin = localizer.GetImage(node, IO.XmlAttributes.selected);
+					btn.ActiveSkin = localizer.GetImage(node, IO.XmlAttributes.ActiveBitmap);
+					btn.PressedSkin = localizer.GetImage(node, IO.XmlAttributes.PressedBitmap);
+					btn.SelectedSkin = localizer.GetImage(node, IO.XmlAttributes.SelectedBitmap);
 
 					this.toolTip.SetToolTip(btn, localizer.GetHint(node));
 				}
@@ -745,7 +745,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			GraphicsPath eyelash = new GraphicsPath();
 			eyelash.AddCurve(leftPath, 0.35f);
-			eyelash.Widen(new Pen(Color.Wheat, gpLid.GetBounds().Height / 4));
+			DrawHelper.Widen(eyelash, new Pen(Color.Wheat, gpLid.GetBounds().Height / 4));
 
 			gpEye.Dispose();
 			gpLid.Dispose();
@@ -786,7 +786,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			if (workArea.HasFrontPhoto)
 			{
-				Rectangle r = workArea.BaseLayer.Location;
+				PointF r = workArea.BaseLayer.Location;
 
 				WorkAreaInfo info = workArea.WorkAreaInfo;
 
@@ -825,16 +825,16 @@ namespace Bradanor.PrivaVio.Makeups
 						}
 
 						ArrayList protectedTypes = new ArrayList();
-						protectedTypes.Add(Makeup.ElementType.Lipstick);
-						protectedTypes.Add(Makeup.ElementType.Eyebrows);
+						protectedTypes.Add(Makeup.ElementType.Lips);
+						protectedTypes.Add(Makeup.ElementType.LeftEyebrow);
 						protectedTypes.Add(Makeup.ElementType.RightEyebrow);
-						protectedTypes.Add(Makeup.ElementType.Rouge);
-						protectedTypes.Add(Makeup.ElementType.Blush);
+						protectedTypes.Add(Makeup.ElementType.LeftRouge);
+						protectedTypes.Add(Makeup.ElementType.RightRouge);
 						Bitmap baseBmp = this.EnumMakeup(workArea.BaseLayer, protectedTypes);
 
 						try
 						{
-							MakeupCollection allEyes = workArea.BaseLayer.Makeups.GetRange(Makeup.ElementType.Eyeshadow);
+							MakeupCollection allEyes = workArea.BaseLayer.Makeups.GetRange(Makeup.ElementType.LeftEyeshade);
 
 							using (Graphics gBase = Graphics.FromImage(baseBmp))
 							{
@@ -849,7 +849,7 @@ namespace Bradanor.PrivaVio.Makeups
 									}
 								}
 								
-								allEyes = workArea.BaseLayer.Makeups.GetRange(Makeup.ElementType.RightEyeshadow);
+								allEyes = workArea.BaseLayer.Makeups.GetRange(Makeup.ElementType.RightEyeshade);
 								for (int i = 0; i < allEyes.Count; i++)
 								{
 									Makeup mup = allEyes.GetByIndex(i) as Makeup;
@@ -862,10 +862,10 @@ namespace Bradanor.PrivaVio.Makeups
 								}
 							}
 
-							if (!addUndo && !workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyeshadow))
+							if (!addUndo && !workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyeshade))
 								return;
 
-							Makeup editable = new Makeup(Makeup.ElementType.Eyeshadow, null, RectangleF.Empty);
+							Makeup editable = new Makeup(Makeup.ElementType.LeftEyeshade, null, RectangleF.Empty);
 								editable["Color"] = ColorTranslator.ToWin32(this.SelectedColor);
 								editable["Intensity"] = this.Intensity;
 								editable["Palette"] = this.Palette;
@@ -874,7 +874,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 							this.OnMakeupReady(editable);
 
-							editable = new Makeup(Makeup.ElementType.RightEyeshadow, null, RectangleF.Empty);
+							editable = new Makeup(Makeup.ElementType.RightEyeshade, null, RectangleF.Empty);
 								editable["Color"] = ColorTranslator.ToWin32(this.SelectedColor);
 								editable["Intensity"] = this.Intensity;
 								editable["Palette"] = this.Palette;
@@ -889,17 +889,17 @@ namespace Bradanor.PrivaVio.Makeups
 						}
 					}
 					else
-						this.OnRemoveMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.Eyeshadow, Makeup.ElementType.RightEyeshadow}));
+						this.OnRemoveMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.LeftEyeshade, Makeup.ElementType.RightEyeshade}));
 
 					if (updateRelatedMakeups && workArea.HasFrontPhoto && workArea.BaseLayer.HasMakeup)
 					{
 						MakeupCollection makeups = workArea.BaseLayer.Makeups;
 
-						if (makeups.Contains(Makeup.ElementType.Eyebrows) || makeups.Contains(Makeup.ElementType.RightEyebrow))
+						if (makeups.Contains(Makeup.ElementType.LeftEyebrow) || makeups.Contains(Makeup.ElementType.RightEyebrow))
 						{
 							EyebrowSlider.Instance.Update(false, false);
 						}
-						if (makeups.Contains(Makeup.ElementType.Eyelines) || makeups.Contains(Makeup.ElementType.RightEyeline))
+						if (makeups.Contains(Makeup.ElementType.LeftEyeline) || makeups.Contains(Makeup.ElementType.RightEyeline))
 						{
 							EyelinesSlider.Instance.Update(false, false);
 						}
@@ -938,7 +938,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			int intensity = (int)maxAlpha * mup["Intensity"] / intenScroll.Maximum;
 			Color bordColor = Color.FromArgb(intensity, selColor);
-			bool leftEye = mup.Element == Makeup.ElementType.Eyeshadow;
+			bool leftEye = mup.Element == Makeup.ElementType.LeftEyeshade;
 
 			GraphicsPath path2ndEyeshadow = null;
 			if (mup["Form"] < 3)
@@ -1171,7 +1171,7 @@ namespace Bradanor.PrivaVio.Makeups
 			RectangleF rcEye = gp.GetBounds();
 			float width = rcEye.Width / 3;
 
-			gp.Widen(new Pen(Color.White, width));
+			DrawHelper.Widen(gp, new Pen(Color.White, width));
 			rce = gp.GetBounds();
 
 			Region rgnE = null;
@@ -1377,7 +1377,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 		private void DrawEyeshade(Bitmap baseBmp, Makeup mup, PointF[] eye, PointF[] eyeLid)
 		{
-			bool leftEye = (Makeup.ElementType.Eyeshadow == mup.Element);
+			bool leftEye = (Makeup.ElementType.LeftEyeshade == mup.Element);
 
 			using (GraphicsPath gp = new GraphicsPath())
 			{
@@ -1713,7 +1713,7 @@ namespace Bradanor.PrivaVio.Makeups
 			using (Matrix m = new Matrix())
 			{
 				gp.AddRectangles(rgn.GetRegionScans(m));
-				gp.Widen(new Pen(Color.White, 4));
+				DrawHelper.Widen(gp, new Pen(Color.White, 4));
 				rgn.Xor(gp);
 				gp.Reset();
 				gp.AddRectangles(rgn.GetRegionScans(m));
@@ -1837,7 +1837,7 @@ namespace Bradanor.PrivaVio.Makeups
 			if (this.DesignMode)
 				return;
 
-			bool ret = this.OnRemoveMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.Eyeshadow, Makeup.ElementType.RightEyeshadow}), true);
+			bool ret = this.OnRemoveMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.LeftEyeshade, Makeup.ElementType.RightEyeshade}), true);
 			if (ret)
 			{
 				intenScroll.Value = intenScroll.Minimum;
@@ -1853,7 +1853,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 		private void applyBtn_Click(object sender, System.EventArgs e)
 		{
-			this.ApplyMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.Eyeshadow, Makeup.ElementType.RightEyeshadow}));
+			this.ApplyMakeup(new ArrayList(new Makeup.ElementType[]{Makeup.ElementType.LeftEyeshade, Makeup.ElementType.RightEyeshade}));
 			SetEnables();
 		}
 
@@ -1866,8 +1866,8 @@ namespace Bradanor.PrivaVio.Makeups
 			this.intenScroll.Enabled = SelectedColor.Equals(Color.Transparent) ? false 
 				: !SelectedColor.Equals(Color.Empty) && !(this.Form == -1);
 
-			removeBtn.Enabled = workArea.HasFrontPhoto && workArea.BaseLayer.HasTypeMakeup(Makeup.ElementType.Eyeshadow);
-			this.applyBtn.Enabled = this.intenScroll.Enabled && this.removeBtn.Enabled && workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyeshadow);
+			removeBtn.Enabled = workArea.HasFrontPhoto && workArea.BaseLayer.HasTypeMakeup(Makeup.ElementType.LeftEyeshade);
+			this.applyBtn.Enabled = this.intenScroll.Enabled && this.removeBtn.Enabled && workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyeshade);
 			colorCombo.Enabled = (filterCheck.Checked || paletteCombo.SelectedIndex != -1) && colorCombo.Items.Count > 0;
 			paletteCombo.Enabled = !filterCheck.Checked && !Form.Equals(-1);
 
@@ -1910,9 +1910,9 @@ namespace Bradanor.PrivaVio.Makeups
 				return;
 
 			MakeupCollection mups = workArea.BaseLayer.Makeups;
-			if(mups.ContainsForEdit(Makeup.ElementType.Eyeshadow))
+			if(mups.ContainsForEdit(Makeup.ElementType.LeftEyeshade))
 			{
-                Makeup eyeshadow = mups[Makeup.ElementType.Eyeshadow] as Makeup;
+                Makeup eyeshadow = mups[Makeup.ElementType.LeftEyeshade] as Makeup;
 
 				this.SelectedColor = ColorTranslator.FromWin32(Convert.ToInt32(eyeshadow["Color"]));
 
@@ -1935,7 +1935,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 		private void paletteCombo_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			this.LoadColorsForPalette(this.paletteCombo, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.Eyeshadow, null, filterCheck.Checked);
+			this.LoadColorsForPalette(this.paletteCombo, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.LeftEyeshade, null, filterCheck.Checked);
 		}
 
 		private void workArea_ProjectLoaded(object sender, System.EventArgs e)
@@ -1948,8 +1948,8 @@ namespace Bradanor.PrivaVio.Makeups
 			this.Palette = -1;
 			this.SelectedColor = Color.Transparent;
 			if (this.paletteCombo.Items.Count == 0)
-				this.LoadPatterns(this.paletteCombo, Makeup.ElementType.Eyeshadow);
-			this.LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.Eyeshadow, null, this.filterCheck.Checked);
+				this.LoadPatterns(this.paletteCombo, Makeup.ElementType.LeftEyeshade);
+			this.LoadColorsForPalette(null, this.colorCombo, this.colorAnimator.BaseImage, Makeup.ElementType.LeftEyeshade, null, this.filterCheck.Checked);
 			this.RestoreSelections();
 		}
 
@@ -1958,10 +1958,10 @@ namespace Bradanor.PrivaVio.Makeups
 			WorkArea workArea = WorkArea.Instance;
 
 			if (workArea != null && workArea.HasFrontPhoto
-				&& workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Eyeshadow))
+				&& workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftEyeshade))
 			{
 				MakeupCollection allEyeshadow = workArea.BaseLayer.Makeups;
-				Makeup eyeshadow = allEyeshadow[Makeup.ElementType.Eyeshadow] as Makeup;
+				Makeup eyeshadow = allEyeshadow[Makeup.ElementType.LeftEyeshade] as Makeup;
 
 				Color clr = ColorTranslator.FromWin32(Convert.ToInt32(eyeshadow["Color"]));
 				m_selColor = clr;
@@ -1994,12 +1994,12 @@ namespace Bradanor.PrivaVio.Makeups
 		{
 			if (filterCheck.Checked)
 			{
-				this.LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Eyeshadow, null, filterCheck.Checked);
+				this.LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftEyeshade, null, filterCheck.Checked);
 				
 			}
 			else
 			{
-				this.LoadColorsForPalette(null, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Eyeshadow, null, filterCheck.Checked);
+				this.LoadColorsForPalette(null, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftEyeshade, null, filterCheck.Checked);
 				this.RestoreSelections();
 			}
 						

@@ -270,11 +270,11 @@ namespace Bradanor.PrivaVio.Makeups
 			showContBtn.Text = localizer.GetString(XmlNodes.ShowContours);
 
 			applyBtn.NormalSkin = localizer.GetImage(XmlNodes.Apply);
-			applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.MouseOverActive);
-			applyBtn.PressedSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.MouseOverPressed);
+			applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.ActiveBitmap);
+			applyBtn.PressedSkin = localizer.GetImage(XmlNodes.Apply, XmlAttributes.PressedBitmap);
 			removeBtn.NormalSkin = localizer.GetImage(XmlNodes.Remove);
-			removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.Remove, XmlAttributes.MouseOverActive);
-			removeBtn.PressedSkin = localizer.GetImage(XmlNodes.Remove, XmlAttributes.MouseOverPressed);
+			removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.Remove, XmlAttributes.ActiveBitmap);
+			removeBtn.PressedSkin = localizer.GetImage(XmlNodes.Remove, XmlAttributes.PressedBitmap);
 			applyBtn.Text = localizer.GetString(XmlNodes.Apply);
 			removeBtn.Text = localizer.GetString(XmlNodes.Remove);
 			filterCheck.Text = localizer.GetString(XmlNodes.FilterColorByType);
@@ -397,8 +397,8 @@ namespace Bradanor.PrivaVio.Makeups
 						pth.GetBounds();
 
 						ArrayList makeupEls = new ArrayList();
-						makeupEls.Add(Makeup.ElementType.Softlight);
-						makeupEls.Add(Makeup.ElementType.LipsColor);
+						makeupEls.Add(Makeup.ElementType.SkinMakeup);
+						makeupEls.Add(Makeup.ElementType.Lips);
 						
 						// The outline is drawn over a render that already includes soft light and
 						// lip color, so the crop carries those pixels under the stroke.
@@ -414,7 +414,7 @@ namespace Bradanor.PrivaVio.Makeups
 							// The path is widened only after the stroke is drawn. From here on it
 							// describes the 4 px band used for the mask and the blur region, not
 							// the thin centre line.
-							pth.Widen(new Pen(SelectedColor, 4));
+							DrawHelper.Widen(pth, new Pen(SelectedColor, 4));
 						}
 					
 						using(Graphics tG = Graphics.FromImage(back))
@@ -471,7 +471,7 @@ namespace Bradanor.PrivaVio.Makeups
 						if (updateRelatedMakeups && work.BaseLayer.HasMakeup)
 						{
 							MakeupCollection makeups = work.BaseLayer.LayerInfo.Makeups;
-							if (makeups.Contains(Makeup.ElementType.LipsColor))
+							if (makeups.Contains(Makeup.ElementType.Lips))
 							{
 								LipsSlider.Instance.Update(false, false);
 							}
@@ -643,7 +643,7 @@ namespace Bradanor.PrivaVio.Makeups
 			if (work.HasFrontPhoto && work.BaseLayer.HasMakeup)
 			{
 				MakeupCollection makeups = work.BaseLayer.LayerInfo.Makeups;
-				if (makeups.Contains(Makeup.ElementType.LipsColor))
+				if (makeups.Contains(Makeup.ElementType.Lips))
 				{
 					LipsSlider.Instance.Update(false, false);
 				}

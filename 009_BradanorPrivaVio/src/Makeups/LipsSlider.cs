@@ -402,11 +402,11 @@ namespace Bradanor.PrivaVio.Makeups
       colorAnimator.BackgroundImage = localizer.GetImage(XmlNodes.FeaturesStock);
       toolTip.SetToolTip(colorAnimator, localizer.GetHint(XmlNodes.FeaturesStock));
       applyBtn.NormalSkin = localizer.GetImage(XmlNodes.MakeupApply);
-      applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.Active);
-      applyBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.Pressed);
+      applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.ActiveBitmap);
+      applyBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.PressedBitmap);
       removeBtn.NormalSkin = localizer.GetImage(XmlNodes.MakeupRemove);
-      removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.Active);
-      removeBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.Pressed);
+      removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.ActiveBitmap);
+      removeBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.PressedBitmap);
 
       applyBtn.Text = localizer.GetString(XmlNodes.MakeupApply);
       removeBtn.Text = localizer.GetString(XmlNodes.MakeupRemove);
@@ -834,7 +834,7 @@ namespace Bradanor.PrivaVio.Makeups
       GraphicsPath gpWide = gp.Clone() as GraphicsPath;
       // The outline is widened by 5 px so the border pixels just outside the fill are also
       // rewritten. This matches the 5 px inflate of the crop in Update.
-      gpWide.Widen(new Pen(Color.White, 5.0f));
+      DrawHelper.Widen(gpWide, new Pen(Color.White, 5.0f));
       pgb.Dispose();
       BitmapData pLips = bmp.LockBits(new Rectangle(0, 0, bmp.Width,
               bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
@@ -2067,7 +2067,7 @@ namespace Bradanor.PrivaVio.Makeups
       rcLips.Inflate(5, 5);
       Rectangle IntRect = Rectangle.Truncate(rcLips);
       ArrayList lst = new ArrayList();
-      lst.Add(Makeup.ElementType.BaseLayer);
+      lst.Add(Makeup.ElementType.Undefined);
       using (Bitmap b = EnumMakeup(wArea.BaseLayer, lst))
       {
         // The crop is converted to 32 bpp ARGB so LightPixels4 can write alpha. It also fixes 4

@@ -975,7 +975,7 @@ namespace Bradanor.PrivaVio.Makeups
 
                 // The elements are painted in enum order from Skin to EyelashLower, so later
                 // elements are drawn over earlier ones.
-                for (Makeup.ElementType el = Makeup.ElementType.Skin; el <= Makeup.ElementType.EyelashLower; el++)
+                for (Makeup.ElementType el = Makeup.ElementType.SkinMakeup; el <= Makeup.ElementType.RightEyelash; el++)
                 {
                     if (elements.Contains(el) && res.Contains(el))
                     {
@@ -1029,7 +1029,7 @@ namespace Bradanor.PrivaVio.Makeups
             }
         }
 
-        protected virtual void OnShowContours(string[] contourNames)
+        protected virtual void OnShowContours(params string[] contourNames)
         {
             if (DesignMode) { return; }
 
@@ -1058,7 +1058,7 @@ namespace Bradanor.PrivaVio.Makeups
             }
         }
 
-        protected virtual void OnHideContours(string[] contourNames)
+        protected virtual void OnHideContours(params string[] contourNames)
         {
             if (DesignMode) { return; }
 
@@ -1231,7 +1231,7 @@ namespace Bradanor.PrivaVio.Makeups
             timer.Stop();
         }
 
-        protected void SetRelatedContours(string[] contours)
+        protected void SetRelatedContours(params string[] contours)
         {
             if (!DesignMode)
             {
@@ -1290,13 +1290,13 @@ namespace Bradanor.PrivaVio.Makeups
 
                 // After a hairstyle loads, each panel whose elements exist on the base layer is
                 // updated without its two flags set.
-                if (mc.Contains(Makeup.ElementType.Skin))
+                if (mc.Contains(Makeup.ElementType.SkinMakeup))
                 {
                     SkinRenderSlider.Instance.Update(false, false);
                 }
 
-                if (mc.Contains(Makeup.ElementType.Cheek_Right) ||
-                    mc.Contains(Makeup.ElementType.Cheek_Left))
+                if (mc.Contains(Makeup.ElementType.RightRouge) ||
+                    mc.Contains(Makeup.ElementType.LeftRouge))
                 {
                     RougeSlider.Instance.Update(false, false);
                 }
@@ -1311,26 +1311,26 @@ namespace Bradanor.PrivaVio.Makeups
                     LipsOutlineSlider.Instance.Update(false, false);
                 }
 
-                if (mc.Contains(Makeup.ElementType.EyebrowsRight) ||
-                    mc.Contains(Makeup.ElementType.EyebrowsLeft))
+                if (mc.Contains(Makeup.ElementType.RightEyebrow) ||
+                    mc.Contains(Makeup.ElementType.LeftEyebrow))
                 {
                     EyebrowSlider.Instance.Update(false, false);
                 }
 
-                if (mc.Contains(Makeup.ElementType.EyesShadowPointUpper) ||
-                    mc.Contains(Makeup.ElementType.EyesShadowPointLower))
+                if (mc.Contains(Makeup.ElementType.LeftEyeshade) ||
+                    mc.Contains(Makeup.ElementType.RightEyeshade))
                 {
                     EyeshadeSlider.Instance.Update(false, false);
                 }
 
-                if (mc.Contains(Makeup.ElementType.EyeLineUpper) ||
-                    mc.Contains(Makeup.ElementType.EyelashLower))
+                if (mc.Contains(Makeup.ElementType.LeftEyeline) ||
+                    mc.Contains(Makeup.ElementType.RightEyelash))
                 {
                     EyelinesSlider.Instance.Update(false, false);
                 }
 
-                if (mc.Contains(Makeup.ElementType.EyelashUpper) ||
-                    mc.Contains(Makeup.ElementType.EyelashLower))
+                if (mc.Contains(Makeup.ElementType.LeftEyelash) ||
+                    mc.Contains(Makeup.ElementType.RightEyelash))
                 {
                     EyelashesSlider.Instance.Update(false, false);
                 }

@@ -315,12 +315,12 @@ namespace Bradanor.PrivaVio.Makeups
 
 
 			applyBtn.NormalSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply);
-			applyBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.ActiveSkin);
-			applyBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.PressedSkin);
+			applyBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.ActiveBitmap);
+			applyBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.PressedBitmap);
 
 			removeBtn.NormalSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove);
-			removeBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.ActiveSkin);
-			removeBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.PressedSkin);
+			removeBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.ActiveBitmap);
+			removeBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.PressedBitmap);
 
 			this.applyBtn.Text = localizer.GetString(XmlNodes.MakeupApply);
 			this.removeBtn.Text = localizer.GetString(XmlNodes.MakeupRemove);
@@ -426,7 +426,7 @@ namespace Bradanor.PrivaVio.Makeups
 			Bitmap target = new Bitmap((int)boundBox.Width, (int)boundBox.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 			DrawRouge(target, faceRgn, rougePts, centPt);
 
-			Makeup nl = new Makeup(Makeup.ElementType.Rouge, target, boundBox);
+			Makeup nl = new Makeup(Makeup.ElementType.LeftRouge, target, boundBox);
 			nl["Color"] = System.Drawing.ColorTranslator.ToWin32(SelectedColor);
 			nl["Intensity"] = Intensity;
 			nl["Palette"] = Palette;
@@ -667,7 +667,7 @@ namespace Bradanor.PrivaVio.Makeups
 						else
 						{
 							OnRemoveMakeup(ArrayList.Adapter(new Makeup.ElementType[2]{
-								Makeup.ElementType.Rouge, Makeup.ElementType.RightRouge}));
+								Makeup.ElementType.LeftRouge, Makeup.ElementType.RightRouge}));
 						}
 
 						// Existing eyeshade and eyeline layers are redrawn afterwards. Passing
@@ -676,11 +676,11 @@ namespace Bradanor.PrivaVio.Makeups
 						if (updateRelatedMakeups && workArea.HasFrontPhoto && workArea.BaseLayer.HasMakeup)
 						{
 							MakeupCollection makeups = workArea.BaseLayer.LayerInfo.Makeups;
-							if (makeups.Contains(Makeup.ElementType.Eyeshades)|| makeups.Contains(Makeup.ElementType.RightEyeshades))
+							if (makeups.Contains(Makeup.ElementType.LeftEyeshade)|| makeups.Contains(Makeup.ElementType.RightEyeshade))
 							{
 								EyeshadeSlider.Instance.Update(false, false);
 							}
-							if (makeups.Contains(Makeup.ElementType.Eyelines) || makeups.Contains(Makeup.ElementType.RightEyeline))
+							if (makeups.Contains(Makeup.ElementType.LeftEyeline) || makeups.Contains(Makeup.ElementType.RightEyeline))
 							{
 								EyelinesSlider.Instance.Update(false, false);
 							}
@@ -738,7 +738,7 @@ namespace Bradanor.PrivaVio.Makeups
 			if (DesignMode) return;
 
 			bool success = OnRemoveMakeup(ArrayList.Adapter(new Makeup.ElementType[2]{
-				Makeup.ElementType.Rouge, Makeup.ElementType.RightRouge}), true);
+				Makeup.ElementType.LeftRouge, Makeup.ElementType.RightRouge}), true);
 			if (success)
 			{
 				intenScroll.Value = intenScroll.Minimum;
@@ -754,7 +754,7 @@ namespace Bradanor.PrivaVio.Makeups
 		private void applyBtn_Click(object sender, System.EventArgs e)
 		{
 			ArrayList arr = new ArrayList();
-			arr.Add(Makeup.ElementType.Rouge);
+			arr.Add(Makeup.ElementType.LeftRouge);
 			arr.Add(Makeup.ElementType.RightRouge);
 			ApplyMakeup(arr);
 
@@ -772,12 +772,12 @@ namespace Bradanor.PrivaVio.Makeups
 			WorkArea work = WorkArea.Instance;
 			removeBtn.Enabled = 
 				work.HasFrontPhoto &&
-				work.BaseLayer.HasTypeMakeup(Makeup.ElementType.Rouge);
+				work.BaseLayer.HasTypeMakeup(Makeup.ElementType.LeftRouge);
 			// Apply needs a usable colour plus an existing rouge layer that is open for editing.
 			applyBtn.Enabled = 
 				intenScroll.Enabled &&
 				removeBtn.Enabled && 
-				work.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Rouge);
+				work.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftRouge);
 
 			this.colorCombo.Enabled = 
 				(paletteCombo.SelectedIndex != -1 || filterCheck.Checked) &&
@@ -804,9 +804,9 @@ namespace Bradanor.PrivaVio.Makeups
 				return;
 
 			MakeupCollection makeups = workArea.BaseLayer.Makeups;
-			if (makeups.ContainsForEdit(Makeup.ElementType.Rouge))
+			if (makeups.ContainsForEdit(Makeup.ElementType.LeftRouge))
 			{
-				Makeup rouge = makeups[Makeup.ElementType.Rouge] as Makeup;
+				Makeup rouge = makeups[Makeup.ElementType.LeftRouge] as Makeup;
 				SelectedColor = ColorTranslator.FromWin32(Convert.ToInt32(rouge["Color"]));
 				if (!SelectIndexForPattern(paletteCombo, this.colorCombo, SelectedColor))
 				{
@@ -829,7 +829,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 		private void paletteCombo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Rouge, null, filterCheck.Checked);
+			LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftRouge, null, filterCheck.Checked);
 			SetEnables();
 		}
 
@@ -846,10 +846,10 @@ namespace Bradanor.PrivaVio.Makeups
 
 			if (paletteCombo.Items.Count == 0)
 			{
-				LoadPatterns(paletteCombo, Makeup.ElementType.Rouge);
+				LoadPatterns(paletteCombo, Makeup.ElementType.LeftRouge);
 			}
 
-			LoadColorsForPalette(null, this.colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Rouge, null, filterCheck.Checked);
+			LoadColorsForPalette(null, this.colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftRouge, null, filterCheck.Checked);
 			RestoreSelections();
 		}
 
@@ -858,10 +858,10 @@ namespace Bradanor.PrivaVio.Makeups
 			WorkArea workArea = WorkArea.Instance;
 			if (workArea != null && 
 				workArea.HasFrontPhoto && 
-				workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.Rouge))
+				workArea.BaseLayer.Makeups.ContainsForEdit(Makeup.ElementType.LeftRouge))
 			{
 				MakeupCollection makeups = workArea.BaseLayer.Makeups;
-				Makeup rouge = makeups[Makeup.ElementType.Rouge] as Makeup;
+				Makeup rouge = makeups[Makeup.ElementType.LeftRouge] as Makeup;
 				Color selectedColor = ColorTranslator.FromWin32(Convert.ToInt32(rouge["Color"]));
 				// The field is written directly, not through SelectedColor, so that restoring
 				// after undo, redo or a mouse-up does not raise TuningChanged and redraw or add an
@@ -904,11 +904,11 @@ namespace Bradanor.PrivaVio.Makeups
 		{
 			if (filterCheck.Checked)
 			{
-				LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Rouge, null, filterCheck.Checked);
+				LoadColorsForPalette(paletteCombo, colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftRouge, null, filterCheck.Checked);
 			}
 			else
 			{
-				LoadColorsForPalette(null, this.colorCombo, colorAnimator.BaseImage, Makeup.ElementType.Rouge, null, filterCheck.Checked);
+				LoadColorsForPalette(null, this.colorCombo, colorAnimator.BaseImage, Makeup.ElementType.LeftRouge, null, filterCheck.Checked);
 				RestoreSelections();
 			}
 			SetEnables();
