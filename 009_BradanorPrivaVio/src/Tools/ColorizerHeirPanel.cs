@@ -14,9 +14,7 @@ namespace Bradanor.PrivaVio.Tools
 	using Bradanor.PrivaVio.IO;
 	using Bradanor.PrivaVio.Gui;
 	using Bradanor.PrivaVio.Core;
-	using Bradanor.PrivaVio.IO.Log;
 	using Bradanor.PrivaVio.Makeups;
-	using Bradanor.PrivaVio.Resources;
 
 	#endregion using
 
@@ -815,7 +813,7 @@ namespace Bradanor.PrivaVio.Tools
 			   DataTable dtC = new DataTable("makeup_patterns");
 				using (OleDbCommand dbcmd = new OleDbCommand(query, dbcon))
 				{
-					OleDbParameter p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Hair));
+					OleDbParameter p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Colorizer));
 					dbcmd.Parameters.Add(p);
 					using (OleDbDataAdapter da = new OleDbDataAdapter(dbcmd))
 					{
@@ -891,7 +889,7 @@ namespace Bradanor.PrivaVio.Tools
 				using (OleDbCommand dbcmd = new OleDbCommand(query, dbcon))
 				{
 					OleDbParameter p = null;
-					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Hair));
+					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Colorizer));
 					dbcmd.Parameters.Add(p);
 					using (OleDbDataAdapter da = new OleDbDataAdapter(dbcmd))
 					{
