@@ -848,9 +848,10 @@ namespace Bradanor.PrivaVio.Core
 
 		/// <summary>
 		/// Finds the face contours of the photo. There is no face recognition here: the stand-in
-		/// places the contour template on the photo for the user to correct.
+		/// places the contour template on the photo for the user to correct. The mark-face page
+		/// runs it again from its Recognize button.
 		/// </summary>
-		private void ParseFace()
+		public void ParseFace()
 		{
 			Raise(FaceParsing);
 			PlaceContourTemplate();
@@ -894,9 +895,10 @@ namespace Bradanor.PrivaVio.Core
 		}
 
 		/// <summary>
-		/// Shows the face contours as outlines the user can drag.
+		/// Shows the face contours as outlines the user can drag (RemoveItems(typeof(Outline))
+		/// hides them again).
 		/// </summary>
-		private void ShowContours()
+		public void ShowContours()
 		{
 			RemoveItems(typeof(Outline));
 			foreach (string name in FaceContours)

@@ -19,7 +19,11 @@ namespace Bradanor.PrivaVio.IO
 	{
 		Success = 0x01,
 		UserCancelled = 0x02,
-		DeviceBusy = 0x03
+		DeviceBusy = 0x03,
+		/// <summary>
+		/// Any other refusal of the scanner (ProjectPanel's scan job).
+		/// </summary>
+		Failure = 0x04
 	}
 
 	public class IOHandler
