@@ -277,6 +277,8 @@ namespace Bradanor.PrivaVio.IO
                 catalog = GetDefaultPath(partInfo);
             }
 
+            // The default paths start with a backslash, which Path.Combine takes as a root.
+            catalog = catalog.TrimStart('\\');
             string fixedCatalog = Path.Combine(currentDir, catalog);
             
             if (Directory.Exists(fixedCatalog))
@@ -303,7 +305,7 @@ namespace Bradanor.PrivaVio.IO
                     }
                 }
 
-                if (userCatalog != null && catalog != string.Empty && Directory.Exists(pathInReg + catalog))
+                if (userCatalog != null && catalog != string.Empty && Directory.Exists(Path.Combine(pathInReg, catalog)))
                 {
                     return Path.Combine(pathInReg, catalog);
                 }                
