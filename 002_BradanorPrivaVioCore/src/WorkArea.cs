@@ -1325,6 +1325,10 @@ namespace Bradanor.PrivaVio.Core
 					m_items.Remove(layer);
 			}
 			string dataDir = Path.GetDirectoryName(Application.ExecutablePath) + "\\Data\\";
+			// Parts not installed beside the program are in the data folder that the user once
+			// pointed at, where HMFilePart.CatalogFromPart finds them too.
+			if (!Directory.Exists(dataDir + "Parts") && HMHelper.DataLocationInReg != null)
+				dataDir = HMHelper.DataLocationInReg + "\\Data\\";
 			foreach (LayerInfo li in style.Layers)
 			{
 				string file = dataDir + "Parts\\" + li.FileName;

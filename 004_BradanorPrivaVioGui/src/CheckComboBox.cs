@@ -459,7 +459,7 @@ namespace Bradanor.PrivaVio.Gui
             }
             // The text starts 4 pixels in and stops before the expand button.
             Rectangle rectText = Rectangle.FromLTRB(this.DisplayRectangle.Left + 4, this.DisplayRectangle.Top,
-                this.DisplayRectangle.Right - ExpandButtonNormal.Width, this.DisplayRectangle.Bottom);
+                this.DisplayRectangle.Right - PopupBtnRect.Width, this.DisplayRectangle.Bottom);
 
             StringFormat sf = new StringFormat();
             sf.LineAlignment = StringAlignment.Center;

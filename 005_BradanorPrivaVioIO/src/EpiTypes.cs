@@ -26,6 +26,8 @@ namespace Bradanor.PrivaVio.IO
 		PitNecklace = 14,
 		PitStyle = 99,
 		// Part types of another version's PartInfoDlg that this list has no member for.
-		coil = 15, pager = 16, jewelry = 17, phone = 18, headphone = 19, Mask = 20, Licences = 21, Padding = 22, wig = 23, Devices = 24
+		coil = 15, pager = 16, jewelry = 17, phone = 18, headphone = 19, Mask = 20, Licences = 21, Padding = 22, wig = 23, Devices = 24,
+		// Part types of the assistant's multi-part pages (WizAssisMultipart1/2) that this list has no member for.
+		Moustache = 25, PubicHair = 26
 	}
 }

@@ -281,7 +281,7 @@ namespace Bradanor.PrivaVio.IO
 					if(objName != null && File.Exists(dir + imgFolder.ToString() + objName.ToString()))
 						try
 						{
-							imgArray.Add(Image.FromFile(dir + imgFolder.ToString() + objName.ToString()));
+							imgArray.Add(HMImageLoader.ImageFromFile(dir + imgFolder.ToString() + objName.ToString()));
 						}
 						catch
 						{}

@@ -83,6 +83,12 @@ namespace Bradanor.PrivaVio.Panels
 		/// <exclude/>
 		public System.Collections.ArrayList Pages { get { return m_pagesCollection; } }
 
+		public bool AllowNext { get { return nextBtn.Enabled; } set { nextBtn.Enabled = value; } }
+		public bool AllowBack { get { return backBtn.Enabled; } set { backBtn.Enabled = value; } }
+		public Hashtable EntryPoints { get { return m_returnEntries; } }
+		public void SetReturnEntry(Core.Panels returnTo, Core.Panels returnFrom) { m_returnEntries[returnFrom] = returnTo; }
+		private Hashtable m_returnEntries = new Hashtable();
+
 		/// <exclude/>
 		public AssistantPanel(WorkArea workArea)
 		{
@@ -265,7 +271,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisGlasses
 			// 
 			this.wizAssisGlasses.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisGlasses.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Glasses;
+			this.wizAssisGlasses.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitGlasses;
 			this.wizAssisGlasses.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisGlasses.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisGlasses.Name = "wizAssisGlasses";
@@ -275,7 +281,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisRouge
 			// 
 			this.wizAssisRouge.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisRouge.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Blush;
+			this.wizAssisRouge.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitRouge;
 			this.wizAssisRouge.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisRouge.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisRouge.Name = "wizAssisRouge";
@@ -285,7 +291,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisNecklaces
 			// 
 			this.wizAssisNecklaces.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisNecklaces.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Necklace;
+			this.wizAssisNecklaces.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitNecklace;
 			this.wizAssisNecklaces.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisNecklaces.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisNecklaces.Name = "wizAssisNecklaces";
@@ -295,7 +301,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisLips
 			// 
 			this.wizAssisLips.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisLips.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Lips;
+			this.wizAssisLips.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitLips;
 			this.wizAssisLips.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisLips.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisLips.Name = "wizAssisLips";
@@ -305,7 +311,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisLens
 			// 
 			this.wizAssisLens.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisLens.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Lens;
+			this.wizAssisLens.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitLens;
 			this.wizAssisLens.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisLens.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisLens.Name = "wizAssisLens";
@@ -315,7 +321,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisHats
 			// 
 			this.wizAssisHats.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisHats.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Cloth;
+			this.wizAssisHats.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitHat;
 			this.wizAssisHats.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisHats.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisHats.Name = "wizAssisHats";
@@ -325,7 +331,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisAccessor
 			// 
 			this.wizAssisAccessor.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisAccessor.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Socklet;
+			this.wizAssisAccessor.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitAccess;
 			this.wizAssisAccessor.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisAccessor.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisAccessor.Name = "wizAssisAccessor";
@@ -335,7 +341,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisEyeShade
 			// 
 			this.wizAssisEyeShade.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisEyeShade.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Eyeshade;
+			this.wizAssisEyeShade.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitEeyeshade;
 			this.wizAssisEyeShade.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisEyeShade.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisEyeShade.Name = "wizAssisEyeShade";
@@ -345,7 +351,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisEyeBrow
 			// 
 			this.wizAssisEyeBrow.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisEyeBrow.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Eyebrow;
+			this.wizAssisEyeBrow.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitEyebrow;
 			this.wizAssisEyeBrow.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisEyeBrow.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisEyeBrow.Name = "wizAssisEyeBrow";
@@ -401,7 +407,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisEarRing
 			// 
 			this.wizAssisEarRing.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisEarRing.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Earrings;
+			this.wizAssisEarRing.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitEarRing;
 			this.wizAssisEarRing.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisEarRing.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisEarRing.Name = "wizAssisEarRing";
@@ -411,7 +417,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisMaleBeard
 			// 
 			this.wizAssisMaleBeard.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisMaleBeard.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Mustache;
+			this.wizAssisMaleBeard.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitBeard;
 			this.wizAssisMaleBeard.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisMaleBeard.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisMaleBeard.Name = "wizAssisMaleBeard";
@@ -430,7 +436,7 @@ namespace Bradanor.PrivaVio.Panels
 			// wizAssisEyelash
 			// 
 			this.wizAssisEyelash.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(172)), ((System.Byte)(224)), ((System.Byte)(241)));
-			this.wizAssisEyelash.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.Beard;
+			this.wizAssisEyelash.CurrentPart = Bradanor.PrivaVio.IO.EpiTypes.PitEyelash;
 			this.wizAssisEyelash.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizAssisEyelash.Location = new System.Drawing.Point(0, 0);
 			this.wizAssisEyelash.Name = "wizAssisEyelash";

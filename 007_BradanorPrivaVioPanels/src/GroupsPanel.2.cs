@@ -5,11 +5,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
 using Bradanor.PrivaVio.Gui;
-using Bradanor.PrivaVio.Runtime;
 using Bradanor.PrivaVio.Core;
-using Bradanor.PrivaVio.Runtime.LayerDrawing;
-using Bradanor.PrivaVio.Core.PartLibrary;
-using Bradanor.PrivaVio.Runtime.Data;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.MarshalDialogs;
 using Bradanor.PrivaVio.Scan;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Drawing;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Core;
-using Bradanor.PrivaVio.Core.Shell;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Gui;
 

@@ -245,13 +245,13 @@ namespace Bradanor.PrivaVio.Panels
 						{
 
 							case GroupType.HairsFemale:
-								spi.subtype[0] = (int)HMFilePart.HairType.ht_female;
+								spi.subtype[0] = (int)EpiSubtypes.PitFemale;
 								break;
 							case GroupType.HairsMale:
-								spi.subtype[0] = (int)HMFilePart.HairType.ht_male;
+								spi.subtype[0] = (int)EpiSubtypes.PitMale;
 								break;
 							case GroupType.HairsChild:
-								spi.subtype[0] = (int)HMFilePart.HairType.ht_child;
+								spi.subtype[0] = (int)EpiSubtypes.PitChildren;
 								break;
 
 						}
@@ -852,7 +852,7 @@ namespace Bradanor.PrivaVio.Panels
 				{
 					// add the parameter
 					OleDbParameter param = new OleDbParameter("@makeup_item_id",
-						Makeup.ToDB(Makeup.ElementType.Colorize));
+						Makeup.ToDB(Makeup.ElementType.Colorizer));
 
 					command.Parameters.Add(param);
 

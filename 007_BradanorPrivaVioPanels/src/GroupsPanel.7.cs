@@ -55,7 +55,7 @@ namespace Bradanor.PrivaVio.Panels
 				using (OleDbCommand cmd = new OleDbCommand(strSql, conn))
 				{
 					OleDbParameter p = null;
-					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Hair));
+					p = new OleDbParameter("@makeup_item_id", Makeup.ToDB(Makeup.ElementType.Colorizer));
 					cmd.Parameters.Add(p);
 
 
@@ -153,7 +153,7 @@ namespace Bradanor.PrivaVio.Panels
                         {
                             OleDbParameter p = new OleDbParameter(
                                 "@makeup_item_id",
-                                Makeup.ToDB(Makeup.ElementType.Hair));
+                                Makeup.ToDB(Makeup.ElementType.Colorizer));
                             cmd.Parameters.Add(p);
 
                             using (OleDbDataAdapter adapter = new OleDbDataAdapter(cmd))
@@ -369,15 +369,15 @@ namespace Bradanor.PrivaVio.Panels
 					workArea.ActiveLayer.LayerInfo.FileName,
 					colorPalette,
 					hairColorCombo.SelectedItem.ToString(),
-					ref hue,
-					ref saturation,
-					ref brightness,
-					ref contrast,
-					ref red,
-					ref green,
-					ref blue,
-					ref is_two_slider,
-					ref is_double_keys);
+					out hue,
+					out saturation,
+					out brightness,
+					out contrast,
+					out red,
+					out green,
+					out blue,
+					out is_two_slider,
+					out is_double_keys);
 
 			foreach (IWAObject obj in workArea.Items)
 			{
@@ -593,9 +593,9 @@ namespace Bradanor.PrivaVio.Panels
 
 			// The hair makeup is also removed from the base layer, so it is not applied again.
 			MakeupCollection makeups = workArea.BaseLayer.Makeups;
-			if (makeups != null && makeups.Contains(Makeup.ElementType.Hair))
+			if (makeups != null && makeups.Contains(Makeup.ElementType.Colorizer))
 			{
-				makeups.Remove(Makeup.ElementType.Hair);
+				makeups.Remove(Makeup.ElementType.Colorizer);
 			}
 
 			hairColorCombo.SelectedIndex = -1;
@@ -1013,7 +1013,7 @@ namespace Bradanor.PrivaVio.Panels
 
 					strSql = strSql + string.Format(" makeup_color_type_choices.color_type_id IN ({0})", str_colors);
 
-					strSql = strSql + " AND makeup_patterns.makeup_item_id = " + Makeup.ToDB(Makeup.ElementType.Hair);
+					strSql = strSql + " AND makeup_patterns.makeup_item_id = " + Makeup.ToDB(Makeup.ElementType.Colorizer);
 				}
 			}
 

@@ -83,7 +83,7 @@ namespace Bradanor.PrivaVio.Panels
             }
             Layer activeLayer = wa.ActiveLayer;
             hairPaletteCombo.Tag = null;
-            ArrayList makeups = activeLayer.Makeups;
+            MakeupCollection makeups = activeLayer.Makeups;
             this.SetEnables();
         }
         private void colorTuneBtn_Click(object sender, EventArgs e)

@@ -98,6 +98,33 @@ namespace Bradanor.PrivaVio.Panels
 		#endregion Fields
 
 		#region Constructors
+		[System.Runtime.InteropServices.DllImport("HMCode.dll", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+		static extern UInt32 LicenseTest(UInt32 dwCode);
+
+		/// <summary>
+		/// The main window's constructor: the panel lists only the demo rows unless the activation
+		/// code that the activation dialog stores (ActCode) passes the licence library's test.
+		/// </summary>
+		public GroupsPanel(WorkArea workArea) : this(workArea, !IsActivated())
+		{
+		}
+
+		/// <summary>
+		/// No stored code, or no licence library to test it (DllNotFoundException), is not activated.
+		/// </summary>
+		private static bool IsActivated()
+		{
+			try
+			{
+				object actCode = Application.UserAppDataRegistry.GetValue("ActCode");
+				return actCode != null && LicenseTest(Convert.ToUInt32(actCode)) != 0;
+			}
+			catch (DllNotFoundException)
+			{
+				return false;
+			}
+		}
+
 		public GroupsPanel(WorkArea workArea, bool isTrial)
 		{
 			// This call is required by the Windows.Forms Designer.

@@ -256,6 +256,11 @@ public class Wiz3DSheet : UserControl, ILocalizable, IWizardSheet
 			return m_arrPages;
 		}
 	}
+	public bool AllowNext { get { return nextBtn.Enabled; } set { nextBtn.Enabled = value; } }
+	public bool AllowBack { get { return backBtn.Enabled; } set { backBtn.Enabled = value; } }
+	public Hashtable EntryPoints { get { return m_returnEntries; } }
+	public void SetReturnEntry(Core.Panels returnTo, Core.Panels returnFrom) { m_returnEntries[returnFrom] = returnTo; }
+	private Hashtable m_returnEntries = new Hashtable();
 	#endregion
 
 	private void OnNextActivePageChanged(bool animate)

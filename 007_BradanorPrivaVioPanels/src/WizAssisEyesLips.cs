@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Core;
-using Bradanor.PrivaVio.Core.Layers;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Tools;
 

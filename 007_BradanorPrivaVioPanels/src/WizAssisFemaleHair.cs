@@ -402,18 +402,18 @@ namespace Bradanor.PrivaVio.Panels
 
         public int OnWizardNext(IWizardSheet wizSheet)
         {
-            return (int)IWizardPage.PageResult.PAGE_RESULT_OK;
+            return 0;
         }
 
         public int OnWizardBack(IWizardSheet wizSheet)
         {
             wizSheet.NextActivePage = 3;
-            return (int)IWizardPage.PageResult.PAGE_RESULT_OK;
+            return 0;
         }
 
         public int OnWizardFinish(IWizardSheet wizSheet)
         {
-            return (int)IWizardPage.PageResult.PAGE_RESULT_OK;
+            return 0;
         }
 
         public void OnPageSetActive(IWizardSheet wizSheet)

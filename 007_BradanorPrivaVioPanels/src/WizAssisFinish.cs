@@ -6,7 +6,6 @@ using System.Data;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Core;
-using Bradanor.PrivaVio.SFXs;
 using Bradanor.PrivaVio.MarshalDialogs;
 
 namespace Bradanor.PrivaVio.Panels

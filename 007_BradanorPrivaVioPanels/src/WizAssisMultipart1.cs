@@ -29,7 +29,7 @@ namespace Bradanor.PrivaVio.Panels {
 			this.SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint, true);
 			this.UpdateStyles();
 
-			CurrentPart = EpiTypes.No;
+			CurrentPart = EpiTypes.PitUndefined;
 		}
 
 		protected override void Dispose( bool disposing ) {
@@ -181,28 +181,28 @@ namespace Bradanor.PrivaVio.Panels {
 				// in the switch fall back to colorssimple.
 				XmlNodes nodes = XmlNodes.colorssimple;
 				switch (CurrentPart) {
-				case EpiTypes.Mustache:
+				case EpiTypes.PitBeard:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttpmustache);
 					nodes = XmlNodes.sizessimple;
 					break;
-				case EpiTypes.Whiskers:
+				case EpiTypes.Moustache:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttpbeard);
 					nodes = XmlNodes.typessimple;
 					break;
-				case EpiTypes.Hair:
+				case EpiTypes.PitHair:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttp);
 					break;
-				case EpiTypes.Headgear:
+				case EpiTypes.PitHat:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttptop);
 					break;
-				case EpiTypes.Wig:
+				case EpiTypes.wig:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttpwig);
 					nodes = XmlNodes.lengthssimple;
 					break;
-				case EpiTypes.Eyebrows:
+				case EpiTypes.PitEyebrow:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttpeyebrow);
 					break;
-				case EpiTypes.Wardrobe:
+				case EpiTypes.PitGlasses:
 					footerLabel.Text = localizer.GetString(XmlNodes.selecttpcorset);
 					break;
 				}
@@ -224,10 +224,10 @@ namespace Bradanor.PrivaVio.Panels {
 		public int OnWizardNext(IWizardSheet wizSheet) {
          // Only Wardrobe and Mustache override the next page. Other parts use the sheet's default.
          switch (CurrentPart) {
-            case EpiTypes.Wardrobe:
+            case EpiTypes.PitGlasses:
                 wizSheet.NextActivePage = 19;
                 break;
-            case EpiTypes.Mustache:
+            case EpiTypes.PitBeard:
                 wizSheet.NextActivePage = 17;
                 break;
          }
@@ -235,7 +235,7 @@ namespace Bradanor.PrivaVio.Panels {
 		}
 
 		public int OnWizardBack(IWizardSheet wizSheet) {
-			if (CurrentPart == EpiTypes.Wardrobe) {
+			if (CurrentPart == EpiTypes.PitGlasses) {
 				// Page 3 is read as the gender page. On the back step from Wardrobe, male users
 				// are sent to page 5. Otherwise the sheet's default navigation applies.
 				WizAssisSex page = wizSheet.Pages[3] as WizAssisSex;
@@ -343,15 +343,15 @@ namespace Bradanor.PrivaVio.Panels {
 				// leave the query filtered by part only.
 				if (combo.SelectedIndex > 0) {
 					switch (CurrentPart) {
-					case EpiTypes.Mustache:
-					case EpiTypes.Whiskers:
+					case EpiTypes.PitBeard:
+					case EpiTypes.Moustache:
 						filter += " AND size_id=";
 						break;
-					case EpiTypes.Hair:
-					case EpiTypes.Headgear:
-					case EpiTypes.Wardrobe:
-					case EpiTypes.Wig:
-					case EpiTypes.Eyebrows:
+					case EpiTypes.PitHair:
+					case EpiTypes.PitHat:
+					case EpiTypes.PitGlasses:
+					case EpiTypes.wig:
+					case EpiTypes.PitEyebrow:
 						filter += " AND type_id=";
 						break;
 					}
@@ -361,7 +361,7 @@ namespace Bradanor.PrivaVio.Panels {
 			}
 		}
 
-		[DefaultValue(EpiTypes.No)]
+		[DefaultValue(EpiTypes.PitUndefined)]
 		public EpiTypes CurrentPart {
 			get {
 				return m_eCurPart;

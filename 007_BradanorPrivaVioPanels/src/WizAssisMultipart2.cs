@@ -261,12 +261,12 @@ namespace Bradanor.PrivaVio.Panels
             // chosen from it.
             switch (CurrentPart)
             {
-                case EpiTypes.Beard:
+                case EpiTypes.PitBeard:
                     footerLabel.Text = localizer.GetString(XmlNodes.UI_WizMultipart_BeardFooter);
                     iniNodeType = XmlNodes.WizMultipartTypes_Beard;
                     iniNodeSize = XmlNodes.WizMultipartSizes_Beard;
                     break;
-                case EpiTypes.Hair:
+                case EpiTypes.PitHair:
                     footerLabel.Text = localizer.GetString(XmlNodes.UI_WIZof33_Assistent_Multipart_Footer);
                     iniNodeType = XmlNodes.WizMultipartTypes_Hair;
                     iniNodeSize = XmlNodes.WizMultipartSizes_Hair;
@@ -276,12 +276,12 @@ namespace Bradanor.PrivaVio.Panels
                     iniNodeType = XmlNodes.WizMultipartTypes_Hair;
                     iniNodeSize = XmlNodes.WizMultipartSizes_Hair;
                     break;
-                case EpiTypes.Eyelash:
+                case EpiTypes.PitEyelash:
                     footerLabel.Text = localizer.GetString(XmlNodes.UI_WIZof33_Assistent_Multipart_Footer_Eyelash);
                     iniNodeType = XmlNodes.WizMultipartTypes_Hair;
                     iniNodeSize = XmlNodes.WizMultipartSizes_Hair;
                     break;
-                case EpiTypes.Eyebrow:
+                case EpiTypes.PitEyebrow:
                     break;
                 case EpiTypes.PubicHair:
                     footerLabel.Text = localizer.GetString(XmlNodes.UI_WizMultipart_PubicFooter);
@@ -373,7 +373,7 @@ namespace Bradanor.PrivaVio.Panels
 		/// <summary>
 		/// Get or set CurrentPart
 		/// </summary>
-		[DefaultValue(EpiTypes.Unknown)]
+		[DefaultValue(EpiTypes.PitUndefined)]
 		public EpiTypes CurrentPart
 		{
 			get

@@ -384,7 +384,7 @@ namespace Bradanor.PrivaVio.Panels
 					// if part directory doesn't exist, point to it.
 					if( !Directory.Exists( partLocation ) )
 					{
-						object locationFromReg = HMFilePart.DataLocationInReg;
+						object locationFromReg = HMHelper.DataLocationInReg;
 						string locationFromRegForPart = string.Empty;
 						if( locationFromReg != null )
 						{
@@ -420,7 +420,7 @@ namespace Bradanor.PrivaVio.Panels
 										{
 											// A folder the user chose is stored so later lookups
 											// can find it.
-											HMFilePart.DataLocationInReg = locationFromRegForPart;
+											HMHelper.DataLocationInReg = locationFromRegForPart;
 											partLocation = locationFromRegForPart + "\\" + "Data" + "\\" + "Parts" + "\\";
 											break;
 										}

@@ -1,0 +1,229 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Bradanor.PrivaVio.Core;
+using Bradanor.PrivaVio.Gui;
+using Bradanor.PrivaVio.IO;
+using Bradanor.PrivaVio.Panels;
+using PrivaVio.Tests.Gui;
+using Xunit;
+using Page = Bradanor.PrivaVio.Core.Panels;
+
+namespace PrivaVio.Tests.Panels
+{
+	public class GroupsPanelTests
+	{
+		/// <summary>
+		/// The groups page as PrivaVioWnd.IniPanels makes it (its one-argument constructor, page
+		/// 6, localized, hidden), the sample photo on the work area and the data folder where the
+		/// user once pointed the program (HMHelper.DataLocationInReg); then the page shown as the
+		/// toolbar's Groups button shows it, which opens the hair tab on the female hairs.
+		/// </summary>
+		private static GroupsPanel Open(PageHost host)
+		{
+			HMHelper.DataLocationInReg = host.Dir;
+			GroupsPanel panel = new GroupsPanel(host.WorkArea);
+			host.Animation.Controls.Remove(host.Page(Page.Groups));
+			host.Animation.Controls.Add(panel);
+			host.Animation.Controls.SetChildIndex(panel, (int)Page.Groups);
+			host.Pages[(int)Page.Groups] = panel;
+			panel.Dock = DockStyle.Fill;
+			panel.Visible = false;
+			panel.Localize(Localizer.Instance);
+			host.WorkArea.AddLayer(Path.Combine(host.Dir, "Data/ImageIn/SampleFace.jpg"), false);
+			host.Go(Page.Groups);
+			return panel;
+		}
+
+		private static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
+		private static void Tab(GroupsPanel panel, string page)
+		{
+			Find<CustomTabPage>(panel, page).PageButton.InvokeClick();
+		}
+
+		private static string Thumbs(ThumbView view)
+		{
+			string names = "";
+			for (int i = 0; i < view.ThumbsCount; i++)
+				names += view.GetItemHint(i) + ";";
+			return names;
+		}
+
+		/// <summary>
+		/// The user clicks the thumbnail at index.
+		/// </summary>
+		private static void ClickThumb(ThumbView view, int index)
+		{
+			UserInput.Click(view.Controls[0].Controls[index], new Point(20, 20), false);
+		}
+
+		private static int Changed(Bitmap before, Bitmap after)
+		{
+			int changed = 0;
+			for (int y = 0; y < before.Height; y += 2)
+				for (int x = 0; x < before.Width; x += 2)
+					if (before.GetPixel(x, y) != after.GetPixel(x, y))
+						changed++;
+			return changed;
+		}
+
+		/// <summary>
+		/// The user picks an entry of a list, which commits the choice.
+		/// </summary>
+		private static void Choose(ComboBox combo, object item)
+		{
+			combo.SelectedIndex = combo.Items.IndexOf(item);
+			typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
+		}
+
+		/// <summary>
+		/// Where the centre of a contour of the part itself lands on the work area.
+		/// </summary>
+		private static PointF Lands(Layer part, string contour)
+		{
+			RectangleF c = DrawHelper.GetPointsBound((PointF[])part.PartInfo.Contours[contour], 0.35f);
+			RectangleF r = part.DisplayRectangle;
+			return new PointF(r.Left + (c.Left + c.Width / 2) * r.Width / part.BaseImage.Width, r.Top + (c.Top + c.Height / 2) * r.Height / part.BaseImage.Height);
+		}
+
+		private static PointF Centre(WorkArea wa, string contour)
+		{
+			RectangleF c = DrawHelper.GetPointsBound((PointF[])wa.WorkAreaInfo.Contours[contour], 0.35f);
+			return new PointF(c.Left + c.Width / 2, c.Top + c.Height / 2);
+		}
+
+		/// <summary>
+		/// A code that the activation dialog stored does not count without the licence library:
+		/// the page lists the demo rows only.
+		/// </summary>
+		[Fact]
+		public void CatalogueListsTheTrialRowsOfHairBeardsAndAccessories()
+		{
+			using (PageHost host = new PageHost())
+			{
+				Application.UserAppDataRegistry.SetValue("ActCode", "12345");
+				GroupsPanel panel = Open(host);
+				Application.UserAppDataRegistry.DeleteValue("ActCode");
+				Assert.Equal("Hair: LongWavy;", Thumbs(panel.thumbView));
+				Find<SkinButton>(panel, "maleHairBtn").InvokeClick();
+				Assert.Equal("Hair: ShortCrop;Beard: FullBeard;", Thumbs(panel.thumbView));
+
+				Tab(panel, "accessoriesPage");
+				Assert.Equal("Glasses: RoundGlasses;", Thumbs(panel.accessView));
+				Find<SkinButton>(panel, "hatsBtn").InvokeClick();
+				Assert.Equal("Hat: Cap;", Thumbs(panel.accessView));
+			}
+		}
+
+		/// <summary>
+		/// A part is fitted by its own contours: its eye line and the centre of its lips land on
+		/// the photo's.
+		/// </summary>
+		[Fact]
+		public void ThumbnailClickPutsThePartOnTheFace()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Tab(panel, "accessoriesPage");
+				ClickThumb(panel.accessView, 0);
+
+				Layer glasses = host.WorkArea.ActiveLayer;
+				Assert.Equal(2, host.WorkArea.Layers.Count);
+				Assert.Equal("RoundGlasses.hmp", glasses.LayerInfo.FileName);
+				Assert.Equal((int)EpiTypes.PitGlasses, glasses.PartInfo.type);
+				float eyes = (Centre(host.WorkArea, "LeftEye").Y + Centre(host.WorkArea, "RightEye").Y) / 2;
+				Assert.Equal(eyes, (Lands(glasses, "LeftEye").Y + Lands(glasses, "RightEye").Y) / 2, 0);
+				Assert.Equal(Centre(host.WorkArea, "Lips").X, Lands(glasses, "Lips").X, 0);
+			}
+		}
+
+		/// <summary>
+		/// The user picks the hair colour palette, then a colour: the hair layer takes it and
+		/// its pixels change; Clear hair color takes it off again.
+		/// </summary>
+		[Fact]
+		public void PaletteColourColoursTheHairLayer()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				ClickThumb(panel.thumbView, 0);
+				Layer hair = host.WorkArea.ActiveLayer;
+				Bitmap before = new Bitmap(hair.PaintImage);
+
+				SkinCombo palettes = Find<SkinCombo>(panel, "hairPaletteCombo");
+				palettes.SelectedIndex = palettes.Items.IndexOf("Hair colours");
+				SkinCombo colours = Find<SkinCombo>(panel, "hairColorCombo");
+				Assert.Equal(new object[] { "Copper", "Ash blond", "Plum" }, new object[] { colours.Items[0], colours.Items[1], colours.Items[2] });
+				Choose(colours, "Ash blond");
+				Assert.Equal(Color.FromArgb(200, 180, 140), hair.ColorizedColor);
+				Assert.True(Changed(before, (Bitmap)hair.PaintImage) > 0);
+
+				Find<SkinButton>(panel, "removeHairColorBtn").InvokeClick();
+				Assert.Equal(Color.Empty, hair.ColorizedColor);
+			}
+		}
+
+		/// <summary>
+		/// Apply filter opens the filter dialog: a face form narrows the female hairs; the name
+		/// search finds a male hair group's part by its name.
+		/// </summary>
+		[Fact]
+		public void FilterAndNameSearchNarrowTheThumbnails()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Find<SkinButton>(panel, "applyFilterHairBtn").InvokeClick();
+				PartFilterDlg dlg = (PartFilterDlg)host.OwnedForms[host.OwnedForms.Length - 1];
+				SkinCombo faceForm = null;
+				foreach (Control c in Find<Control>(dlg, "comboContainer").Controls)
+					if (1.Equals(c.Tag))
+						faceForm = (SkinCombo)c;
+				Choose(faceForm, "Round");
+				Assert.Equal("", Thumbs(panel.thumbView));
+				Choose(faceForm, "Oval");
+				Assert.Equal("LongWavy;", Thumbs(panel.thumbView));
+				dlg.Close();
+
+				Find<SkinButton>(panel, "maleHairBtn").InvokeClick();
+				Find<SkinButton>(panel, "applyFilterHairBtn").InvokeClick();
+				dlg = (PartFilterDlg)host.OwnedForms[host.OwnedForms.Length - 1];
+				Find<CheckBox>(dlg, "skinCheckbox1").Checked = true;
+				Find<Control>(dlg, "value_name").Text = "Beard";
+				DateTime end = DateTime.Now.AddSeconds(5);
+				while (Thumbs(panel.thumbView) != "Beard: FullBeard;" && DateTime.Now < end)
+					Application.DoEvents();
+				Assert.Equal("Beard: FullBeard;", Thumbs(panel.thumbView));
+			}
+		}
+
+		/// <summary>
+		/// The hairstyles tab lists the styles of a category; a click puts the ready-made style
+		/// (its parts and their colour shifts) on the photo.
+		/// </summary>
+		[Fact]
+		public void ReadyMadeStyleIsPutOnThePhoto()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Tab(panel, "hairStylePage");
+				Assert.EndsWith(": LongWaves;", Thumbs(panel.stylesView));
+				Assert.Equal(1, panel.stylesView.ThumbsCount);
+				ClickThumb(panel.stylesView, 0);
+
+				Layer hair = host.WorkArea.Layers[host.WorkArea.Layers.Count - 1];
+				Assert.Equal("LongWavy.hmp", hair.LayerInfo.FileName);
+				Assert.Equal(20, hair.LayerInfo.ShiftRed);
+			}
+		}
+	}
+}
