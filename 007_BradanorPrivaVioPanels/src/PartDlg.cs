@@ -847,7 +847,7 @@ namespace Bradanor.PrivaVio.Panels
             // region while the form is being laid out.
             if (Width != 0 && Height != 0)
             {
-                this.Region = NativeMethods.CreateRoundRectRgn(ClientRectangle, 7, 7);
+                this.Region = Core.NativeMethods.CreateRoundRectRgn(ClientRectangle, 7, 7);
             }
         }
 

@@ -69,9 +69,9 @@ namespace Bradanor.PrivaVio.Panels
 
 					//update scalp
 					if (layer.Makeups != null)
-						if (layer.Makeups.ContainsForEdit(Makeup.ElementType.Scalp))
+						if (layer.Makeups.ContainsForEdit(Makeup.ElementType.Colorizer))
 						{
-							Makeup scalp = layer.Makeups[Makeup.ElementType.Scalp] as Makeup;
+							Makeup scalp = layer.Makeups[Makeup.ElementType.Colorizer] as Makeup;
 							// While the scalp makeup is editable, the base image is rebuilt from
 							// the paint image at the old base size, and then the scalp is locked.
 							layer.BaseImage = DrawHelper.GetThumb(layer.PaintImage, layer.BaseImage.Size);
@@ -130,7 +130,7 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				workArea.RemoveItems( typeof(Outline) );
 			}
-			wizSheet.NextActivePage = Convert.ToInt32( Bradanor.PrivaVio.Core.Panels.CropWizard );
+			wizSheet.NextActivePage = Convert.ToInt32( Bradanor.PrivaVio.Core.Panels.Marker );
 			Crop cr = new Crop ();
 			// Cropping comes first, so the stretch and the aspect ratio below use the cropped
 			// size.
@@ -180,7 +180,7 @@ namespace Bradanor.PrivaVio.Panels
 			}
 			else //otherwise go the first panel; caller is Cropping
 			{
-				wizSheet.NextActivePage = Convert.ToInt32( Bradanor.PrivaVio.Core.Panels.LayerPanel );
+				wizSheet.NextActivePage = Convert.ToInt32( Bradanor.PrivaVio.Core.Panels.Project );
 			}
 			return 0;
 		}
@@ -252,7 +252,7 @@ namespace Bradanor.PrivaVio.Panels
 			this.blue.BeginInit();
 			this.infoLabel.BeginInit();
 			this.headerLabel.BeginInit();
-			this.pictureBox.BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.pictureBox)).BeginInit();
 			this.SuspendLayout();
 			// 
 			// brightScroll
@@ -476,7 +476,7 @@ namespace Bradanor.PrivaVio.Panels
 			this.blue.EndInit();
 			this.infoLabel.EndInit();
 			this.headerLabel.EndInit();
-			this.pictureBox.EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.pictureBox)).EndInit();
 			this.ResumeLayout( false );
 			this.PerformLayout();
 

@@ -537,7 +537,7 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				if(FindForm() is IActionNotify)
 				{
-					((IActionNotify)FindForm()).SwitchView((int)Core.Panels.OuterContourCrop);
+					((IActionNotify)FindForm()).SwitchView((int)Core.Panels.Marker);
 				}
 				if(!workArea.LoadProject(openDlg.FileName))
 				{
@@ -626,7 +626,7 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				if(FindForm() is IActionNotify)
 				{
-					((IActionNotify)FindForm()).SwitchView((int)Core.Panels.OuterContourCrop);
+					((IActionNotify)FindForm()).SwitchView((int)Core.Panels.Marker);
 				}
 				SaveProc();
 			}
@@ -710,7 +710,7 @@ namespace Bradanor.PrivaVio.Panels
 				if(saveDlg.ShowDialog() == DialogResult.OK)
 				{
 					workArea.ProjectFileName = saveDlg.FileName;
-					m_bSaveWithSnapshots = ((PreviewPane)saveDlg.RightControl).SaveWithSnapshots;
+					m_bSaveWithSnapshots = saveDlg.RightControl is PreviewPane ? ((PreviewPane)saveDlg.RightControl).SaveWithSnapshots : OptionsPanel.Instance.SaveWithSnapshotFlag;
 
 					Form f = FindForm();
 					ProgressDlg pd = null;
@@ -839,7 +839,7 @@ namespace Bradanor.PrivaVio.Panels
 						workArea.IsLoading = true;
 						if(FindForm() is IActionNotify)
 						{
-							((IActionNotify)FindForm()).SwitchView((int)Core.Panels.OuterContourCrop);
+							((IActionNotify)FindForm()).SwitchView((int)Core.Panels.Marker);
 						}
 						// The old objects and base layer are removed before the new photo becomes
 						// the base layer.
@@ -1068,7 +1068,7 @@ namespace Bradanor.PrivaVio.Panels
 							saveBtn.Enabled = true;
 							workArea.IsLoading = true;
 							workArea.CenterItems();
-							((IActionNotify)FindForm()).SwitchView((int)Core.Panels.OuterContourCrop);
+							((IActionNotify)FindForm()).SwitchView((int)Core.Panels.Marker);
 						}
 
 						catch(Exception)
@@ -1206,20 +1206,20 @@ namespace Bradanor.PrivaVio.Panels
 				if(!workarea.IsCroping)
 				{
 					workarea.SelectedCropBox(true);
-					wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.OuterContourCrop);
+					wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Marker);
 				}
 				else
 				{
-					wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.InnerContourCrop);
+					wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Marker);
 				}
 			}
 			else if (!workarea.HasUserProfile)
 			{
-				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Profile);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.UPUSerName);
 			}
 			else
 			{
-				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Ruler);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Groups);
 			}
 			
 			return 0;
@@ -1241,8 +1241,8 @@ namespace Bradanor.PrivaVio.Panels
 			workarea.LockItems = false;
 			if(wizSheet is IActionNotify)
 			{
-				((IActionNotify)wizSheet).DoToolbarClick(Core.Panels.Input);
-				((IActionNotify)wizSheet).SwitchView((int)Core.Panels.Input);
+				((IActionNotify)wizSheet).DoToolbarClick((int)Core.Panels.Project);
+				((IActionNotify)wizSheet).SwitchView((int)Core.Panels.Project);
 			}
 		}
 

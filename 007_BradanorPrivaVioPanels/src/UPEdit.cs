@@ -132,12 +132,12 @@ namespace Bradanor.PrivaVio.Panels
 			// profile is considered, and only with both done does Back reach personal
 			// characteristics.
 			if (workArea.ContoursAligned == false)
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPContourAlignment);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Marker);
 			else
 			if (workArea.HasUserProfile == false)
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPRotationType);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.UPUSerName);
 			else
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPPersonalChars);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.UPUSerName);
 
 			// Only NextActivePage decides the target; the return value is always 0.
 			return 0;
@@ -181,11 +181,11 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				IWizardSheet wizSheet = form as IWizardSheet;
 
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPContourAlignment);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.Marker);
 				// Registers this page as the return point for the contour page, so the user can
 				// come back here after editing. Nothing happens if the hosting form is not a
 				// wizard sheet.
-				wizSheet.SetReturnEntry(Panels.UPFinalEdit, Panels.UPContourAlignment);
+				wizSheet.SetReturnEntry(Core.Panels.UPEdit, Core.Panels.Marker);
 			}
 		}
 		#endregion
@@ -198,8 +198,8 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				IWizardSheet wizSheet = form as IWizardSheet;
 
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPFacePreferences);
-				wizSheet.SetReturnEntry(Panels.UPFinalEdit, Panels.UPFacePreferences);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.UPFaceType);
+				wizSheet.SetReturnEntry(Core.Panels.UPEdit, Core.Panels.UPFaceType);
 			}
 		}
 		#endregion
@@ -212,8 +212,8 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				IWizardSheet wizSheet = form as IWizardSheet;
 
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPColorPreferences);
-				wizSheet.SetReturnEntry(Panels.UPFinalEdit, Panels.UPColorPreferences);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.UPColorType);
+				wizSheet.SetReturnEntry(Core.Panels.UPEdit, Core.Panels.UPColorType);
 			}
 		}
 		#endregion
@@ -226,8 +226,8 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				IWizardSheet wizSheet = form as IWizardSheet;
 
-				wizSheet.NextActivePage = Convert.ToInt32(Panels.UPFinalize);
-				wizSheet.SetReturnEntry(Panels.UPFinalEdit, Panels.UPFinalize);
+				wizSheet.NextActivePage = Convert.ToInt32(Core.Panels.PrnStart);
+				wizSheet.SetReturnEntry(Core.Panels.UPEdit, Core.Panels.PrnStart);
 			}
 		}
 		#endregion

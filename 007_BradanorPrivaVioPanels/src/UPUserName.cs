@@ -311,7 +311,7 @@ namespace Bradanor.PrivaVio.Panels
 
             // Only a male choice sets the next page; for female the sheet's own next page is kept.
             if (maleBtn.Checked)
-                wizSheet.NextActivePage = (int)Core.Panels.MaleFemale;
+                wizSheet.NextActivePage = (int)Core.Panels.UPFaceType;
 
             return 0;
         }
@@ -326,7 +326,7 @@ namespace Bradanor.PrivaVio.Panels
         /// </param>
         public int OnWizardBack(IWizardSheet wizSheet)
         {
-            wizSheet.NextActivePage = (int)Core.Panels.Welcome;
+            wizSheet.NextActivePage = (int)Core.Panels.Marker;
             return 0;
         }
 
