@@ -83,7 +83,7 @@ namespace Bradanor.PrivaVio.Panels
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.printWizard.Location = new System.Drawing.Point(0, 8);
 			this.printWizard.Name = "printWizard";
-			this.printWizard.NextActivePage = Bradanor.PrivaVio.Print.PrintWizard.WizardPage.Start;
+			this.printWizard.NextActivePage = (int)Bradanor.PrivaVio.Print.PrintWizardPages.Start;
 			this.printWizard.Size = new System.Drawing.Size(216, 496);
 			this.printWizard.TabIndex = 1;
 			
@@ -144,7 +144,7 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				// Hiding the panel sends the wizard back to its first page, so the next time the
 				// panel is shown it starts at Start instead of where the user left off.
-				this.printWizard.NextActivePage = PrintWizard.WizardPage.Start;
+				this.printWizard.NextActivePage = (int)PrintWizardPages.Start;
 			}
 			// This runs on both hide and show, so a change to the animation option made while the
 			// panel was closed applies the next time it opens.

@@ -63,10 +63,40 @@ namespace Bradanor.PrivaVio.Print
 
 		public event CloseWizardHandler  CloseWizard;
 
+		/// <summary>
+		/// The Previous and Next buttons, which OnNextActivePageChanged also sets.
+		/// </summary>
+		public bool AllowBack
+		{
+			get{ return prevBtn.Enabled; }
+			set{ prevBtn.Enabled = value; }
+		}
+
+		public bool AllowNext
+		{
+			get{ return nextBtn.Enabled; }
+			set{ nextBtn.Enabled = value; }
+		}
+
+		/// <summary>
+		/// The page to go back to, keyed by the page returned from; a second entry for the same
+		/// page replaces the first.
+		/// </summary>
+		public void SetReturnEntry(Bradanor.PrivaVio.Core.Panels returnTo, Bradanor.PrivaVio.Core.Panels returnFrom)
+		{
+			m_returnEntries[returnFrom] = returnTo;
+		}
+
+		public Hashtable EntryPoints
+		{
+			get{ return m_returnEntries; }
+		}
+
 		#endregion		
 		#region Private data members
 		private int m_nNextActivePage;
 		private ArrayList m_pagesCollection;
+		private Hashtable m_returnEntries = new Hashtable();
 		private ToolTip toolTip;
 		private bool m_bAnimation;
 
@@ -210,7 +240,6 @@ namespace Bradanor.PrivaVio.Print
 			this.wizPrintOptionsPage.Name = "wizPrintOptionsPage";
 			this.wizPrintOptionsPage.Size = new System.Drawing.Size(232, 538);
 			this.wizPrintOptionsPage.TabIndex = 11;
-			this.wizPrintOptionsPage.WorkArea = null;
 			// 
 			// wizPrintTemplatePage
 			// 
@@ -218,8 +247,6 @@ namespace Bradanor.PrivaVio.Print
 			this.wizPrintTemplatePage.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.wizPrintTemplatePage.Location = new System.Drawing.Point(0, 0);
 			this.wizPrintTemplatePage.Name = "wizPrintTemplatePage";
-			this.wizPrintTemplatePage.PrintDocument = null;
-			this.wizPrintTemplatePage.SelectedSize = new System.Drawing.Size(0, 0);
 			this.wizPrintTemplatePage.Size = new System.Drawing.Size(232, 538);
 			this.wizPrintTemplatePage.TabIndex = 13;
 			// 
@@ -414,7 +441,7 @@ namespace Bradanor.PrivaVio.Print
 		{
 			set
 			{
-				wizPrintOptionsPage.WorkArea=value;
+				// This version's options page takes WorkArea.Instance when it loads.
 			}
 		}
 		#endregion		
@@ -432,24 +459,24 @@ namespace Bradanor.PrivaVio.Print
 				wizPrintOptionsPage.Localize(localizer);
 				wizPrintTemplatePage.Localize(localizer);
 				
-				prevBtn.NormalSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.value1);
-				prevBtn.ActiveSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.value2);
-				prevBtn.PressedSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.value3);
+				prevBtn.NormalSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.NormalBitmap);
+				prevBtn.ActiveSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.ActiveBitmap);
+				prevBtn.PressedSkin = localizer.GetImage(XmlNodes.prevBtn, XmlAttributes.PressedBitmap);
 				prevBtn.Text = localizer.GetString(XmlNodes.prevBtn);
 
-				nextBtn.NormalSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.value1);
-				nextBtn.ActiveSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.value2);
-				nextBtn.PressedSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.value3);
+				nextBtn.NormalSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.NormalBitmap);
+				nextBtn.ActiveSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.ActiveBitmap);
+				nextBtn.PressedSkin = localizer.GetImage(XmlNodes.nextBtn, XmlAttributes.PressedBitmap);
 				nextBtn.Text = localizer.GetString(XmlNodes.nextBtn);
 
-				finishBtn.NormalSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.value1);
-				finishBtn.ActiveSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.value2);
-				finishBtn.PressedSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.value3);
+				finishBtn.NormalSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.NormalBitmap);
+				finishBtn.ActiveSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.ActiveBitmap);
+				finishBtn.PressedSkin = localizer.GetImage(XmlNodes.finishBtn, XmlAttributes.PressedBitmap);
 				finishBtn.Text = localizer.GetString(XmlNodes.finishBtn);
 
-				cancelBtn.NormalSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.value1);
-				cancelBtn.ActiveSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.value2);
-				cancelBtn.PressedSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.value3);
+				cancelBtn.NormalSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.NormalBitmap);
+				cancelBtn.ActiveSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.ActiveBitmap);
+				cancelBtn.PressedSkin = localizer.GetImage(XmlNodes.cancelBtn, XmlAttributes.PressedBitmap);
 				cancelBtn.Text = localizer.GetString(XmlNodes.cancelBtn);
 
 				toolTip.SetToolTip(prevBtn, localizer.GetHint(XmlNodes.prevBtn));

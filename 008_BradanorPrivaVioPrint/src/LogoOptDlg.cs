@@ -658,32 +658,32 @@ namespace Bradanor.PrivaVio.Print {
 			this.gradientPanel.StartColor = gradientPanel1.StartColor = localizer.GetColor( XmlNodes.MenuAndToolItemColors, XmlAttributes.RibbonTopColor );
 
 			okBtn.NormalSkin = localizer.GetImage( XmlNodes.Ok );
-			okBtn.ActiveSkin = localizer.GetImage( XmlNodes.Ok, XmlAttributes.ActiveImagePath );
-			okBtn.PressedSkin = localizer.GetImage( XmlNodes.Ok, XmlAttributes.PressedImagePath );
+			okBtn.ActiveSkin = localizer.GetImage( XmlNodes.Ok, XmlAttributes.ActiveBitmap );
+			okBtn.PressedSkin = localizer.GetImage( XmlNodes.Ok, XmlAttributes.PressedBitmap );
 			okBtn.Text = localizer.GetString( XmlNodes.Ok );
 			toolTip.SetToolTip( okBtn, localizer.GetHint( XmlNodes.Ok ) );
 
 			browseBtn.NormalSkin = localizer.GetImage( XmlNodes.Browse );
-			browseBtn.ActiveSkin = localizer.GetImage( XmlNodes.Browse, XmlAttributes.ActiveImagePath );
-			browseBtn.PressedSkin = localizer.GetImage( XmlNodes.Browse, XmlAttributes.PressedImagePath );
+			browseBtn.ActiveSkin = localizer.GetImage( XmlNodes.Browse, XmlAttributes.ActiveBitmap );
+			browseBtn.PressedSkin = localizer.GetImage( XmlNodes.Browse, XmlAttributes.PressedBitmap );
 			toolTip.SetToolTip( browseBtn, localizer.GetHint( XmlNodes.Browse ) );
 
 			cancelBtn.NormalSkin = localizer.GetImage( XmlNodes.Cancel );
-			cancelBtn.ActiveSkin = localizer.GetImage( XmlNodes.Cancel, XmlAttributes.ActiveImagePath );
-			cancelBtn.PressedSkin = localizer.GetImage( XmlNodes.Cancel, XmlAttributes.PressedImagePath );
+			cancelBtn.ActiveSkin = localizer.GetImage( XmlNodes.Cancel, XmlAttributes.ActiveBitmap );
+			cancelBtn.PressedSkin = localizer.GetImage( XmlNodes.Cancel, XmlAttributes.PressedBitmap );
 			cancelBtn.Text = localizer.GetString( XmlNodes.Cancel );
 			toolTip.SetToolTip( cancelBtn, localizer.GetHint( XmlNodes.Cancel ) );
 
 
 			colorBtn.NormalSkin = localizer.GetImage( XmlNodes.TextColor );
-			colorBtn.ActiveSkin = localizer.GetImage( XmlNodes.TextColor, XmlAttributes.ActiveImagePath );
-			colorBtn.PressedSkin = localizer.GetImage( XmlNodes.TextColor, XmlAttributes.PressedImagePath );
+			colorBtn.ActiveSkin = localizer.GetImage( XmlNodes.TextColor, XmlAttributes.ActiveBitmap );
+			colorBtn.PressedSkin = localizer.GetImage( XmlNodes.TextColor, XmlAttributes.PressedBitmap );
 			colorBtn.Text = localizer.GetString( XmlNodes.TextColor );
 			toolTip.SetToolTip( colorBtn, localizer.GetHint( XmlNodes.TextColor ) );
 
 			closeBtn.NormalSkin = localizer.GetImage( XmlNodes.Close );
-			closeBtn.ActiveSkin = localizer.GetImage( XmlNodes.Close, XmlAttributes.ActiveImagePath );
-			closeBtn.PressedSkin = localizer.GetImage( XmlNodes.Close, XmlAttributes.PressedImagePath );
+			closeBtn.ActiveSkin = localizer.GetImage( XmlNodes.Close, XmlAttributes.ActiveBitmap );
+			closeBtn.PressedSkin = localizer.GetImage( XmlNodes.Close, XmlAttributes.PressedBitmap );
 			toolTip.SetToolTip( closeBtn, localizer.GetHint( XmlNodes.Close ) );
 
 			leftBtn.Text = localizer.GetString( XmlNodes.AlignLeft );
@@ -1280,6 +1280,29 @@ namespace Bradanor.PrivaVio.Print {
 				attr.Value = logoTextBox.Text;
 			}
 			Preferencer.Instance.Save();
+		}
+
+		/// <summary>
+		/// The four buttons share these handlers: the button's tool tip text goes to the form
+		/// that owns the dialog when it implements IHintNotify and the text is not blank; a press
+		/// or leaving the button hides it.
+		/// </summary>
+		private void okBtn_MouseEnter( object sender, System.EventArgs e ) {
+			if(this.Owner is IHintNotify) {
+				string hint = toolTip.GetToolTip( sender as Control );
+				if(hint.Trim().Length > 0)
+					(this.Owner as IHintNotify).ShowHint( hint );
+			}
+		}
+
+		private void okBtn_MouseDown( object sender, System.Windows.Forms.MouseEventArgs e ) {
+			if(this.Owner is IHintNotify)
+				(this.Owner as IHintNotify).HideHint();
+		}
+
+		private void okBtn_MouseLeave( object sender, System.EventArgs e ) {
+			if(this.Owner is IHintNotify)
+				(this.Owner as IHintNotify).HideHint();
 		}
 
 		private void richTextBox_TextChanged( object sender, System.EventArgs e ) {

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Panels;
-using Bradanor.PrivaVio.Marshalling;
 
 namespace Bradanor.PrivaVio.Print
 {

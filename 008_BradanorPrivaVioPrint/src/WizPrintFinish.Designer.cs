@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Panels;
-using Bradanor.PrivaVio.Marshalling;
 
 namespace Bradanor.PrivaVio.Print
 {

@@ -9,7 +9,6 @@ using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Panels;
-using Bradanor.PrivaVio.Marshalling;
 using System.Windows.Forms;
 
 

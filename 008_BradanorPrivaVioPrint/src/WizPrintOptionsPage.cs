@@ -622,6 +622,44 @@ namespace Bradanor.PrivaVio.Print
 			}
 		}
 
+		#region Hint management
+		/// <summary>
+		/// The page's buttons, combo, edit and radio buttons share these handlers: the control's
+		/// tool tip text goes to the form when it implements IHintNotify and the text is not
+		/// blank; a press or leaving the control hides it.
+		/// </summary>
+		private void prnOptionsBtn_MouseEnter(object sender, System.EventArgs e)
+		{
+			Form parentForm = FindForm();
+			if(parentForm != null && parentForm is IHintNotify)
+			{
+				string hint = toolTip.GetToolTip(sender as Control);
+				if(hint.Trim().Length > 0)
+				{
+					(parentForm as IHintNotify).ShowHint(hint);
+				}
+			}
+		}
+
+		private void prnOptionsBtn_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			Form parentForm = FindForm();
+			if(parentForm != null && parentForm is IHintNotify)
+			{
+				(parentForm as IHintNotify).HideHint();
+			}
+		}
+
+		private void prnOptionsBtn_MouseLeave(object sender, System.EventArgs e)
+		{
+			Form parentForm = FindForm();
+			if(parentForm != null && parentForm is IHintNotify)
+			{
+				(parentForm as IHintNotify).HideHint();
+			}
+		}
+		#endregion
+
 		/// <summary>
 		/// Shared handler for the radio group: controls only make sense for the catalog or
 		/// all-images modes. In current-image mode the flattened work-area image is shown as the
@@ -939,27 +977,27 @@ namespace Bradanor.PrivaVio.Print
 				Cursor = HMCursors.DefaultCursor;
 				m_localizer = localizer;
 				this.browseBtn.NormalSkin = localizer.GetImage(XmlNodes.BO_BROWSEBTN);
-				this.browseBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_BROWSEBTN, XmlAttributes.Active);
-				this.browseBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_BROWSEBTN, XmlAttributes.Pressed);
+				this.browseBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_BROWSEBTN, XmlAttributes.ActiveBitmap);
+				this.browseBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_BROWSEBTN, XmlAttributes.PressedBitmap);
 
 				this.prnInstallBtn.NormalSkin = localizer.GetImage(XmlNodes.BO_PRNINSTALLBTN);
-				this.prnInstallBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_PRNINSTALLBTN, XmlAttributes.Active);
-				this.prnInstallBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_PRNINSTALLBTN, XmlAttributes.Pressed);
+				this.prnInstallBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_PRNINSTALLBTN, XmlAttributes.ActiveBitmap);
+				this.prnInstallBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_PRNINSTALLBTN, XmlAttributes.PressedBitmap);
 				prnInstallBtn.Text = localizer.GetString(XmlNodes.BO_PRNINSTALLBTN);
 
 				this.prnOptionsBtn.NormalSkin = localizer.GetImage(XmlNodes.BO_PRNOPTIONSBTN);
-				this.prnOptionsBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_PRNOPTIONSBTN, XmlAttributes.Active);
-				this.prnOptionsBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_PRNOPTIONSBTN, XmlAttributes.Pressed);
+				this.prnOptionsBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_PRNOPTIONSBTN, XmlAttributes.ActiveBitmap);
+				this.prnOptionsBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_PRNOPTIONSBTN, XmlAttributes.PressedBitmap);
 				prnOptionsBtn.Text = localizer.GetString(XmlNodes.BO_PRNOPTIONSBTN);
 
 				this.logoOptionsBtn.NormalSkin = localizer.GetImage(XmlNodes.BO_LOGOOPTIONSBTN);
-				this.logoOptionsBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_LOGOOPTIONSBTN, XmlAttributes.Active);
-				this.logoOptionsBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_LOGOOPTIONSBTN, XmlAttributes.Pressed);
+				this.logoOptionsBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_LOGOOPTIONSBTN, XmlAttributes.ActiveBitmap);
+				this.logoOptionsBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_LOGOOPTIONSBTN, XmlAttributes.PressedBitmap);
 				logoOptionsBtn.Text = localizer.GetString(XmlNodes.BO_LOGOOPTIONSBTN);
 
 				this.selAllBtn.NormalSkin = localizer.GetImage(XmlNodes.BO_SELECTALL);
-				this.selAllBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_SELECTALL, XmlAttributes.Active);
-				this.selAllBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_SELECTALL, XmlAttributes.Pressed);
+				this.selAllBtn.ActiveSkin = localizer.GetImage(XmlNodes.BO_SELECTALL, XmlAttributes.ActiveBitmap);
+				this.selAllBtn.PressedSkin = localizer.GetImage(XmlNodes.BO_SELECTALL, XmlAttributes.PressedBitmap);
 
 				toolTip.SetToolTip(this.browseBtn, localizer.GetHint(XmlNodes.BO_BROWSEBTN));
 				toolTip.SetToolTip(this.prnInstallBtn, localizer.GetHint(XmlNodes.BO_PRNINSTALLBTN));
@@ -997,8 +1035,8 @@ namespace Bradanor.PrivaVio.Print
 
 				customListView.Localize(localizer);
 				customListView.ThumbBackImage = localizer.GetImage(XmlNodes.BO_THUMBVIEWTHUMBITEM);
-				customListView.ThumbBackActiveImage = localizer.GetImage(XmlNodes.BO_THUMBVIEWTHUMBITEM, XmlAttributes.Active);
-				customListView.ThumbBackDownImage = localizer.GetImage(XmlNodes.BO_THUMBVIEWTHUMBITEM, XmlAttributes.Pressed);
+				customListView.ThumbBackActiveImage = localizer.GetImage(XmlNodes.BO_THUMBVIEWTHUMBITEM, XmlAttributes.ActiveBitmap);
+				customListView.ThumbBackDownImage = localizer.GetImage(XmlNodes.BO_THUMBVIEWTHUMBITEM, XmlAttributes.PressedBitmap);
 			}
 			catch(Exception){}
 		}

@@ -370,6 +370,8 @@ namespace Bradanor.PrivaVio.Print
 					WizPrintTemplatesPreview.ElemCount = WizPrintTemplatesPreview.PrintDocument.PrinterSettings.Copies;
 					WizPrintTemplatesPreview.Instance.PrintPreview.Document.DocumentName = "PrivaVio printing";
 					WizPrintTemplatesPreview.IsPreview = false;
+					// Mono's PrintPreviewControl leaves its preview controller on the document.
+					WizPrintTemplatesPreview.Instance.PrintPreview.Document.PrintController = new StandardPrintController();
 					WizPrintTemplatesPreview.Instance.PrintPreview.Document.Print();
 				}
 			}
@@ -454,32 +456,32 @@ namespace Bradanor.PrivaVio.Print
 
 				Cursor = HMCursors.DefaultCursor;
 				HMListView.SkinGroups up = new HMListView.SkinGroups();
-				up.NormalImage   = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_NORMAL);
-				up.ActiveImage   = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				up.PressedImage  = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				up.NormalImage   = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.NormalBitmap);
+				up.ActiveImage   = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				up.PressedImage  = localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 				templatesView.UpButtonSkinGroup = up;
 
-				up.NormalImage   = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_NORMAL);
-				up.ActiveImage   = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				up.PressedImage  = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				up.NormalImage   = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.NormalBitmap);
+				up.ActiveImage   = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				up.PressedImage  = localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 				templatesView.DownButtonSkinGroup = up;
 
 				printBtn.NormalSkin  = localizer.GetImage(XmlNodes.PRINT_BUTTON);
-				printBtn.ActiveSkin  = localizer.GetImage(XmlNodes.PRINT_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				printBtn.PressedSkin = localizer.GetImage(XmlNodes.PRINT_BUTTON, XmlAttributes.SKIN_PRESSED);
+				printBtn.ActiveSkin  = localizer.GetImage(XmlNodes.PRINT_BUTTON, XmlAttributes.ActiveBitmap);
+				printBtn.PressedSkin = localizer.GetImage(XmlNodes.PRINT_BUTTON, XmlAttributes.PressedBitmap);
 				printBtn.Text		 = localizer.GetString(XmlNodes.PRINT_BUTTON);
 
 				sendEmailBtn.NormalSkin  = localizer.GetImage(XmlNodes.SEND_EMAIL_BUTTON);
-				sendEmailBtn.ActiveSkin  = localizer.GetImage(XmlNodes.SEND_EMAIL_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				sendEmailBtn.PressedSkin = localizer.GetImage(XmlNodes.SEND_EMAIL_BUTTON, XmlAttributes.SKIN_PRESSED);
+				sendEmailBtn.ActiveSkin  = localizer.GetImage(XmlNodes.SEND_EMAIL_BUTTON, XmlAttributes.ActiveBitmap);
+				sendEmailBtn.PressedSkin = localizer.GetImage(XmlNodes.SEND_EMAIL_BUTTON, XmlAttributes.PressedBitmap);
 				sendEmailBtn.Text		 = localizer.GetString(XmlNodes.SEND_EMAIL_BUTTON);
 
 				// The Save PDF button is hidden unless the settings make that item visible.
 				if (HMHelper.ItemIsVisible(XmlNodes.SAVE_PDF))
 				{
 					saveAsFile.NormalSkin    = localizer.GetImage(XmlNodes.SAVE_PDF_BUTTON);
-					saveAsFile.ActiveSkin    = localizer.GetImage(XmlNodes.SAVE_PDF_BUTTON, XmlAttributes.SKIN_ACTIVE);
-					saveAsFile.PressedSkin   = localizer.GetImage(XmlNodes.SAVE_PDF_BUTTON, XmlAttributes.SKIN_PRESSED);
+					saveAsFile.ActiveSkin    = localizer.GetImage(XmlNodes.SAVE_PDF_BUTTON, XmlAttributes.ActiveBitmap);
+					saveAsFile.PressedSkin   = localizer.GetImage(XmlNodes.SAVE_PDF_BUTTON, XmlAttributes.PressedBitmap);
 					saveAsFile.Text          = localizer.GetString(XmlNodes.SAVE_PDF_BUTTON);
 				}
 				else
@@ -488,18 +490,18 @@ namespace Bradanor.PrivaVio.Print
 				}
 
 				numOfCopies.upBtn.NormalSkin	= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON);
-				numOfCopies.upBtn.ActiveSkin	= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				numOfCopies.upBtn.PressedSkin	= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				numOfCopies.upBtn.ActiveSkin	= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				numOfCopies.upBtn.PressedSkin	= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 				numOfCopies.downBtn.NormalSkin	= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON);
-				numOfCopies.downBtn.ActiveSkin	= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				numOfCopies.downBtn.PressedSkin	= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				numOfCopies.downBtn.ActiveSkin	= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				numOfCopies.downBtn.PressedSkin	= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 
 				curPage.upBtn.NormalSkin		= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON);
-				curPage.upBtn.ActiveSkin		= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				curPage.upBtn.PressedSkin		= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				curPage.upBtn.ActiveSkin		= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				curPage.upBtn.PressedSkin		= localizer.GetImage(XmlNodes.UP_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 				curPage.downBtn.NormalSkin		= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON);
-				curPage.downBtn.ActiveSkin		= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_ACTIVE);
-				curPage.downBtn.PressedSkin		= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.SKIN_PRESSED);
+				curPage.downBtn.ActiveSkin		= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.ActiveBitmap);
+				curPage.downBtn.PressedSkin		= localizer.GetImage(XmlNodes.DOWN_ARROW_BUTTON, XmlAttributes.PressedBitmap);
 
 				headerLabel.Text				= localizer.GetString(XmlNodes.PRINT_HEADER);
 				headerLabel.ForeColor			= localizer.GetTextColor(XmlNodes.EDIT_LIST);
@@ -515,7 +517,7 @@ namespace Bradanor.PrivaVio.Print
 
 				object[] names = localizer.GetSequentialAttributes(XmlNodes.PAPER_LIST, 
 					XmlAttributes.NAME);
-				Image image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.SKIN_ACTIVE);
+				Image image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.ActiveBitmap);
 
 				if(image != null)
 				{
@@ -525,13 +527,13 @@ namespace Bradanor.PrivaVio.Print
 					templatesView.HoverImageList.Add(image);
 					templatesView.ItemSize = image.Size;
 				}
-				image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.SKIN_PRESSED);
+				image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.PressedBitmap);
 				if(image != null)
 				{
 					templatesView.DownImageList.ImageSize = image.Size;
 					templatesView.DownImageList.Add(image);
 				}
-				image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.SKIN_NORMAL);
+				image = localizer.GetImage(XmlNodes.PAPER_ITEM, XmlAttributes.NormalBitmap);
 				if(image != null)
 				{
 					templatesView.NormalImageList.ImageSize = image.Size;
@@ -594,6 +596,41 @@ namespace Bradanor.PrivaVio.Print
 		public int OnWizardFinish(IWizardSheet wizSheet)
 		{
 			return 0;
+		}
+
+		public int OnWizardNext(IWizardSheet wizSheet)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The main view goes back from the preview to the work area.
+		/// </summary>
+		public int OnWizardBack(IWizardSheet wizSheet)
+		{
+			((IActionNotify)wizSheet).SwitchView(1);
+			return 0;
+		}
+
+		/// <summary>
+		/// The preview takes the options page's document (its setter hooks the page rendering) and
+		/// images, the copies of each image and the printer's copies; the end of each pass sets
+		/// the page spinner and closes the progress dialog. The main view shows the preview.
+		/// </summary>
+		public void OnPageSetActive(IWizardSheet wizSheet)
+		{
+			PrintDocument document = WizPrintOptionsPage.Instance.PrintDocument;
+			DrawImages = WizPrintOptionsPage.Instance.DrawImages;
+			WizPrintTemplatesPreview.NumOfCopies = numOfCopies.Value;
+			WizPrintTemplatesPreview.CurImage = 0;
+			WizPrintTemplatesPreview.CurCopy = 0;
+			WizPrintTemplatesPreview.ElemCount = document.PrinterSettings.Copies;
+			WizPrintTemplatesPreview.IsPreview = true;
+			document.EndPrint -= new PrintEventHandler(document_EndPrint);
+			document.EndPrint += new PrintEventHandler(document_EndPrint);
+			WizPrintTemplatesPreview.PrintDocument = document;
+			WizPrintTemplatesPreview.Instance.PrintPreview.InvalidatePreview();
+			((IActionNotify)wizSheet).SwitchView(4);
 		}
 
 		private void sendEmailBtn_Click(object sender, System.EventArgs e)

@@ -7,13 +7,15 @@ using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.IO;
 using Bradanor.PrivaVio.Panels;
+using Bradanor.PrivaVio.Print;
 
 namespace PrivaVio.Tests.Panels
 {
 	/// <summary>
 	/// The main window's part in the pages' jobs (PrivaVioWnd is not in the build yet): the work
-	/// area, the profile screen (UPInfo, view 2) and the pages in an AnimationPanel in the order
-	/// of PrivaVioWnd.IniPanels, switched and activated as its NextActivePage, Next and Back do.
+	/// area, the profile screen (UPInfo, view 2), the print preview (view 4) and the pages in an
+	/// AnimationPanel in the order of PrivaVioWnd.IniPanels, switched and activated as its
+	/// NextActivePage, Next and Back do.
 	/// Its message boxes give the answers queued in Answers (OK when none is queued).
 	/// </summary>
 	public class PageHost : Form, IWizardSheet, IActionNotify
@@ -21,6 +23,7 @@ namespace PrivaVio.Tests.Panels
 		public readonly string Dir;
 		public readonly WorkArea WorkArea;
 		public readonly UPInfo Info;
+		public readonly WizPrintTemplatesPreview Preview;
 		public readonly AnimationPanel Animation;
 		public readonly Queue Answers = new Queue();
 		public readonly ArrayList Messages = new ArrayList();
@@ -38,6 +41,9 @@ namespace PrivaVio.Tests.Panels
 			Info = new UPInfo();
 			Info.SetBounds(240, 0, 600, 600);
 			Info.Visible = false;
+			Preview = new WizPrintTemplatesPreview();
+			Preview.SetBounds(240, 0, 600, 600);
+			Preview.Visible = false;
 			Animation = new AnimationPanel();
 			Animation.SetBounds(0, 0, 232, 700);
 			Animation.PanelActivated += delegate(object sender, ControlEventArgs e)
@@ -47,14 +53,15 @@ namespace PrivaVio.Tests.Panels
 			};
 			Controls.Add(WorkArea);
 			Controls.Add(Info);
+			Controls.Add(Preview);
 			Controls.Add(Animation);
 			// DoMarker; the options page is made for its flags and put on no page.
 			WorkArea.MarkFace += delegate { NextActivePage = 1; };
 			new OptionsPanel(WorkArea);
-			// Plain controls stand at the groups page (a test puts one in) and the print pages (008).
+			// A plain control stands at the groups page (a test puts one in).
 			Control[] pages = new Control[] { new ProjectPanel(WorkArea), new MarkFacePage(), new UPUserName(),
 				new UPFaceType(), new UPColorType(), new UPEdit(), new Control(), new ToolsPanel(WorkArea),
-				new Control(), new Control(), new Control() };
+				new WizPrintStartPage(), new WizPrintOptionsPage(), new WizPrintTemplate() };
 			foreach (Control page in pages)
 			{
 				Animation.Controls.Add(page);
@@ -217,16 +224,17 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
-		/// PrivaVioWnd.SwitchView: view 2 is the profile screen, the others the work area; the
-		/// face preview window is made on the first switch.
+		/// PrivaVioWnd.SwitchView: view 2 is the profile screen, view 4 the print preview, the
+		/// others the work area; the face preview window is made on the first switch.
 		/// </summary>
 		public void SwitchView(int viewId)
 		{
 			View = viewId;
 			if (UPFaceDlg.Instance == null)
 				new UPFaceDlg().Owner = this;
-			WorkArea.Visible = viewId != 2;
+			WorkArea.Visible = viewId != 2 && viewId != 4;
 			Info.Visible = viewId == 2;
+			Preview.Visible = viewId == 4;
 		}
 
 		public void DoToolbarClick(int btn)

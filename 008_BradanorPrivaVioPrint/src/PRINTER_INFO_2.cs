@@ -1,0 +1,32 @@
+using System;
+
+namespace Bradanor.PrivaVio.Print
+{
+	/// <summary>
+	/// A printer's level-2 data as EnumPrinters gives it, in the order NativePrint reads it.
+	/// </summary>
+	public struct PRINTER_INFO_2
+	{
+		public string pServerName;
+		public string pPrinterName;
+		public string pShareName;
+		public string pPortName;
+		public string pDriverName;
+		public string pComment;
+		public string pLocation;
+		public IntPtr pDevMode;
+		public string pSepFile;
+		public string pPrintProcessor;
+		public string pDatatype;
+		public string pParameters;
+		public IntPtr pSecurityDescriptor;
+		public uint Attributes;
+		public uint Priority;
+		public uint DefaultPriority;
+		public uint StartTime;
+		public uint UntilTime;
+		public uint Status;
+		public uint cJobs;
+		public uint AveragePPM;
+	}
+}
