@@ -59,7 +59,7 @@ namespace PrivaVio
 
 			// Localize this dialog in the default language
 			object Locale_PreferenceDlg =  Preferencer.Instance.GetAttribute(XmlNodes.Generic, XmlAttributes.Name);		
-			this.localizer = new Localizer(Locale_PreferenceDlg.ToString(), (byte) XmlNodes.ActivatedDialog);
+			this.localizer = new Localizer(Locale_PreferenceDlg.ToString(), unchecked((byte) XmlNodes.ActivatedDialog));
 			this.Localize(localizer);
 
 			// update view

@@ -508,7 +508,7 @@ namespace PrivaVio
 					m_workArea.CapturedItems.Remove(layer);
 				}
 				m_workArea.CapturedItems.Clear();
-				foreach (Layer itLayer in m_workArea.Items)
+				foreach (Layer itLayer in m_workArea.Layers)
 				{
 					if (!itLayer.Equals(layer))
 					{

@@ -354,7 +354,7 @@ namespace PrivaVio
                         // Thumb image is a quarter of the item width and 12 less than its height:
                         // an item of 200x60 gives 50x48.
                         layersView.AddItem(layer.PaintImage.Clone() as Image, layer.PartInfo.ToString(m_localizer), new Size(itemSize.Width / 4, itemSize.Height - 12));
-                        if (layer.Selected || layer.Focused)
+                        if (layer.Active)
                         {
                             // Pressed row index mirrors the layer index, because rows are in
                             // reverse order.
@@ -455,7 +455,7 @@ namespace PrivaVio
             if (m_workArea != null && num >= 0 && num < m_workArea.Layers.Count)
             {
                 Layer layer = m_workArea.Layers[num];
-                layer.Selected = flag;
+                layer.Active = flag;
                 if (!flag)
                 {
                     m_workArea.CapturedLayers.Remove(layer);
@@ -464,7 +464,7 @@ namespace PrivaVio
                 // remain part of a Ctrl selection.
                 if (flag && !layer.Equals(m_workArea.ActiveLayer) && m_workArea.HasActiveLayer)
                 {
-                    m_workArea.ActiveLayer.Selected = true;
+                    m_workArea.ActiveLayer.Active = true;
                 }
                 // Deselecting a layer leaves no active layer.
                 m_workArea.ActiveLayer = flag ? layer : null;
@@ -477,10 +477,9 @@ namespace PrivaVio
                 {
                     if (!layer2.Equals(layer) && ModifierKeys != Keys.Control)
                     {
-                        layer2.Selected = false;
-                        layer2.Focused = false;
+                        layer2.Active = false;
                     }
-                    else if (layer2.Selected || layer2.Focused)
+                    else if (layer2.Active)
                     {
                         if (!m_workArea.CapturedLayers.Contains(layer2))
                         {
@@ -496,7 +495,7 @@ namespace PrivaVio
                     for (int i = 0; i < layersView.ThumbsCount; i++)
                     {
                         Layer layer3 = m_workArea.Layers[m_workArea.Layers.Count - i - 1];
-                        if (layer3.Selected || layer3.Focused)
+                        if (layer3.Active)
                         {
                             layersView.SetItemState(i, ThumbItem.ThumbState.Pressed);
                         }
@@ -519,7 +518,7 @@ namespace PrivaVio
                 ArrayList arrayList = new ArrayList();
                 for (int i = 0; i < m_workArea.Layers.Count; i++)
                 {
-                    if (m_workArea.Layers[i].Focused || m_workArea.Layers[i].Selected)
+                    if (m_workArea.Layers[i].Active)
                     {
                         arrayList.Add(m_workArea.Layers[i]);
                     }
@@ -541,7 +540,7 @@ namespace PrivaVio
                 int i;
                 for (i = 0; i < m_workArea.Layers.Count; i++)
                 {
-                    if (m_workArea.Layers[i].Focused || m_workArea.Layers[i].Selected)
+                    if (m_workArea.Layers[i].Active)
                     {
                         arrayList.Add(m_workArea.Layers[i]);
                     }
@@ -580,7 +579,7 @@ namespace PrivaVio
                 // Collected from the highest index down, so the last entry is the lowest layer.
                 for (num = m_workArea.Layers.Count - 1; num >= 0; num--)
                 {
-                    if (m_workArea.Layers[num].Focused || m_workArea.Layers[num].Selected)
+                    if (m_workArea.Layers[num].Active)
                     {
                         arrayList.Add(m_workArea.Layers[num]);
                     }
@@ -618,7 +617,7 @@ namespace PrivaVio
                 int i;
                 for (i = 0; i < m_workArea.Layers.Count; i++)
                 {
-                    if (m_workArea.Layers[i].Focused || m_workArea.Layers[i].Selected)
+                    if (m_workArea.Layers[i].Active)
                     {
                         arrayList.Add(m_workArea.Layers[i]);
                     }
@@ -654,7 +653,7 @@ namespace PrivaVio
                 int i;
                 for (i = 0; i < m_workArea.Layers.Count; i++)
                 {
-                    if (m_workArea.Layers[i].Focused || m_workArea.Layers[i].Selected)
+                    if (m_workArea.Layers[i].Active)
                     {
                         arrayList.Add(m_workArea.Layers[i]);
                     }

@@ -837,6 +837,7 @@ namespace PrivaVio
 			this.workArea.ActiveLayerChanged += new Bradanor.PrivaVio.Core.WorkArea.ActiveLayerChangedHandler(this.workArea_ActiveLayerChanged);
 			this.workArea.FaceParsingEnd += new System.EventHandler(this.workArea_FaceParsingEnd);
 			this.workArea.AddUndoEvent += new System.EventHandler(this.workArea_AddUndoEvent);
+			this.workArea.UndoRedo += new System.EventHandler(this.workArea_AddUndoEvent);
 			this.workArea.MarkFace += new System.EventHandler(this.workArea_MarkFace);
 			this.workArea.LayerRemoved += new System.EventHandler(this.workArea_LayerRemoved);
 			this.workArea.EndSerialize += new System.EventHandler(this.workArea_EndSerialize);
@@ -1218,16 +1219,16 @@ namespace PrivaVio
 			// Without aligned contours the profile starts at the user-name page. With contours but
 			// no profile it starts at the profile page. Otherwise the screen page is shown.
 			if ( !workArea.ContoursAligned )
-				NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.UserName);
+				NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.UPUSerName);
 			else if ( !workArea.HasUserProfile )
-				NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.Profile);
-			else NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.Screen);
+				NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.UPFaceType);
+			else NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.UPEdit);
 			return true;
 		}
 
 		private void DoPrint()
 		{
-			NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.Print);
+			NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.PrnStart);
 			// Back is allowed from printing only when contours are aligned.
 			AllowBack = workArea.ContoursAligned;
 		}
@@ -1369,10 +1370,10 @@ namespace PrivaVio
 					{
 						int index = node - XmlNodes.NormalProjectSkin;
 						hmToolBar.Buttons[index].ImageIndex = index;
-						hmToolBar.NormalImages.Add(localizer.GetImage(node, XmlAttributes.NormalSkin));
-						hmToolBar.ActiveImages.Add(localizer.GetImage(node, XmlAttributes.ActiveSkin));
-						hmToolBar.DownImages.Add(localizer.GetImage(node, XmlAttributes.PressedPushedHoveredSkin));
-						Image img = localizer.GetImage(node, XmlAttributes.Background);
+						hmToolBar.NormalImages.Add(localizer.GetImage(node, XmlAttributes.NormalBitmap));
+						hmToolBar.ActiveImages.Add(localizer.GetImage(node, XmlAttributes.ActiveBitmap));
+						hmToolBar.DownImages.Add(localizer.GetImage(node, XmlAttributes.PressedBitmap));
+						Image img = localizer.GetImage(node, XmlAttributes.SelectedBitmap);
 						// SelectedImages only grows for nodes that define a background image. Its
 						// indexes can therefore differ from the button indexes.
 						if ( img != null)
@@ -1400,7 +1401,7 @@ namespace PrivaVio
 					gradientPanel.StartColor = localizer.GetColor(XmlNodes.SkinLocalizationInfo, XmlAttributes.StartColor);
 					gradientPanel.EndColor = localizer.GetColor(XmlNodes.SkinLocalizationInfo, XmlAttributes.EndColor);
 
-					hmToolBar.ForeColor = localizer.GetColor(XmlNodes.ToolBar, XmlAttributes.ForeColor);
+					hmToolBar.ForeColor = localizer.GetColor(XmlNodes.ToolBar, XmlAttributes.TextColor);
 					hmToolBar.Font = localizer.GetFont(XmlNodes.ToolBar);
 					hmToolBar.StartColor = localizer.GetColor(XmlNodes.ToolBar, XmlAttributes.StartColor);
 					hmToolBar.EndColor = localizer.GetColor(XmlNodes.ToolBar, XmlAttributes.EndColor);
