@@ -111,7 +111,7 @@ namespace Bradanor.PrivaVio.Core
 		{
 			if (msg != WindowMessageFlags.WM_PRINT)
 				return Dispatch(hWnd, (int)msg, wParam, lParam);
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null || c.Width <= 0 || c.Height <= 0)
 				return IntPtr.Zero;
 			if ((lParam.ToInt32() & (int)WindowMessageFlags.PRF_CHECKVISIBLE) != 0 && !c.Visible)
@@ -129,7 +129,7 @@ namespace Bradanor.PrivaVio.Core
 
 		private static IntPtr Dispatch(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return IntPtr.Zero;
 			Message m = Message.Create(hWnd, msg, wParam, lParam);
@@ -145,7 +145,7 @@ namespace Bradanor.PrivaVio.Core
 		/// </summary>
 		public static bool ShowWindow(IntPtr hWnd, int nCmdShow)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return false;
 			bool wasVisible = c.Visible;
@@ -162,7 +162,7 @@ namespace Bradanor.PrivaVio.Core
 
 		public static bool BringWindowToTop(IntPtr hWnd)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return false;
 			c.BringToFront();
@@ -175,9 +175,25 @@ namespace Bradanor.PrivaVio.Core
 		/// Moves and sizes the control (SWP_NOMOVE and SWP_NOSIZE keep either as it is); the
 		/// insert-after handle is not used.
 		/// </summary>
+		/// <summary>
+		/// The control of a window handle; null for a window that is no control (under Mono
+		/// Control.FromHandle throws for a plain NativeWindow, such as a tooltip window).
+		/// </summary>
+		private static Control ControlOf(IntPtr hWnd)
+		{
+			try
+			{
+				return Control.FromHandle(hWnd);
+			}
+			catch (InvalidCastException)
+			{
+				return null;
+			}
+		}
+
 		public static bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int uFlags)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return false;
 			if ((uFlags & SWP_NOMOVE) == 0)
@@ -192,7 +208,7 @@ namespace Bradanor.PrivaVio.Core
 		/// </summary>
 		public static bool GetWindowRect(IntPtr hWnd, ref RECT lpRect)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return false;
 			Rectangle r = c.Parent == null ? c.Bounds : c.Parent.RectangleToScreen(c.Bounds);
@@ -205,7 +221,7 @@ namespace Bradanor.PrivaVio.Core
 		/// </summary>
 		public static bool GetClientRect(IntPtr hWnd, ref RECT lpRect)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null)
 				return false;
 			lpRect = ToRECT(c.ClientRectangle);
@@ -218,7 +234,7 @@ namespace Bradanor.PrivaVio.Core
 		/// </summary>
 		public static bool GetScrollBarInfo(IntPtr hWnd, uint idObject, ref SCROLLBARINFO psbi)
 		{
-			Control c = Control.FromHandle(hWnd);
+			Control c = ControlOf(hWnd);
 			if (c == null || idObject != unchecked((uint)OBJECT_IDENTIFIER.OBJID_VSCROLL))
 				return false;
 			Rectangle client = c.ClientRectangle;

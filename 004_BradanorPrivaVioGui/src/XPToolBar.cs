@@ -219,6 +219,7 @@ namespace Bradanor.PrivaVio.Gui
 			cp.ClassName = "tooltips_class32";
 			cp.Style = unchecked((int)0x80000003 );
 			cp.Parent = this.Handle;
+			cp.Caption = string.Empty;
 			TOOLINFO ti = new TOOLINFO();
 			if ( toolTip.Handle != IntPtr.Zero )
 			{
