@@ -837,7 +837,6 @@ namespace PrivaVio
 			this.workArea.ActiveLayerChanged += new Bradanor.PrivaVio.Core.WorkArea.ActiveLayerChangedHandler(this.workArea_ActiveLayerChanged);
 			this.workArea.FaceParsingEnd += new System.EventHandler(this.workArea_FaceParsingEnd);
 			this.workArea.AddUndoEvent += new System.EventHandler(this.workArea_AddUndoEvent);
-			this.workArea.UndoRedo += new System.EventHandler(this.workArea_AddUndoEvent);
 			this.workArea.MarkFace += new System.EventHandler(this.workArea_MarkFace);
 			this.workArea.LayerRemoved += new System.EventHandler(this.workArea_LayerRemoved);
 			this.workArea.EndSerialize += new System.EventHandler(this.workArea_EndSerialize);

@@ -966,6 +966,7 @@ namespace Bradanor.PrivaVio.Core
 					obj.Undo();
 			}
 			Raise(UndoRedo);
+			OnAddUndoEvent(EventArgs.Empty);
 			Invalidate();
 		}
 
@@ -977,6 +978,7 @@ namespace Bradanor.PrivaVio.Core
 					obj.Redo();
 			}
 			Raise(UndoRedo);
+			OnAddUndoEvent(EventArgs.Empty);
 			Invalidate();
 		}
 
