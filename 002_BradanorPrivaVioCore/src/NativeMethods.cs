@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -172,10 +173,6 @@ namespace Bradanor.PrivaVio.Core
 		}
 
 		/// <summary>
-		/// Moves and sizes the control (SWP_NOMOVE and SWP_NOSIZE keep either as it is); the
-		/// insert-after handle is not used.
-		/// </summary>
-		/// <summary>
 		/// The control of a window handle; null for a window that is no control (under Mono
 		/// Control.FromHandle throws for a plain NativeWindow, such as a tooltip window).
 		/// </summary>
@@ -191,6 +188,10 @@ namespace Bradanor.PrivaVio.Core
 			}
 		}
 
+		/// <summary>
+		/// Moves and sizes the control (SWP_NOMOVE and SWP_NOSIZE keep either as it is); the
+		/// insert-after handle is not used.
+		/// </summary>
 		public static bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, int uFlags)
 		{
 			Control c = ControlOf(hWnd);
@@ -217,6 +218,36 @@ namespace Bradanor.PrivaVio.Core
 		}
 
 		/// <summary>
+		/// A point of the control's client area in screen coordinates.
+		/// </summary>
+		public static bool ClientToScreen(IntPtr hWnd, ref POINT lpPoint)
+		{
+			Control c = ControlOf(hWnd);
+			if (c == null)
+				return false;
+			Point p = c.PointToScreen(DrawHelper.POINTToPoint(lpPoint));
+			lpPoint = new POINT(p.X, p.Y);
+			return true;
+		}
+
+		/// <summary>
+		/// The combo box's window and the window of its drop-down list, which Mono's ComboBox
+		/// keeps as a control of its own (its field listbox_ctrl) while the list is made; zero
+		/// for the list otherwise.
+		/// </summary>
+		public static bool GetComboBoxInfo(IntPtr hwndCombo, ref ComboBoxInfo pcbi)
+		{
+			ComboBox combo = ControlOf(hwndCombo) as ComboBox;
+			if (combo == null)
+				return false;
+			FieldInfo field = typeof(ComboBox).GetField("listbox_ctrl", BindingFlags.Instance | BindingFlags.NonPublic);
+			Control list = field == null ? null : field.GetValue(combo) as Control;
+			pcbi.hwndCombo = hwndCombo;
+			pcbi.hwndList = list != null && list.IsHandleCreated ? list.Handle : IntPtr.Zero;
+			return true;
+		}
+
+		/// <summary>
 		/// The control's client area, from (0, 0).
 		/// </summary>
 		public static bool GetClientRect(IntPtr hWnd, ref RECT lpRect)
@@ -229,18 +260,19 @@ namespace Bradanor.PrivaVio.Core
 		}
 
 		/// <summary>
-		/// For OBJID_VSCROLL, the vertical scroll bar strip along the right of the control's
-		/// client area, in screen coordinates.
+		/// For OBJID_VSCROLL, the control's vertical scroll bar in screen coordinates; an empty
+		/// rectangle while the control shows none. Mono's drop-down list keeps its scroll bar as
+		/// a control of its own (its field vscrollbar_ctrl).
 		/// </summary>
 		public static bool GetScrollBarInfo(IntPtr hWnd, uint idObject, ref SCROLLBARINFO psbi)
 		{
 			Control c = ControlOf(hWnd);
 			if (c == null || idObject != unchecked((uint)OBJECT_IDENTIFIER.OBJID_VSCROLL))
 				return false;
-			Rectangle client = c.ClientRectangle;
-			int width = SystemInformation.VerticalScrollBarWidth;
+			FieldInfo field = c.GetType().GetField("vscrollbar_ctrl", BindingFlags.Instance | BindingFlags.NonPublic);
+			Control bar = field == null ? null : field.GetValue(c) as Control;
 			psbi.cbSize = Marshal.SizeOf(psbi);
-			psbi.rcScrollBar = ToRECT(c.RectangleToScreen(new Rectangle(client.Right - width, client.Top, width, client.Height)));
+			psbi.rcScrollBar = bar != null && bar.Visible ? ToRECT(c.RectangleToScreen(bar.Bounds)) : new RECT();
 			return true;
 		}
 

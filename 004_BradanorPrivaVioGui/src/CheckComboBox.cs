@@ -39,11 +39,6 @@ namespace Bradanor.PrivaVio.Gui
         private const int WM_LBUTTONDBLCLK = 0x0203;
         #endregion
 
-        #region user32.dll
-        [DllImport("User32.dll", EntryPoint = "ClientToScreen")]
-        internal static extern bool ClientToScreen(IntPtr hWnd, ref POINT lpPoint);
-        #endregion
-
         public CheckComboBox()
         {
 
@@ -109,7 +104,7 @@ namespace Bradanor.PrivaVio.Gui
 
             // The message may target the dropped list rather than this control, so the point goes
             // through screen coordinates into this control's client coordinates.
-            CheckComboBox.ClientToScreen(m.HWnd, ref selectPoint);
+            NativeMethods.ClientToScreen(m.HWnd, ref selectPoint);
             return this.PointToClient(DrawHelper.POINTToPoint(selectPoint));
         }
 
@@ -122,7 +117,7 @@ namespace Bradanor.PrivaVio.Gui
 
             ComboBoxInfo comboBoxInfo = new ComboBoxInfo();
             comboBoxInfo.cbSize = Marshal.SizeOf(comboBoxInfo);
-            GetComboBoxInfo(this.Handle, ref comboBoxInfo);
+            NativeMethods.GetComboBoxInfo(this.Handle, ref comboBoxInfo);
 
             RECT listRect = new RECT();
             NativeMethods.GetWindowRect(comboBoxInfo.hwndList, ref listRect);
@@ -169,7 +164,7 @@ namespace Bradanor.PrivaVio.Gui
 
                     ComboBoxInfo comboBoxInfo = new ComboBoxInfo();
                     comboBoxInfo.cbSize = Marshal.SizeOf(comboBoxInfo);
-                    GetComboBoxInfo(this.Handle, ref comboBoxInfo);
+                    NativeMethods.GetComboBoxInfo(this.Handle, ref comboBoxInfo);
 
                     SCROLLBARINFO scrollBarInfo = new SCROLLBARINFO();
                     scrollBarInfo.cbSize = Marshal.SizeOf(scrollBarInfo);
@@ -181,7 +176,7 @@ namespace Bradanor.PrivaVio.Gui
                     {
                         //当前位置对应的slider
                         POINT selectPoint = new POINT(Convert.ToInt32(0xffff & m.LParam.ToInt32()), m.LParam.ToInt32() >> 16);
-                        CheckComboBox.ClientToScreen(comboBoxInfo.hwndList, ref selectPoint);
+                        NativeMethods.ClientToScreen(comboBoxInfo.hwndList, ref selectPoint);
                         if (scrollBarRect.Contains(DrawHelper.POINTToPoint(selectPoint)))
                         {
                             // A click on the scroll bar is passed through so the list scrolls and
@@ -486,6 +481,18 @@ namespace Bradanor.PrivaVio.Gui
                 m_startList.Clear();
             }
             base.WndProc(ref m);
+        }
+
+        protected override void OnDropDownClosed(EventArgs e)
+        {
+            // Mono sends no notification message (0x2111) when the list closes: DropUp is raised
+            // here then, while the snapshot that the message path clears is still there.
+            if (m_startList.Count > 0 && DropUp != null)
+            {
+                DropUp(this, EventArgs.Empty);
+                m_startList.Clear();
+            }
+            base.OnDropDownClosed(e);
         }
 
         protected override void Dispose(bool disposing)

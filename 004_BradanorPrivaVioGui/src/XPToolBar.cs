@@ -225,7 +225,7 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				NativeMethods.SendMessage( toolTip.Handle, NativeMethods.TTM_SETMAXTIPWIDTH, 0, 300 );
 				NativeMethods.SendMessage( toolTip.Handle, NativeMethods.TTM_TRACKACTIVATE, 0, ref ti ); 
-				toolTip.DestroyHandle();
+				DestroyToolTip();
 				toolTip.AssignHandle( IntPtr.Zero );
 			}
 			toolTip.CreateHandle( cp );
@@ -677,13 +677,22 @@ namespace Bradanor.PrivaVio.Gui
 			base.OnMouseDown( e );
 		}
 		NativeWindow toolTip;
+		/// <summary>
+		/// Destroys the tip's window. Mono's X11 driver takes every window it destroys for a
+		/// control's and throws InvalidCastException for this one, which it never shows (the tip
+		/// messages reach no window there): it is then left as it is.
+		/// </summary>
+		private void DestroyToolTip()
+		{
+			try { toolTip.DestroyHandle(); } catch (InvalidCastException) { }
+		}
 		protected override void OnMouseLeave( EventArgs e )
 		{
 			m_nCurrentActiveBtn = -1;
 			Invalidate();
 			if ( toolTip != null && toolTip.Handle != IntPtr.Zero )
 			{
-				toolTip.DestroyHandle();
+				DestroyToolTip();
 				toolTip.AssignHandle( IntPtr.Zero );
 			}
 			m_bfirstHint = true;

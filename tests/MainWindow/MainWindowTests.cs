@@ -1,6 +1,8 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
@@ -59,6 +61,27 @@ namespace PrivaVio.Tests.MainWindow
 				w.Toolbar("projectBtn");
 				Assert.IsType<ProjectPanel>(w.VisiblePage());
 				Assert.True(w.Get<ToolBarButton>("projectBtn").Pushed);
+			}
+		}
+
+		/// <summary>
+		/// Resting on a toolbar button makes its tip window; leaving the toolbar takes it away
+		/// again (under Mono its window cannot be destroyed as a control's is).
+		/// </summary>
+		[Fact]
+		public void ToolbarTipComesAndGoes()
+		{
+			using (TestWindow w = new TestWindow())
+			{
+				XPToolBar bar = w.Get<XPToolBar>("hmToolBar");
+				NativeWindow tip = (NativeWindow)typeof(XPToolBar).GetField("toolTip", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar);
+				Point at = w.ToolbarPoint("printBtn");
+				Cursor.Position = bar.PointToScreen(at);
+				UserInput.Send(bar, 0x2A1, 0, at);
+				Assert.NotEqual(IntPtr.Zero, tip.Handle);
+				UserInput.Send(bar, 0x2A3, 0, at);
+				Assert.Equal(IntPtr.Zero, tip.Handle);
+				Assert.False(w.Window.IsDisposed);
 			}
 		}
 

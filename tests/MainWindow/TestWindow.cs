@@ -80,11 +80,9 @@ namespace PrivaVio.Tests.MainWindow
 		}
 
 		/// <summary>
-		/// The user points at a toolbar button and clicks it. The screen's pointer stays where the
-		/// set-up parked it: resting on a button shows the toolbar's own tip window, which Mono
-		/// cannot create (its window has no caption), and the thrown exception ends the program.
+		/// A point of the toolbar on the button, as the toolbar places its buttons.
 		/// </summary>
-		public void Toolbar(string button)
+		public Point ToolbarPoint(string button)
 		{
 			XPToolBar bar = Get<XPToolBar>("hmToolBar");
 			MethodInfo hit = typeof(XPToolBar).GetMethod("ButtonIndexFromPoint", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -93,6 +91,17 @@ namespace PrivaVio.Tests.MainWindow
 			while ((int)hit.Invoke(bar, new object[] { at }) != index)
 				at.X++;
 			at.X += 10;
+			return at;
+		}
+
+		/// <summary>
+		/// The user points at a toolbar button and clicks it (the screen's pointer stays where the
+		/// set-up parked it, off the toolbar, so that no tip comes).
+		/// </summary>
+		public void Toolbar(string button)
+		{
+			XPToolBar bar = Get<XPToolBar>("hmToolBar");
+			Point at = ToolbarPoint(button);
 			UserInput.Send(bar, 0x200, 0, at);
 			UserInput.Send(bar, 0x201, 1, at);
 			UserInput.Send(bar, 0x202, 0, at);

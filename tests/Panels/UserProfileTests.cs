@@ -1,7 +1,9 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.IO;
 using PrivaVio.Tests.Gui;
@@ -106,6 +108,33 @@ namespace PrivaVio.Tests.Panels
 				Assert.Contains("ShortCrop", shown);
 				Assert.DoesNotContain("LongWavy", shown);
 				Assert.Contains("Copper", shown);
+			}
+		}
+
+		/// <summary>
+		/// The hair type is ticked in its open list (on its tick box) as the message loop hands the
+		/// pointer to the list's message filter, and kept in the profile when the list closes.
+		/// </summary>
+		[Fact]
+		public void HairTypeTickedInItsListIsKept()
+		{
+			using (PageHost host = WithPhoto())
+			{
+				host.Go(Page.UPFaceType);
+				CheckComboBox hair = (CheckComboBox)Combo(host, Page.UPFaceType, UserParameter.Hair_type);
+				hair.DroppedDown = true;
+				host.Settle();
+				ComboBoxInfo info = new ComboBoxInfo();
+				NativeMethods.GetComboBoxInfo(hair.Handle, ref info);
+				// On the item's tick box, at the right of the list.
+				Point at = new Point(Control.FromHandle(info.hwndList).ClientSize.Width - hair.ItemHeight / 2, hair.ItemHeight / 2);
+				Message move = Message.Create(info.hwndList, 0x200, IntPtr.Zero, (IntPtr)((at.Y << 16) | at.X));
+				Assert.False(hair.PreFilterMessage(ref move));
+				Message click = Message.Create(info.hwndList, 0x201, (IntPtr)1, (IntPtr)((at.Y << 16) | at.X));
+				Assert.True(hair.PreFilterMessage(ref click));
+				hair.DroppedDown = false;
+				host.Settle();
+				Assert.Equal("71", host.WorkArea.UserProfile[UserParameter.Hair_type]);
 			}
 		}
 	}
