@@ -172,6 +172,38 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
+		/// Tune colors on a palette colour: the hue moved, Save color confirms and redraws the
+		/// colour's swatch in the list in the tuned colour (the copper swatch turns green).
+		/// </summary>
+		[Fact]
+		public void SaveColorConfirmsAndRedrawsTheSwatch()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				ClickThumb(panel.thumbView, 0);
+				SkinCombo palettes = Find<SkinCombo>(panel, "hairPaletteCombo");
+				palettes.SelectedIndex = palettes.Items.IndexOf("Hair colours");
+				SkinCombo colours = Find<SkinCombo>(panel, "hairColorCombo");
+				Choose(colours, "Copper");
+				Color before = ((Bitmap)colours.ImageList.Images[0]).GetPixel(4, 12);
+
+				Find<SkinButton>(panel, "colorTuneBtn").InvokeClick();
+				Form dlg = host.OwnedForms[host.OwnedForms.Length - 1];
+				SkinTrackBar hue = Find<SkinTrackBar>(dlg, "hueScroll");
+				hue.Value = 80;
+				typeof(TrackBar).GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(hue, new object[] { EventArgs.Empty });
+				Find<SkinButton>(dlg, "SaveAsColorBtn").InvokeClick();
+
+				Assert.Equal("The tuned colour is saved.", host.Messages[host.Messages.Count - 1]);
+				Color after = ((Bitmap)colours.ImageList.Images[0]).GetPixel(4, 12);
+				Assert.True(before.R > before.G, before.ToString());
+				Assert.True(after.G > after.R, after.ToString());
+				dlg.Close();
+			}
+		}
+
+		/// <summary>
 		/// Apply filter opens the filter dialog: a face form narrows the female hairs; the name
 		/// search finds a male hair group's part by its name.
 		/// </summary>
