@@ -109,6 +109,10 @@ namespace PrivaVio
 		[STAThread]
 		static void Main() 
 		{
+			// Mono scales each form when it loads by its font's width against AutoScaleBaseSize
+			// (5, 13), about 1.28 across here, while the pages the main window makes in its Load
+			// stay unscaled: the forms keep the layout their designer code gives them.
+			Environment.SetEnvironmentVariable("MONO_MWF_SCALING", "disable");
 			// Any start-up failure ends the program without showing a message.
 			try
 			{

@@ -86,6 +86,32 @@ namespace PrivaVio.Tests.MainWindow
 		}
 
 		/// <summary>
+		/// The window fills the screen as its designer code lays it out: the view and the scroll
+		/// bar under it reach down to the bottom, the snapshot strip stands at the right edge, and
+		/// the tools page's buttons stand side by side.
+		/// </summary>
+		[Fact]
+		public void WindowIsLaidOutAsDesigned()
+		{
+			using (TestWindow w = new TestWindow())
+			{
+				w.LoadPhoto();
+				Size client = w.Window.ClientSize;
+				Assert.Equal(Screen.PrimaryScreen.WorkingArea.Size, w.Window.Size);
+				Assert.Equal(client.Height - 16, w.Get<Control>("viewSwitch").Bottom);
+				Assert.Equal(client.Height - 16, w.Get<Control>("hScrollBar").Top);
+				Assert.Equal(client.Width, w.Get<Control>("snapShot").Right);
+				w.Toolbar("toolsBtn");
+				foreach (string name in new string[] { "hcolorBtn", "colorizeHairBtn", "scissorsBtn" })
+				{
+					Control button = w.VisiblePage().Controls.Find(name, true)[0];
+					Point middle = new Point(button.Left + button.Width / 2, button.Top + button.Height / 2);
+					Assert.Same(button, button.Parent.GetChildAtPoint(middle));
+				}
+			}
+		}
+
+		/// <summary>
 		/// Next and Back step through the pages in their order.
 		/// </summary>
 		[Fact]
