@@ -1862,6 +1862,9 @@ namespace PrivaVio
 			
 			// Previews are scaled into 256x256 before the dialog takes the image's size.
 			bigImgDlg.BigImage = Bradanor.PrivaVio.Core.DrawHelper.GetResampleThumb(sbiea.BigImage, 256, 256);
+			// The dialog keeps the picture's size: Mono's auto-scaling would widen it at its first
+			// Show, over the item, which then loses the pointer and hides the preview again.
+			bigImgDlg.AutoScaleMode = AutoScaleMode.None;
 			bigImgDlg.Size = bigImgDlg.BigImage.Size;
 			
 			// Places the preview to the left of the snapshot item and centres it vertically on the
@@ -2866,7 +2869,9 @@ namespace PrivaVio
 
 		private void PrivaVioWnd_AnimationComplete(object sender, EventArgs e)
 		{
-			SwitchView(3);
+			// The fade-in ends after PrivaVioWnd_Load: a project or part opened from the command
+			// line stays in view; an empty work area gives way to the start page.
+			SwitchView(workArea.HasObjects ? 0 : 3);
 			if ( Visible )
 				webBrowserEx.Invalidate(true);
 		}

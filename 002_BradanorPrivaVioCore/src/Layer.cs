@@ -651,7 +651,9 @@ namespace Bradanor.PrivaVio.Core
                     try
                     {
                         PartInfo = new SPartInfo(0);
-                        image = Image.FromFile(strFileName);
+                        // Read through managed file access, which Mono maps (MONO_IOMAP); the
+                        // native picture library takes a path as it is.
+                        image = Image.FromStream(new MemoryStream(File.ReadAllBytes(strFileName)));
                     }
                     catch
                     {

@@ -391,14 +391,16 @@ namespace Bradanor.PrivaVio.Core
 		}
 
 		/// <summary>
-		/// The photo stops being the base layer (it stays among the layers) and its contours go.
+		/// Removes the photo (the base layer) and its contours.
 		/// </summary>
 		public void RemoveBaseLayer()
 		{
-			if (m_baseLayer == null)
+			Layer layer = m_baseLayer;
+			if (layer == null)
 				return;
-			m_baseLayer.IsMainLayer = false;
+			layer.IsMainLayer = false;
 			m_baseLayer = null;
+			m_items.Remove(layer);
 			m_workAreaInfo.Contours.Clear();
 			ResetMarks();
 			RemoveItems(typeof(Outline));
@@ -1199,10 +1201,14 @@ namespace Bradanor.PrivaVio.Core
 
 		/// <summary>
 		/// Replaces everything on the work area by a stored state (a snapshot or a project); its
-		/// snapshots are taken over only with withSnapshots.
+		/// snapshots are taken over only with withSnapshots. Contours shown (on the marking page)
+		/// are shown again, as the state stores them.
 		/// </summary>
 		public void LoadFromWorkAreaInfo(WorkAreaInfo info, bool withSnapshots)
 		{
+			bool contoursShown = false;
+			foreach (IWAObject obj in m_items)
+				contoursShown |= obj is Outline;
 			RemoveItems(typeof(IWAObject));
 			ArrayList snapShots = m_workAreaInfo.SnapShots;
 			m_workAreaInfo.Load(info);
@@ -1221,6 +1227,8 @@ namespace Bradanor.PrivaVio.Core
 				}
 				m_items.Add(layer);
 			}
+			if (contoursShown)
+				ShowContours();
 			m_activeLayer = null;
 			RaiseAlignScrolls();
 			if (m_baseLayer != null)

@@ -788,6 +788,9 @@ namespace Bradanor.PrivaVio.Gui
         private void snapshotMenu_Popup(object sender, EventArgs e)
         {
             Cursor.Current = IO.HMCursors.DefaultCursor;
+            // The menu takes the pointer from the item; Mono tells the item no mouse leave, so the
+            // preview is hidden here and does not stay over the menu.
+            OnHideBigImage(EventArgs.Empty);
         }
         #endregion
 

@@ -765,7 +765,10 @@ namespace Bradanor.PrivaVio.Panels
 				// bitmap, so transparent pixels come out white.
 				if(imgFormat == ImageFormat.Png)
 				{
-					original.Save(strFileName, imgFormat);
+					// Written through a managed stream, which Mono maps (MONO_IOMAP); the native
+					// picture library takes a path as it is.
+					using(Stream stream = File.Create(strFileName))
+						original.Save(stream, imgFormat);
 				}
 				else if(imgFormat == ImageFormat.Gif)
 				{
@@ -777,7 +780,8 @@ namespace Bradanor.PrivaVio.Panels
 					Graphics g = Graphics.FromImage(pic);
 					g.FillRectangle(Brushes.White, 0, 0, pic.Width, pic.Height);
 					g.DrawImage(original, 0, 0);
-					pic.Save(strFileName, imgFormat);
+					using(Stream stream = File.Create(strFileName))
+						pic.Save(stream, imgFormat);
 					g.Dispose();
 					pic.Dispose();
 					g = null;
@@ -821,7 +825,9 @@ namespace Bradanor.PrivaVio.Panels
 				// throw.
 				Size size = new Size(int.Parse(((object)m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Width)).ToString()), 
 					int.Parse(((object)m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Height)).ToString()));
-				Image img = Image.FromFile(openDlg.FileName);
+				// Read through managed file access, which Mono maps (MONO_IOMAP); the native picture
+				// library takes a path as it is.
+				Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(openDlg.FileName)));
 
 				if(img.Width < size.Width || img.Height < size.Height)
 				{

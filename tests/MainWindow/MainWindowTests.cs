@@ -1,6 +1,8 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Gui;
@@ -129,8 +131,9 @@ namespace PrivaVio.Tests.MainWindow
 		}
 
 		/// <summary>
-		/// A snapshot taken with the snapshot button is restored from the strip after a change,
-		/// once the question is answered Yes, and is kept with the saved project.
+		/// A snapshot taken with the snapshot button shows its preview beside it while the pointer
+		/// rests on it (hidden when its menu opens), and is restored from the strip after a change, once the question is
+		/// answered Yes, with the contours of the marking page; it is kept with the saved project.
 		/// </summary>
 		[Fact]
 		public void SnapshotIsAddedRestoredAndKeptWithTheProject()
@@ -143,11 +146,18 @@ namespace PrivaVio.Tests.MainWindow
 				SnapShot strip = w.Get<SnapShot>("snapShot");
 				Assert.Equal(1, strip.Items.Count);
 
+				UserInput.Send(strip.Items[0], 0x2A1, 0, new Point(10, 10));
+				Rectangle item = strip.Items[0].RectangleToScreen(strip.Items[0].ClientRectangle);
+				Assert.False(w.Owned<BigImageDlg>().Bounds.IntersectsWith(item));
+				typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(strip.Items[0].ContextMenu, new object[] { EventArgs.Empty });
+				Assert.Null(w.Owned<BigImageDlg>());
+
 				w.WorkArea.BaseLayer.Move(20, 10);
 				w.Answers.Enqueue(DialogResult.Yes);
 				UserInput.Click(strip.Items[0], new Point(10, 10), false);
 				Assert.Equal(start, w.WorkArea.BaseLayer.Location);
 				Assert.Single(w.Messages);
+				Assert.IsType<Outline>(w.WorkArea.Items[w.WorkArea.Items.Count - 1]);
 
 				string project = Path.Combine(w.Dir, "shots.hpr");
 				w.WorkArea.SaveProject(project, true);
@@ -155,6 +165,25 @@ namespace PrivaVio.Tests.MainWindow
 				w.WorkArea.LoadProject(project);
 				w.Settle();
 				Assert.Equal(1, strip.Items.Count);
+			}
+		}
+
+		/// <summary>
+		/// A project named on the command line, which PrivaVioWnd_Load opens before the window
+		/// has faded in, stays in view when the fade ends; an empty start shows the start page.
+		/// </summary>
+		[Fact]
+		public void ProjectOpenedAtStartStaysInView()
+		{
+			using (TestWindow w = new TestWindow())
+			{
+				Assert.False(w.WorkArea.Visible);
+				w.LoadPhoto();
+				string project = Path.Combine(w.Dir, "start.hpr");
+				w.WorkArea.SaveProject(project, false);
+				Assert.True(w.WorkArea.LoadProject(project));
+				typeof(FadeForm).GetMethod("OnAnimationComplete", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(w.Window, new object[] { EventArgs.Empty });
+				Assert.True(w.WorkArea.Visible);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Core;
@@ -17,15 +18,16 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
-		/// The photo from a file, which asks for the face to be marked, then from the scanner
-		/// stand-in (its folder holds the sample photo) in place of the first.
+		/// The photo from a file picked by name in the folder the dialog opens in, which asks for
+		/// the face to be marked, then from the scanner stand-in (its folder holds the sample
+		/// photo) in place of the first.
 		/// </summary>
 		[Fact]
 		public void PhotoComesFromAFileAndFromTheScannerAndTheMarkerPageFollows()
 		{
 			using (PageHost host = new PageHost())
 			{
-				Click(host, "importFromFileBtn", Path.Combine(host.Dir, "Data/ImageIn/SampleFace.jpg"), 0);
+				Click(host, "importFromFileBtn", "SampleFace.jpg", 0);
 				Layer photo = host.WorkArea.BaseLayer;
 				Assert.Equal(new Size(480, 600), photo.PaintImage.Size);
 				Assert.True(host.WorkArea.ContoursAligned);
@@ -36,14 +38,16 @@ namespace PrivaVio.Tests.Panels
 				host.Press(Page.Project, "importFromTWAINBtn");
 				Assert.Equal("Replace the photo?", host.Messages[0]);
 				Assert.NotSame(photo, host.WorkArea.BaseLayer);
+				Assert.Single(host.WorkArea.Layers);
 				Assert.Equal(new Size(480, 600), host.WorkArea.BaseLayer.PaintImage.Size);
 				Assert.False(File.Exists(Path.Combine(host.Dir, "temp.bmp")));
 			}
 		}
 
 		/// <summary>
-		/// Save as, export as PNG (the second entry of the export filter), save, new (which goes
-		/// on to the photo import) and open, each from its button.
+		/// Save as, export by name into the folder the dialog opens in as JPEG and PNG (the first
+		/// and second entries of the export filter), save, new (which goes on to the photo
+		/// import) and open, each from its button.
 		/// </summary>
 		[Fact]
 		public void ProjectIsSavedExportedStartedAnewAndOpenedAgain()
@@ -59,10 +63,12 @@ namespace PrivaVio.Tests.Panels
 				Assert.Equal(project, host.WorkArea.ProjectFileName);
 				Assert.False(host.WorkArea.IsModified);
 
-				string flat = Path.Combine(host.Dir, "flat.png");
-				Click(host, "exportToFileBtn", flat, 2);
-				using (Image img = Image.FromFile(flat))
+				Click(host, "exportToFileBtn", "flat.jpg", 1);
+				Click(host, "exportToFileBtn", "flat.png", 2);
+				using (Image img = Image.FromFile(Path.Combine(host.Dir, "Data/ImageOut/flat.png")))
 					Assert.Equal(host.WorkArea.CreateFlatImage().Size, img.Size);
+				using (Image img = Image.FromFile(Path.Combine(host.Dir, "Data/ImageOut/flat.jpg")))
+					Assert.Equal(ImageFormat.Jpeg, img.RawFormat);
 
 				host.WorkArea.BaseLayer.Move(10, 0);
 				PointF moved = host.WorkArea.BaseLayer.Location;

@@ -550,7 +550,9 @@ namespace Bradanor.PrivaVio.Tools {
                     _destination.UnlockBits(_destinationData);
                     _source.UnlockBits(_sourceData);
 
-                    _destination.Save(fileName, ImageFormat.Gif);
+                    // Written through a managed stream, which Mono maps (MONO_IOMAP).
+                    using (Stream _file = File.Create(fileName))
+                        _destination.Save(_file, ImageFormat.Gif);
                     _stream.Close();
 
                     return true;
