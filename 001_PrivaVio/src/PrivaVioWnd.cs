@@ -1866,9 +1866,6 @@ namespace PrivaVio
 			
 			// Previews are scaled into 256x256 before the dialog takes the image's size.
 			bigImgDlg.BigImage = Bradanor.PrivaVio.Core.DrawHelper.GetResampleThumb(sbiea.BigImage, 256, 256);
-			// The dialog keeps the picture's size: Mono's auto-scaling would widen it at its first
-			// Show, over the item, which then loses the pointer and hides the preview again.
-			bigImgDlg.AutoScaleMode = AutoScaleMode.None;
 			bigImgDlg.Size = bigImgDlg.BigImage.Size;
 			
 			// Places the preview to the left of the snapshot item and centres it vertically on the
