@@ -275,6 +275,14 @@ namespace Bradanor.PrivaVio.Print
 
         internal static void document_PrintPage(Object sender, PrintPageEventArgs ee)
 		{
+            // A real print (the document runs it, not the preview): Mono's printer graphics fills
+            // in its page unit but places images and text in points, so the page's 1/100 inch is
+            // given to all of them as points scaled by 0.72.
+            if (!IsPreview && sender is PrintDocument)
+            {
+                ee.Graphics.PageUnit = GraphicsUnit.Point;
+                ee.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+            }
             try
             {
                 //DRAW RECOMMENDATIONS
