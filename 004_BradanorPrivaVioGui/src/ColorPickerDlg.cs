@@ -234,8 +234,8 @@ namespace Bradanor.PrivaVio.Gui
 				toolTip.SetToolTip (blueEdit	, localizer.GetHint (XmlNodes.ColorPickerDlg_blueEdit));
 
 				// Localize gradients
-				mat.StartColor	= localizer.GetColor (XmlNodes.structure, XmlAttributes.GradientStart);
-				mat.EndColor		= localizer.GetColor (XmlNodes.structure, XmlAttributes.GradientEnd);
+				mat.StartColor	= localizer.GetColor (XmlNodes.structure, XmlAttributes.StartColor);
+				mat.EndColor		= localizer.GetColor (XmlNodes.structure, XmlAttributes.EndColor);
 			} 
 			catch (Exception ex)
 			{

@@ -199,8 +199,8 @@ namespace Bradanor.PrivaVio.Gui
 			m_infoLabelForCopy = dialog.infoLabel;
 			dialog.gradientPanel.Controls.Remove(dialog.infoLabel);
 			dialog.captionLabel.Text = localizer.GetString(XmlNodes.CaptionDoublePercentZero);
-			dialog.gradientPanel.StartColor = localizer.GetColor(XmlNodes.MessageDlg,XmlAttributes.CaptionStartColor);
-			dialog.gradientPanel.EndColor = localizer.GetColor(XmlNodes.MessageDlg,XmlAttributes.CaptionEndColor);
+			dialog.gradientPanel.StartColor = localizer.GetColor(XmlNodes.MessageDlg,XmlAttributes.StartColor);
+			dialog.gradientPanel.EndColor = localizer.GetColor(XmlNodes.MessageDlg,XmlAttributes.EndColor);
 			//处理按钮
 			switch(buttons)
 			{

@@ -157,8 +157,8 @@ namespace Bradanor.PrivaVio.Panels
                 catLabel.Text = local.GetString(XmlNodes.Gender);
                 usrParamLabel.Text = local.GetString(XmlNodes.UserParameter);
 
-                gradientPanel.StartColor = local.GetColor(XmlNodes.Panels, XmlAttributes.titleBarGrad1);
-                gradientPanel.EndColor = local.GetColor(XmlNodes.Panels, XmlAttributes.titleBarGrad2);
+                gradientPanel.StartColor = local.GetColor(XmlNodes.Panels, XmlAttributes.StartColor);
+                gradientPanel.EndColor = local.GetColor(XmlNodes.Panels, XmlAttributes.EndColor);
             }
 
             try

@@ -586,8 +586,9 @@ namespace Bradanor.PrivaVio.Tools
                 ClearColorCheck.Text = localizer.GetString(XmlNodes.ClearColorBtn);
 				ClearColorCheck.Visible = HMHelper.ItemIsVisible(XmlNodes.ClearColorBtn);
 				// Each hidden bottom control shrinks the form by 27 pixels. With both the check
-				// box and the save button hidden, the height drops by 54.
-				if(!ClearColorCheck.Visible)
+				// box and the save button hidden, the height drops by 54. (Visible reads false
+				// for every control until the dialog is shown, so the switches are read again.)
+				if(!HMHelper.ItemIsVisible(XmlNodes.ClearColorBtn))
 				{
 					this.Size = new Size(this.Width,this.Height-27);
 				}
@@ -604,7 +605,7 @@ namespace Bradanor.PrivaVio.Tools
 				// Any other value hides it.
 				string vis = localizer.GetAttribute(XmlNodes.SaveColorButton,XmlAttributes.Visible).ToString().ToUpper();
 				SaveAsColorBtn.Visible = vis == "VISIBLE";
-				if(!SaveAsColorBtn.Visible)
+				if(vis != "VISIBLE")
 				{
 					this.Size = new Size(this.Width,this.Height-27);
 				}
