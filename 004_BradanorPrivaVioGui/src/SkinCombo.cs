@@ -185,6 +185,7 @@ namespace Bradanor.PrivaVio.Gui
 
 		private PopupButtonState m_eButtonState;	// 正在主按鈕上什麼狀態的滑鼠
 		private bool m_bMouseEnter;
+		private bool m_bListUnhooked;
 		private ListBoxListener listBoxListener;
 		/// <summary>
 		/// 建構式
@@ -626,8 +627,8 @@ namespace Bradanor.PrivaVio.Gui
 			info.cbSize = Marshal.SizeOf(info);
 			// 取出 comboBox 內存綁定的所有資訊::
 			// Mono's user32 has no GetComboBoxInfo: the list is then left unhooked (the throw
-			// would otherwise leave the control half made).
-			try { GetComboBoxInfo(this.Handle, ref info); } catch (EntryPointNotFoundException) { return; }
+			// would otherwise leave the control half made), and OnMeasureItem sizes it.
+			try { GetComboBoxInfo(this.Handle, ref info); } catch (EntryPointNotFoundException) { m_bListUnhooked = true; return; }
 
 			// The listener hooks the drop-down list window that GetComboBoxInfo reports; it is
 			// rebuilt on every handle creation because a recreated handle brings a new list
@@ -833,6 +834,10 @@ namespace Bradanor.PrivaVio.Gui
 			}
 			e.ItemWidth = (int)Math.Round(fStrWidth);
 			base.OnMeasureItem(e);
+			// Mono sizes an unhooked list as ItemHeight times the items (while it needs no scroll
+			// bar), so there ItemHeight follows the tallest item.
+			if (m_bListUnhooked && e.ItemHeight > this.ItemHeight)
+				this.ItemHeight = e.ItemHeight;
 		}
 		
 

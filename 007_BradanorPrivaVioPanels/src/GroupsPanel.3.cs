@@ -85,6 +85,7 @@ namespace Bradanor.PrivaVio.Panels
 
 		private void maleHairItem_Click(object sender, System.EventArgs e)
 		{
+			SetPush(sender);
 			m_eCurrentGroup = GroupType.HairsMale;
 			SPartInfo hSPI = GroupTypeToSPartInfo(m_eCurrentGroup);
 			foreach(IWAObject wao in workArea.Items)

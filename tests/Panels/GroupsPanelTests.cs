@@ -122,6 +122,20 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
+		/// After a male profile the groups page opens the hair tab on the male hairs.
+		/// </summary>
+		[Fact]
+		public void HairTabFollowsTheProfilesGender()
+		{
+			using (PageHost host = new PageHost())
+			{
+				UserInput.Click(host.Find<Control>(Page.UPUSerName, "maleBtn"), new Point(5, 5), false);
+				GroupsPanel panel = Open(host);
+				Assert.Equal("Hair: ShortCrop;Beard: FullBeard;", Thumbs(panel.thumbView));
+			}
+		}
+
+		/// <summary>
 		/// A part is fitted by its own contours: its eye line and the centre of its lips land on
 		/// the photo's.
 		/// </summary>

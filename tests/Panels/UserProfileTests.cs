@@ -130,11 +130,37 @@ namespace PrivaVio.Tests.Panels
 				Point at = new Point(Control.FromHandle(info.hwndList).ClientSize.Width - hair.ItemHeight / 2, hair.ItemHeight / 2);
 				Message move = Message.Create(info.hwndList, 0x200, IntPtr.Zero, (IntPtr)((at.Y << 16) | at.X));
 				Assert.False(hair.PreFilterMessage(ref move));
+				// Not filtered, the move goes on to the list, which highlights the item and draws it.
+				Cursor.Position = Control.FromHandle(info.hwndList).PointToScreen(at);
+				UserInput.Send(Control.FromHandle(info.hwndList), 0x200, 0, at);
+				host.Settle();
 				Message click = Message.Create(info.hwndList, 0x201, (IntPtr)1, (IntPtr)((at.Y << 16) | at.X));
 				Assert.True(hair.PreFilterMessage(ref click));
 				hair.DroppedDown = false;
 				host.Settle();
 				Assert.Equal("71", host.WorkArea.UserProfile[UserParameter.Hair_type]);
+			}
+		}
+
+		/// <summary>
+		/// The last face form is picked in its open list with the mouse, as the message loop hands
+		/// the click to the list, and kept in the profile.
+		/// </summary>
+		[Fact]
+		public void FaceFormPickedInItsListIsKept()
+		{
+			using (PageHost host = WithPhoto())
+			{
+				host.Go(Page.UPFaceType);
+				ComboBox face = Combo(host, Page.UPFaceType, UserParameter.Face_form);
+				face.DroppedDown = true;
+				host.Settle();
+				ComboBoxInfo info = new ComboBoxInfo();
+				NativeMethods.GetComboBoxInfo(face.Handle, ref info);
+				Point at = new Point(20, face.GetItemHeight(0) * 5 / 2);
+				UserInput.Send(Control.FromHandle(info.hwndList), 0x201, 1, at);
+				UserInput.Send(Control.FromHandle(info.hwndList), 0x202, 0, at);
+				Assert.Equal("13", host.WorkArea.UserProfile[UserParameter.Face_form]);
 			}
 		}
 	}
