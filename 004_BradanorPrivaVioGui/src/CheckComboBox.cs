@@ -349,9 +349,11 @@ namespace Bradanor.PrivaVio.Gui
             // wide and 20 high give x from 180 to 200.
             rect = new Rectangle(spaceRect.Right - e.Bounds.Height, e.Bounds.Top, e.Bounds.Height, e.Bounds.Height);
 
-            // The click handler toggles this index. It is the last item painted, which is -1 until
-            // the first item is drawn.
-            m_selIndex = e.Index;
+            // The click handler toggles this index: the item painted highlighted (the one under the
+            // pointer), -1 until one is. Mono repaints the old and the new highlighted item in
+            // index order, so the last item painted is not always the highlighted one.
+            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
+                m_selIndex = e.Index;
             CheckBox item = (CheckBox)Items[e.Index];
             if (!this.Enabled)
             {

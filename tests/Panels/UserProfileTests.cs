@@ -126,14 +126,19 @@ namespace PrivaVio.Tests.Panels
 				host.Settle();
 				ComboBoxInfo info = new ComboBoxInfo();
 				NativeMethods.GetComboBoxInfo(hair.Handle, ref info);
-				// On the item's tick box, at the right of the list.
-				Point at = new Point(Control.FromHandle(info.hwndList).ClientSize.Width - hair.ItemHeight / 2, hair.ItemHeight / 2);
-				Message move = Message.Create(info.hwndList, 0x200, IntPtr.Zero, (IntPtr)((at.Y << 16) | at.X));
-				Assert.False(hair.PreFilterMessage(ref move));
-				// Not filtered, the move goes on to the list, which highlights the item and draws it.
-				Cursor.Position = Control.FromHandle(info.hwndList).PointToScreen(at);
-				UserInput.Send(Control.FromHandle(info.hwndList), 0x200, 0, at);
-				host.Settle();
+				Control list = Control.FromHandle(info.hwndList);
+				// The pointer comes down onto Wavy, then back up onto the tick box of Straight.
+				Point at = Point.Empty;
+				foreach (int item in new int[] { 1, 0 })
+				{
+					at = new Point(list.ClientSize.Width - hair.ItemHeight / 2, item * hair.ItemHeight + hair.ItemHeight / 2);
+					Message move = Message.Create(info.hwndList, 0x200, IntPtr.Zero, (IntPtr)((at.Y << 16) | at.X));
+					Assert.False(hair.PreFilterMessage(ref move));
+					// Not filtered, the move goes on to the list, which highlights the item and draws it.
+					Cursor.Position = list.PointToScreen(at);
+					UserInput.Send(list, 0x200, 0, at);
+					host.Settle();
+				}
 				Message click = Message.Create(info.hwndList, 0x201, (IntPtr)1, (IntPtr)((at.Y << 16) | at.X));
 				Assert.True(hair.PreFilterMessage(ref click));
 				hair.DroppedDown = false;
