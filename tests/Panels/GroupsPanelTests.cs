@@ -172,6 +172,56 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
+		/// On the make-up tab the user points at a region of a region picture (as the language
+		/// file draws them) and clicks: that region's slider is shown.
+		/// </summary>
+		[Fact]
+		public void MakeupRegionClickShowsItsSlider()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Tab(panel, "makeupPage");
+				object[,] regions = {
+					{ "regionsBtn1", 32, 25, "eyebrowSlider" }, { "regionsBtn1", 32, 48, "eyeshadeSlider" },
+					{ "regionsBtn1", 32, 62, "eyelinesSlider" }, { "regionsBtn1", 32, 82, "eyelashesSlider" },
+					{ "regionsBtn2", 7, 64, "lipsOutlineSlider" }, { "regionsBtn2", 32, 66, "lipsSlider" },
+					{ "regionsBtn3", 32, 40, "skinRenderSlider" }, { "regionsBtn3", 20, 72, "rougeSlider" } };
+				for (int i = 0; i < regions.GetLength(0); i++)
+				{
+					ZoneSelector zone = Find<ZoneSelector>(panel, (string)regions[i, 0]);
+					Point at = new Point((int)regions[i, 1], (int)regions[i, 2]);
+					UserInput.Send(zone, 0x200, 0, at);
+					UserInput.Click(zone, at, false);
+					Assert.True(Find<Control>(panel, (string)regions[i, 3]).Visible, (string)regions[i, 3]);
+				}
+			}
+		}
+
+		/// <summary>
+		/// The sample hair fitted, the tools page's multi-colour hair takes a palette colour: the
+		/// hair's pixels change.
+		/// </summary>
+		[Fact]
+		public void MultiColourHairColoursTheSampleHair()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				ClickThumb(panel.thumbView, 0);
+				Layer hair = host.WorkArea.ActiveLayer;
+				Bitmap before = new Bitmap(hair.PaintImage);
+
+				host.Go(Page.Tools);
+				Control tools = host.Page(Page.Tools);
+				Find<SkinButton>(tools, "colorizeHairBtn").InvokeClick();
+				Find<SkinCombo>(tools, "colorizerPaletteCombo").SelectedIndex = 0;
+				Choose(Find<SkinCombo>(tools, "colorizerColorCombo"), "Copper");
+				Assert.True(Changed(before, (Bitmap)hair.PaintImage) > 0);
+			}
+		}
+
+		/// <summary>
 		/// Apply filter opens the filter dialog: a face form narrows the female hairs; the name
 		/// search finds a male hair group's part by its name.
 		/// </summary>

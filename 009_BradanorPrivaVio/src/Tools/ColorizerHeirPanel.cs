@@ -507,21 +507,21 @@ namespace Bradanor.PrivaVio.Tools
 
 
 			Select1color.NormalSkin = localizer.GetImage(XmlNodes.ColorizePanel);
-			Select1color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-			Select1color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-			Select1color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+			Select1color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+			Select1color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+			Select1color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
 			toolTip.SetToolTip(Select1color, localizer.GetHint(XmlNodes.ColorizerSel1Btn));
 
 			Select2color.NormalSkin = localizer.GetImage(XmlNodes.ColorizePanel);
-			Select2color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-			Select2color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-			Select2color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+			Select2color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+			Select2color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+			Select2color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
 			toolTip.SetToolTip(Select2color, localizer.GetHint(XmlNodes.ColorizerSel2Btn));
 			
 			Select3color.NormalSkin = localizer.GetImage(XmlNodes.ColorizePanel);
-			Select3color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-			Select3color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-			Select3color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+			Select3color.ActiveSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+			Select3color.PressedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+			Select3color.SelectedSkin = localizer.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
 			toolTip.SetToolTip(Select3color, localizer.GetHint(XmlNodes.ColorizerSel3Btn));
 
 			color.NormalSkin = localizer.GetImage(XmlNodes.ColorizerSwitchButton);
@@ -667,9 +667,9 @@ namespace Bradanor.PrivaVio.Tools
                 if (c != Color.Empty)
                 {
                     Select1color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select1color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select1color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-                    Select1color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select1color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select1color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+                    Select1color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
                     SplitImage(Select1color.NormalSkin, c, inst.GetImage(XmlNodes.ColorizeButtonNormal));
                     SplitImage(Select1color.ActiveSkin, c, inst.GetImage(XmlNodes.ColorizeButtonActive));
                     SplitImage(Select1color.PressedSkin, c, inst.GetImage(XmlNodes.ColorizeButtonPressed));
@@ -678,9 +678,9 @@ namespace Bradanor.PrivaVio.Tools
                 else
                 {
                     Select1color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select1color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select1color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-                    Select1color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select1color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select1color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+                    Select1color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
                 }
             }
             if (numberBtn == 1)
@@ -688,9 +688,9 @@ namespace Bradanor.PrivaVio.Tools
                 if (c != Color.Empty)
                 {
                     Select2color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select2color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select2color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-                    Select2color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select2color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select2color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+                    Select2color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
                     SplitImage(Select2color.NormalSkin, c, inst.GetImage(XmlNodes.ColorizeButtonNormal));
                     SplitImage(Select2color.ActiveSkin, c, inst.GetImage(XmlNodes.ColorizeButtonActive));
                     SplitImage(Select2color.PressedSkin, c, inst.GetImage(XmlNodes.ColorizeButtonPressed));
@@ -699,9 +699,9 @@ namespace Bradanor.PrivaVio.Tools
                 else
                 {
                     Select2color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select2color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select2color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-                    Select2color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select2color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select2color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+                    Select2color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
                 }
             }
             if (numberBtn == 2)
@@ -709,9 +709,9 @@ namespace Bradanor.PrivaVio.Tools
                 if (c != Color.Empty)
                 {
                     Select3color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select3color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select3color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-                    Select3color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select3color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select3color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+                    Select3color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
 					SplitImage(Select3color.NormalSkin, c, inst.GetImage(XmlNodes.ColorizeButtonNormal));
 					SplitImage(Select3color.ActiveSkin, c, inst.GetImage(XmlNodes.ColorizeButtonActive));
 					SplitImage(Select3color.PressedSkin, c, inst.GetImage(XmlNodes.ColorizeButtonPressed));
@@ -720,9 +720,9 @@ namespace Bradanor.PrivaVio.Tools
                 else
                 {
                     Select3color.NormalSkin = inst.GetImage(XmlNodes.ColorizePanel);
-                    Select3color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveImage);
-                    Select3color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedImage);
-					Select3color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectImg);
+                    Select3color.ActiveSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.ActiveBitmap);
+                    Select3color.PressedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.PressedBitmap);
+					Select3color.SelectedSkin = inst.GetImage(XmlNodes.ColorizePanel, XmlAttributes.SelectedBitmap);
                 }
             }
         }
