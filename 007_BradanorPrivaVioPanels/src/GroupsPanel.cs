@@ -132,6 +132,8 @@ namespace Bradanor.PrivaVio.Panels
 			// InitializeComponent has already run at this point, so code called from it sees
 			// isTrialVersion as false.
 			isTrialVersion = isTrial;
+			// The make-up panels' colour lists follow the same trial state.
+			Bradanor.PrivaVio.Makeups.MakeupSlider.isTrialVersion = isTrial;
 			// Makes a resize repaint the whole control rather than only the newly exposed area.
 			ResizeRedraw = true;
 

@@ -245,6 +245,31 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
+		/// In trial (the licence library is missing here) the make-up panels list only the colours
+		/// marked demo: the blush palette offers Peach and Rose, not Coral.
+		/// </summary>
+		[Fact]
+		public void TrialMakeupListsOfferTheDemoColoursOnly()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Tab(panel, "makeupPage");
+				ZoneSelector zone = Find<ZoneSelector>(panel, "regionsBtn3");
+				UserInput.Send(zone, 0x200, 0, new Point(20, 72));
+				UserInput.Click(zone, new Point(20, 72), false);
+				Control rouge = Find<Control>(panel, "rougeSlider");
+				ComboBox palettes = Find<ComboBox>(rouge, "paletteCombo");
+				Choose(palettes, palettes.Items[0]);
+				ComboBox colours = Find<ComboBox>(rouge, "colorCombo");
+				string names = "";
+				foreach (object item in colours.Items)
+					names += colours.GetItemText(item) + ";";
+				Assert.Equal("Peach;Rose;", names);
+			}
+		}
+
+		/// <summary>
 		/// The sample hair fitted, the tools page's multi-colour hair takes a palette colour: the
 		/// hair's pixels change.
 		/// </summary>
