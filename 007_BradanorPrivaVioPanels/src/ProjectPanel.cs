@@ -781,7 +781,18 @@ namespace Bradanor.PrivaVio.Panels
 					g.FillRectangle(Brushes.White, 0, 0, pic.Width, pic.Height);
 					g.DrawImage(original, 0, 0);
 					using(Stream stream = File.Create(strFileName))
-						pic.Save(stream, imgFormat);
+					{
+						try
+						{
+							pic.Save(stream, imgFormat);
+						}
+						catch(ArgumentException)
+						{
+							// No encoder for the format (WMF, EMF): the bitmap's own encoding, as
+							// the name form of Save writes it.
+							pic.Save(stream, pic.RawFormat);
+						}
+					}
 					g.Dispose();
 					pic.Dispose();
 					g = null;

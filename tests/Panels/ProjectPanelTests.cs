@@ -45,9 +45,9 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
-		/// Save as, export by name into the folder the dialog opens in as JPEG and PNG (the first
-		/// and second entries of the export filter), save, new (which goes on to the photo
-		/// import) and open, each from its button.
+		/// Save as, export by name into the folder the dialog opens in as JPEG, PNG and Metafile
+		/// (the first, second and sixth entries of the export filter), save, new (which goes on
+		/// to the photo import) and open, each from its button.
 		/// </summary>
 		[Fact]
 		public void ProjectIsSavedExportedStartedAnewAndOpenedAgain()
@@ -69,6 +69,13 @@ namespace PrivaVio.Tests.Panels
 					Assert.Equal(host.WorkArea.CreateFlatImage().Size, img.Size);
 				using (Image img = Image.FromFile(Path.Combine(host.Dir, "Data/ImageOut/flat.jpg")))
 					Assert.Equal(ImageFormat.Jpeg, img.RawFormat);
+				// The Metafile entry (6): the picture library has no WMF or EMF encoder, so the
+				// picture is written in the bitmap's own encoding under either name.
+				Click(host, "exportToFileBtn", "flat.wmf", 6);
+				Click(host, "exportToFileBtn", "flat.emf", 6);
+				foreach (string name in new string[] { "flat.wmf", "flat.emf" })
+					using (Image img = Image.FromFile(Path.Combine(host.Dir, "Data/ImageOut", name)))
+						Assert.Equal(host.WorkArea.CreateFlatImage().Size, img.Size);
 
 				host.WorkArea.BaseLayer.Move(10, 0);
 				PointF moved = host.WorkArea.BaseLayer.Location;
