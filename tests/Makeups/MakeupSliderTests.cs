@@ -1,7 +1,4 @@
-extern alias app;
 using System;
-using OleDbCommand = app::System.Data.OleDb.OleDbCommand;
-using OleDbConnection = app::System.Data.OleDb.OleDbConnection;
 using System.Drawing;
 using System.IO;
 using System.Reflection;
@@ -36,7 +33,7 @@ namespace PrivaVio.Tests.Makeups
 		public void MakeupColoursItsRegionOnlyAndIsKeptOnThePhoto(int index, Makeup.ElementType element, params string[] contours)
 		{
 			string dir = TestData.Install();
-			EyelashParts(dir);
+			HMHelper.DataLocationInReg = dir;
 			using (Form form = new Form())
 			{
 				WorkArea wa = new WorkArea();
@@ -99,59 +96,6 @@ namespace PrivaVio.Tests.Makeups
 		{
 			combo.SelectedIndex = 0;
 			typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(combo, new object[] { EventArgs.Empty });
-		}
-
-		/// <summary>
-		/// A catalogue of two eyelash parts (part item 9), one for each eye, as Layer.SaveAsPart
-		/// writes parts, listed in the database.
-		/// </summary>
-		private static void EyelashParts(string dir)
-		{
-			string catalog = Path.Combine(dir, "Data/Parts/Eyelashes");
-			Directory.CreateDirectory(catalog);
-			using (OleDbConnection conn = new OleDbConnection(HMHelper.ConnectionString))
-			{
-				conn.Open();
-				string[] sql = { "INSERT INTO part_items VALUES (9, 'Eyelash', '" + catalog + "', 1, 0)",
-					"INSERT INTO parts VALUES (7, 9, 'LeftLashes', 1, '')", "INSERT INTO parts VALUES (8, 9, 'RightLashes', 1, '')",
-					"INSERT INTO parts_info VALUES (12, 7, 251)", "INSERT INTO parts_info VALUES (13, 8, 251)" };
-				foreach (string s in sql)
-					new OleDbCommand(s, conn).ExecuteNonQuery();
-			}
-			SaveLashes(Path.Combine(catalog, "LeftLashes.hmp"), 0);
-			SaveLashes(Path.Combine(catalog, "RightLashes.hmp"), -100);
-		}
-
-		/// <summary>
-		/// A 40x20 part of dark lashes whose eye sits at its centre; the other eye is 100 pixels
-		/// to the side given by shift.
-		/// </summary>
-		private static void SaveLashes(string file, int shift)
-		{
-			WorkArea owner = new WorkArea(true);
-			owner.WorkAreaInfo.Contours["LeftEye"] = Eye(20 + shift, 10);
-			owner.WorkAreaInfo.Contours["RightEye"] = Eye(120 + shift, 10);
-			owner.WorkAreaInfo.Contours["Face"] = Eye(70 + shift, 40);
-			owner.WorkAreaInfo.Contours["Lips"] = Eye(70 + shift, 80);
-			Layer layer = new Layer(owner);
-			Bitmap bmp = new Bitmap(40, 20);
-			using (Graphics g = Graphics.FromImage(bmp))
-			{
-				for (int x = 4; x < 36; x += 3)
-					g.DrawLine(Pens.Black, x, 2, x + 1, 10);
-			}
-			layer.BaseImage = bmp;
-			layer.PaintImage = bmp.Clone() as Image;
-			layer.DisplayRectangle = new RectangleF(0, 0, 40, 20);
-			SPartInfo info = new SPartInfo((int)EpiTypes.PitEyelash);
-			info.level_type = (int)BindingType.Eyes;
-			layer.PartInfo = info;
-			Assert.True(layer.SaveAsPart(file));
-		}
-
-		private static PointF[] Eye(float x, float y)
-		{
-			return new PointF[] { new PointF(x - 18, y), new PointF(x, y - 8), new PointF(x + 18, y), new PointF(x, y + 8) };
 		}
 	}
 }

@@ -63,11 +63,29 @@ namespace PrivaVio.Tests.Panels
 			UserInput.Click(view.Controls[0].Controls[index], new Point(20, 20), false);
 		}
 
+		/// <summary>
+		/// On the make-up tab the user points at a region of a region picture and clicks; the
+		/// named slider.
+		/// </summary>
+		private static Control ClickRegion(GroupsPanel panel, string picture, Point at, string slider)
+		{
+			ZoneSelector zone = Find<ZoneSelector>(panel, picture);
+			UserInput.Send(zone, 0x200, 0, at);
+			UserInput.Click(zone, at, false);
+			return Find<Control>(panel, slider);
+		}
+
 		private static int Changed(Bitmap before, Bitmap after)
 		{
+			return Changed(before, after, new Rectangle(Point.Empty, before.Size));
+		}
+
+		private static int Changed(Bitmap before, Bitmap after, Rectangle within)
+		{
 			int changed = 0;
-			for (int y = 0; y < before.Height; y += 2)
-				for (int x = 0; x < before.Width; x += 2)
+			// Every second pixel of the even rows and columns, whatever the rectangle.
+			for (int y = within.Top + (within.Top & 1); y < within.Bottom; y += 2)
+				for (int x = within.Left + (within.Left & 1); x < within.Right; x += 2)
 					if (before.GetPixel(x, y) != after.GetPixel(x, y))
 						changed++;
 			return changed;
@@ -235,13 +253,56 @@ namespace PrivaVio.Tests.Panels
 					{ "regionsBtn3", 32, 40, "skinRenderSlider" }, { "regionsBtn3", 20, 72, "rougeSlider" } };
 				for (int i = 0; i < regions.GetLength(0); i++)
 				{
-					ZoneSelector zone = Find<ZoneSelector>(panel, (string)regions[i, 0]);
 					Point at = new Point((int)regions[i, 1], (int)regions[i, 2]);
-					UserInput.Send(zone, 0x200, 0, at);
-					UserInput.Click(zone, at, false);
-					Assert.True(Find<Control>(panel, (string)regions[i, 3]).Visible, (string)regions[i, 3]);
+					Assert.True(ClickRegion(panel, (string)regions[i, 0], at, (string)regions[i, 3]).Visible, (string)regions[i, 3]);
 				}
 			}
+		}
+
+		/// <summary>
+		/// The lashes region's slider, a form and a colour: the sample eyelash parts are drawn at
+		/// both eyes (around each eye's contour, nowhere else), Apply keeps them, a second colour
+		/// recolours them and Remove (No: all of it) takes them off.
+		/// </summary>
+		[Fact]
+		public void LashesAreDrawnAtBothEyesRecolouredAndRemoved()
+		{
+			using (PageHost host = new PageHost())
+			{
+				GroupsPanel panel = Open(host);
+				Tab(panel, "makeupPage");
+				Control lashes = ClickRegion(panel, "regionsBtn1", new Point(32, 82), "eyelashesSlider");
+				Bitmap before = (Bitmap)host.WorkArea.CreateFlatImage();
+				Find<SkinButton>(lashes, "form2Btn").InvokeClick();
+				Choose(Find<ComboBox>(lashes, "colorCombo"), "Black");
+				Find<SkinButton>(lashes, "applyBtn").InvokeClick();
+				Bitmap black = (Bitmap)host.WorkArea.CreateFlatImage();
+				Rectangle left = Around(host.WorkArea, "LeftEye"), right = Around(host.WorkArea, "RightEye");
+				Assert.True(Changed(before, black, left) > 20);
+				Assert.True(Changed(before, black, right) > 20);
+				Assert.Equal(Changed(before, black), Changed(before, black, left) + Changed(before, black, right));
+
+				Choose(Find<ComboBox>(lashes, "colorCombo"), "Brown");
+				Bitmap brown = (Bitmap)host.WorkArea.CreateFlatImage();
+				Assert.True(Changed(black, brown, left) > 20);
+				Assert.True(Changed(black, brown, right) > 20);
+
+				host.Answers.Enqueue(DialogResult.No);
+				Find<SkinButton>(lashes, "removeBtn").InvokeClick();
+				Assert.Equal(0, Changed(before, (Bitmap)host.WorkArea.CreateFlatImage()));
+			}
+		}
+
+		/// <summary>
+		/// An eye's contour bounds on the flat image, with room for lashes: half its height to
+		/// the sides, its height above and below.
+		/// </summary>
+		private static Rectangle Around(WorkArea wa, string eye)
+		{
+			RectangleF r = DrawHelper.GetPointsBound((PointF[])wa.WorkAreaInfo.Contours[eye], 0.35f);
+			r.Inflate(r.Height / 2, r.Height);
+			r.Offset(-wa.BaseLayer.Left, -wa.BaseLayer.Top);
+			return Rectangle.Round(r);
 		}
 
 		/// <summary>
@@ -255,10 +316,7 @@ namespace PrivaVio.Tests.Panels
 			{
 				GroupsPanel panel = Open(host);
 				Tab(panel, "makeupPage");
-				ZoneSelector zone = Find<ZoneSelector>(panel, "regionsBtn3");
-				UserInput.Send(zone, 0x200, 0, new Point(20, 72));
-				UserInput.Click(zone, new Point(20, 72), false);
-				Control rouge = Find<Control>(panel, "rougeSlider");
+				Control rouge = ClickRegion(panel, "regionsBtn3", new Point(20, 72), "rougeSlider");
 				ComboBox palettes = Find<ComboBox>(rouge, "paletteCombo");
 				Choose(palettes, palettes.Items[0]);
 				ComboBox colours = Find<ComboBox>(rouge, "colorCombo");

@@ -28,6 +28,7 @@ INSERT INTO part_items VALUES (2, 'Accessory', 'Data\Parts\Access', 4, 0);
 INSERT INTO part_items VALUES (3, 'Beard', 'Data\Parts\Beards', 2, 1);
 INSERT INTO part_items VALUES (5, 'Glasses', 'Data\Parts\Glasses', 5, 0);
 INSERT INTO part_items VALUES (7, 'Hat', 'Data\Parts\Hats', 6, 1);
+INSERT INTO part_items VALUES (9, 'Eyelash', 'Data\Parts\EyeLash', 1, 0);
 INSERT INTO part_items VALUES (12, 'Lens', 'Data\Parts\Lens', 1, 0);
 INSERT INTO part_items VALUES (99, 'Style', '', 1, 0);
 
@@ -37,6 +38,9 @@ INSERT INTO parts VALUES (3, 1, 'Bob', 0, 'Bob cut');
 INSERT INTO parts VALUES (4, 3, 'FullBeard', 1, 'Full beard');
 INSERT INTO parts VALUES (5, 5, 'RoundGlasses', 1, 'Round glasses');
 INSERT INTO parts VALUES (6, 7, 'Cap', 1, 'Cap');
+-- The eyelash parts that EyelashesSlider fits to the photo's eyes by their own eye contours.
+INSERT INTO parts VALUES (7, 9, 'LeftLashes', 1, 'Lashes of the left eye');
+INSERT INTO parts VALUES (8, 9, 'RightLashes', 1, 'Lashes of the right eye');
 
 -- User-profile parameters: ids as UserParameter and the language file's ID attributes hold them.
 -- Page 1: face type, page 2: colour type.
@@ -88,6 +92,8 @@ INSERT INTO parts_info VALUES (8, 4, 252);
 INSERT INTO parts_info VALUES (9, 5, 251);
 INSERT INTO parts_info VALUES (10, 5, 252);
 INSERT INTO parts_info VALUES (11, 6, 252);
+INSERT INTO parts_info VALUES (12, 7, 251);
+INSERT INTO parts_info VALUES (13, 8, 251);
 
 -- Filters: ids as the language file's hmwff* ID attributes hold them; 8 is the styles filter.
 INSERT INTO filters VALUES (1);
@@ -167,6 +173,7 @@ INSERT INTO makeup_colors VALUES (13, 9, 'Copper', '170;80;40', 1);
 INSERT INTO makeup_colors VALUES (14, 9, 'Ash blond', '200;180;140', 1);
 INSERT INTO makeup_colors VALUES (15, 9, 'Plum', '100;30;60', 0);
 INSERT INTO makeup_colors VALUES (16, 2, 'Coral', '250;120;100', 0);
+INSERT INTO makeup_colors VALUES (17, 8, 'Brown', '90;50;20', 1);
 INSERT INTO makeup_color_type_choices VALUES (1, 1);
 INSERT INTO makeup_color_type_choices VALUES (2, 3);
 INSERT INTO makeup_color_type_choices VALUES (3, 1);
