@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
 using Bradanor.PrivaVio.IO;
 
 namespace PrivaVio.Tests
@@ -13,6 +15,7 @@ namespace PrivaVio.Tests
 	public static class TestData
 	{
 		public const string LanguageFile = "Data\\Languages\\English.lng";
+		private static ArrayList s_fonts = new ArrayList();
 
 		public static string RepositoryRoot
 		{
@@ -31,11 +34,30 @@ namespace PrivaVio.Tests
 		/// </summary>
 		public static string Install()
 		{
+			KeepFonts();
 			string target = Path.Combine(Path.GetTempPath(), "privavio-" + Guid.NewGuid().ToString("N"));
 			Run("sh", "\"" + Path.Combine(RepositoryRoot, "stage-data.sh") + "\" \"" + target + "\"");
 			new Preferencer(target + "\\Data\\preferences.dat");
 			Localizer.Instance = new Localizer(LanguageFile, 42);
 			return target;
+		}
+
+		/// <summary>
+		/// Keeps the fonts of the open forms' controls to the end of the run. Under Mono, freeing a
+		/// font that has drawn text on the finalizer thread crashes or hangs libgdiplus, and the
+		/// designer fonts of the screens a test showed would otherwise be freed there.
+		/// </summary>
+		public static void KeepFonts()
+		{
+			foreach (Form form in Application.OpenForms)
+				KeepFonts(form);
+		}
+
+		private static void KeepFonts(Control control)
+		{
+			s_fonts.Add(control.Font);
+			foreach (Control child in control.Controls)
+				KeepFonts(child);
 		}
 
 		private static void Run(string file, string arguments)

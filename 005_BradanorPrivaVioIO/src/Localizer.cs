@@ -26,6 +26,11 @@ namespace Bradanor.PrivaVio.IO
 		private     string			m_strDescription;
 		protected   string			m_strXmlFileName = string.Empty;
         private byte m_constant = 42;
+        /// <summary>
+        /// The fonts GetFont has made, by their attribute. Under Mono a font that has drawn text and is then
+        /// freed on the finalizer thread crashes libgdiplus, so each is made once and kept.
+        /// </summary>
+        private static Hashtable m_fonts = new Hashtable();
 
 		#region Properties
 		public static Localizer Instance
@@ -192,7 +197,10 @@ namespace Bradanor.PrivaVio.IO
         {
             // --- Get Font ---
             object objFont = GetAttribute(node, XmlAttributes.Font);
-            Font font = null;
+            string key = (objFont != null) ? objFont.ToString() : String.Empty;
+            Font font = (Font)m_fonts[key];
+            if (font != null)
+                return font;
             try
             {
                 FontConverter fc = new FontConverter();
@@ -206,7 +214,7 @@ namespace Bradanor.PrivaVio.IO
             {
                 font = new Font("Microsoft San Serif", 12, FontStyle.Bold);
             }
-
+            m_fonts[key] = font;
             return font;
         }
 

@@ -432,6 +432,7 @@ namespace Bradanor.PrivaVio.Print
                 Font f = new Font("Tahoma", 12);
                 Rectangle rrrr = eNew.MarginBounds;
                 eNew.Graphics.DrawString(s, f, Brushes.Black, rrrr, sf);
+                f.Dispose();
                 
                 //end drawing
                 if (ProgressDlg.Instance != null)

@@ -210,6 +210,7 @@ namespace PrivaVio.Tests.MainWindow
 
 		public void Dispose()
 		{
+			TestData.KeepFonts();
 			m_timer.Dispose();
 			Application.RemoveMessageFilter(Window);
 			Application.RemoveMessageFilter(WorkArea);

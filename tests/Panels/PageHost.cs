@@ -161,6 +161,7 @@ namespace PrivaVio.Tests.Panels
 
 		protected override void Dispose(bool disposing)
 		{
+			TestData.KeepFonts();
 			if (disposing && UPFaceDlg.Instance != null)
 				UPFaceDlg.Instance.Dispose();
 			base.Dispose(disposing);

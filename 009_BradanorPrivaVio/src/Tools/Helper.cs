@@ -298,8 +298,11 @@ namespace Bradanor.PrivaVio.Tools
 						StringFormat format = new StringFormat();
 						format.LineAlignment = StringAlignment.Center;
 						format.Alignment = StringAlignment.Center;
-						graph.DrawString(strNoColor, new Font("Tahoma", 9, FontStyle.Bold), 
+						// Disposed here: libgdiplus under Mono crashes freeing a font that drew on the finalizer thread.
+						Font font = new Font("Tahoma", 9, FontStyle.Bold);
+						graph.DrawString(strNoColor, font, 
 							Brushes.Red, new Rectangle(Point.Empty, ThumbSize), format);
+						font.Dispose();
 						graph.Dispose();
 						m_bSuccess = false;
 					}
