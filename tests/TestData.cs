@@ -34,7 +34,6 @@ namespace PrivaVio.Tests
 		/// </summary>
 		public static string Install()
 		{
-			KeepFonts();
 			string target = Path.Combine(Path.GetTempPath(), "privavio-" + Guid.NewGuid().ToString("N"));
 			Run("sh", "\"" + Path.Combine(RepositoryRoot, "stage-data.sh") + "\" \"" + target + "\"");
 			new Preferencer(target + "\\Data\\preferences.dat");
