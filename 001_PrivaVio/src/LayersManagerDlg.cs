@@ -361,6 +361,7 @@ namespace PrivaVio
                             layersView.SetItemState(m_workArea.Layers.Count - num - 1, ThumbItem.ThumbState.Pressed);
                         }
                     }
+                    layersView.Enabled = (layerUpBtn.Enabled = (layerBackBtn.Enabled = (layerDelBtn.Enabled = (layerDownBtn.Enabled = (layerFrontBtn.Enabled = m_workArea.HasLayers)))));
                 }
             }
             catch (Exception ex)
@@ -377,7 +378,7 @@ namespace PrivaVio
         {
             FillWithLayers();
             // The list and all layer buttons are enabled only if the work area has layers. This is
-            // set once, at load.
+            // set at load and again each time the list is refilled.
             layersView.Enabled = (layerUpBtn.Enabled = (layerBackBtn.Enabled = (layerDelBtn.Enabled = (layerDownBtn.Enabled = (layerFrontBtn.Enabled = m_workArea.HasLayers)))));
         }
 
