@@ -135,8 +135,8 @@ namespace PrivaVio
 				else
 					new Preferencer(cpath + "\\" + appName.ToString() + "\\Data\\preferences.dat");
 
-				// IsSingleStarted returns false when the file named by the DefaultUILanguage
-				// attribute cannot be opened, and true when the attribute is missing.
+				// IsSingleStarted returns false when another copy using the same data folder
+				// is already running.
 				if ( IsSingleStarted() )
 					Application.Run(new PrivaVioWnd());
 				else
@@ -175,6 +175,8 @@ namespace PrivaVio
 
 		private Hashtable m_returnEntries = new Hashtable();
 
+		private static FileStream singleInstanceLock;
+
 		private static bool IsSingleStarted()
 		{
 			try
@@ -183,14 +185,17 @@ namespace PrivaVio
 				if ( cdir.EndsWith("\\") )
 					cdir = cdir.Substring(0, cdir.Length - 1);
 
-				Localizer dfile = new Localizer(cdir + "\\Data\\preferences.dat");
-				object appName = dfile.GetAttribute(XmlNodes.DefaultUILanguage, XmlAttributes.Content);
-				if ( appName != null )
-				{
-					FileStream lockFile = File.OpenRead(cdir + "\\" + appName.ToString());
-					lockFile.Close();
-				}
-
+				// The lock is held while the program runs and goes with its process. Under Mono a
+				// named Mutex or FileShare.None holds within one process only.
+				singleInstanceLock = new FileStream(cdir + "\\Data\\PrivaVio.lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+			}
+			catch
+			{
+				return true;
+			}
+			try
+			{
+				singleInstanceLock.Lock(0, 1);
 				return true;
 			}
 			catch
