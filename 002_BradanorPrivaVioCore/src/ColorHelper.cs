@@ -643,8 +643,8 @@ namespace Bradanor.PrivaVio.Core
 		{
 			//convert to RGB
 			Y = Math.Max(0, Math.Min(Y, 255));
-			U = Math.Max(0, Math.Min(U, 255));
-			V = Math.Max(0, Math.Min(V, 255));
+			U = Math.Max(-255, Math.Min(U, 255));
+			V = Math.Max(-255, Math.Min(V, 255));
 
 			float R = Math.Min(255, Math.Max(Y + V, 0));
 			float G = Math.Min(255, Math.Max(Y - 0.166667f * U - .5f * V, 0));
