@@ -411,7 +411,7 @@ namespace Bradanor.PrivaVio.Core
                 if (oldP.Y != value)
                 {
                     float dY = value - Location.Y;
-                    Location = new PointF(Location.X, value);
+                    if (m_layerInfo != null) m_layerInfo.DisplayRectangle.Location = new PointF(Location.X, value);
                     OnLocationChanged(new PointF(0, dY));
                 }
 			}
@@ -428,7 +428,7 @@ namespace Bradanor.PrivaVio.Core
                 if (oldP.X != value)
                 {
                     float dX = value - Location.X;
-                    Location = new PointF(value, Location.Y);
+                    if (m_layerInfo != null) m_layerInfo.DisplayRectangle.Location = new PointF(value, Location.Y);
                     OnLocationChanged(new PointF(dX, 0));
                 }
 			}
