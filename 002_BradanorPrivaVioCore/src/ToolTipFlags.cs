@@ -28,15 +28,15 @@ namespace Bradanor.PrivaVio.Core{
 
         TTM_SETTIPBKCOLOR = (0x0400 + 19),
         TTM_SETTIPTEXTCOLOR = (0x0400 + 20),
-        TTM_WINDOWFROMPOINT = (0x0400 + 21),
+        TTM_WINDOWFROMPOINT = (0x0400 + 16),
 
         ICC_WIN95_CLASSES = 0x000000FF,
 
         SWP_NOSIZE = 0x0001,
         /// <summary>
-        /// SWP_NOMOVE is 0 here, so OR-ing it in has no effect.
+        /// SWP_NOMOVE keeps the current window position when OR-ed in.
         /// </summary>
-        SWP_NOMOVE = 0x0000,
+        SWP_NOMOVE = 0x0002,
         SWP_NOACTIVATE = 0x0010,
 
         TTF_TRACK = 0x0020,
