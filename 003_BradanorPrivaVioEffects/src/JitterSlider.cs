@@ -179,7 +179,7 @@ namespace Bradanor.PrivaVio.Effects {
         /// the active layer, then the whole flattened picture.
         /// </summary>
         protected void UpdatePreview() {
-            if (JitterObject == null) {
+            if (JitterObject == null || m_workArea == null) {
                 return;
             }
 
@@ -203,10 +203,15 @@ namespace Bradanor.PrivaVio.Effects {
         }
 
 		/// <summary>
-		/// Handlers are removed before being added, so calling this again with the same work area
-		/// does not subscribe twice. A null work area only clears the stored reference.
+		/// Handlers are removed from the old work area before being added, so calling this again
+		/// with the same work area does not subscribe twice, and a null work area leaves none.
 		/// </summary>
 		public void SetWorkArea(WorkArea workArea) {
+			if(m_workArea != null) {
+				m_workArea.ActiveLayerChanged -= new WorkArea.ActiveLayerChangedHandler(workArea_ActiveLayerChanged);
+				m_workArea.MouseUp -= new System.Windows.Forms.MouseEventHandler(workArea_MouseUp);
+				m_workArea.LayerDisplayRectChanged -= new WorkArea.LayerDisplayRectChangedHandler(workArea_LayerDisplayRectChanged);
+			}
 			m_workArea = workArea;
 			if(workArea != null) {
 				JitterObject = new Jitter(workArea);

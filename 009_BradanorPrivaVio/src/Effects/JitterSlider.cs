@@ -238,6 +238,12 @@ namespace Bradanor.PrivaVio.Effects
 		/// <param name="workArea"></param>
 		public void SetWorkArea(WorkArea workArea)
 		{			
+			if (m_workArea != null)
+			{
+				m_workArea.ActiveLayerChanged -= new WorkArea.ActiveLayerChangedHandler(workArea_ActiveLayerChanged);
+				m_workArea.MouseUp -= new MouseEventHandler(workArea_MouseUp);
+				m_workArea.ObjectDisplayRectChanged -= new WorkArea.ObjectDisplayRectChangedHandler(workArea_LayerDisplayRectChanged);
+			}
 			m_workArea = workArea;
             if (workArea != null)
             {
