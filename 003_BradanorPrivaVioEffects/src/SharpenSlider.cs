@@ -138,6 +138,11 @@ namespace Bradanor.PrivaVio.Effects {
         /// object is used for every preview transform.
         /// </summary>
         public void SetWorkArea(WorkArea workArea, IEffectApplictator effectObject) {
+            if (m_workArea != null) {
+                m_workArea.ActiveLayerChanged -= new WorkArea.ActiveLayerChangedHandler(workArea_ActiveLayerChanged);
+                m_workArea.MouseUp -= new System.Windows.Forms.MouseEventHandler(workArea_MouseUp);
+                m_workArea.LayerDisplayRectChanged -= new WorkArea.LayerDisplayRectChangedHandler(workArea_LayerDisplayRectChanged);
+            }
             m_workArea = workArea;
             if (workArea != null) {
                 if (effectObject == null) {
