@@ -192,7 +192,7 @@ namespace Bradanor.PrivaVio.Effects
 				// Zero or negative counts are raised to 1, which keeps the divisor in
 				// palettePanel_Paint non-zero.
 				if (value <= 0) value = 1;
-				cycleScrollBar.Position = value * 10;
+				cycleScrollBar.Position = (value - 1) * 10;
 				palettePanel.Invalidate();
 			}
 		}
