@@ -219,6 +219,11 @@ namespace Bradanor.PrivaVio.Gui
 					Tag = NumOfFrames; //save numofframes
 					NumOfFrames = 1;
 					ShowAndAnimate(nPanel);
+					if (!m_bAnimating && Tag != null)
+					{
+						NumOfFrames = (int)Tag;
+						Tag = null;
+					}
 				}
 				else
 				{
