@@ -37,6 +37,7 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				if(components != null) components.Dispose();
 				if (BaseImage != null) BaseImage.Dispose();
+				if (mBmpShown != null) mBmpShown.Dispose();
 			}
 			base.Dispose( disposing );
 		}
@@ -100,7 +101,10 @@ namespace Bradanor.PrivaVio.Gui
 					ColorizeBitmap(b,Color.White,null);
 				}
 				
+				Bitmap prev = mBmpShown;
+				mBmpShown = b;
 				this.Image = b;
+				if (prev != null && prev != b) prev.Dispose();
 			}
 		}
 		
@@ -180,9 +184,9 @@ namespace Bradanor.PrivaVio.Gui
 			//bitmap data
 			System.Drawing.Imaging.BitmapData bmData = bmp.LockBits(new Rectangle(0,0,bmp.Width,bmp.Height), System.Drawing.Imaging.ImageLockMode.ReadWrite , bmp.PixelFormat);
 			int stride = bmData.Stride;
-			// Bytes per pixel come from dividing the stride by the width, e.g. a 100-pixel row
-			// with a 400-byte stride gives 4; blue, green and red sit at offsets 0, 1 and 2.
-			int nOffset = stride / bmp.Width;
+			// Bytes per pixel come from the pixel format, e.g. a 32-bit format gives 4; blue,
+			// green and red sit at offsets 0, 1 and 2.
+			int nOffset = Image.GetPixelFormatSize(bmData.PixelFormat) / 8;
 			
 			byte *scan0 = (byte*) bmData.Scan0;
 
@@ -293,6 +297,7 @@ namespace Bradanor.PrivaVio.Gui
 		private System.ComponentModel.Container components = null;
 		private Color m_selColor = Color.Empty;
 		private System.Drawing.Image mBmpBase;
+		private Bitmap mBmpShown;
 
 		#endregion PRIVATE DATA
 
