@@ -470,7 +470,7 @@ namespace Bradanor.PrivaVio.Gui
 		/// </summary>
 		private void hueSatSelector_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			SelectedColor = hueSatSelector.SelectedColor;
+			SelectedColor = ColorHelper.HSLtoRGB ((byte)hueSatSelector.Hue, (byte)hueSatSelector.Saturation, (byte)lumSelector.Lum);
 		}
 
 		private void lumSelector_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
