@@ -424,9 +424,9 @@ namespace Bradanor.PrivaVio.Gui
 		{
 			if (ItemSize.IsEmpty)
 				return;
-			// Convert.ToInt32 rounds to the nearest integer instead of flooring. Width 200, indent
-			// 5 and item width 30 plus spacing 5 give 195 / 35 = 5.57, which becomes 6 columns.
-			m_nCols = Convert.ToInt32( (double)(Width - m_nBorderIndent) / (double)(ItemSize.Width + ItemSpacing));
+			// Only columns that fit completely are counted. Width 200, indent 5 and item width 30
+			// plus spacing 5 give 195 / 35 = 5.57, which becomes 5 columns.
+			m_nCols = (int)Math.Floor( (double)(Width - m_nBorderIndent) / (double)(ItemSize.Width + ItemSpacing));
 			if (m_nCols > 0)
 			{
 				// For example, 13 items in 6 columns give 3 rows.
@@ -551,6 +551,7 @@ namespace Bradanor.PrivaVio.Gui
 				// the corner ellipse.
 				IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0,0, Width, Height, CornerRadius, CornerRadius);
 				Region = Region.FromHrgn(hrgn);
+				Region.ReleaseHrgn(hrgn);
 			}
 
 			// The header follows the control's width but keeps its height, because the caption is
