@@ -142,6 +142,11 @@ namespace Bradanor.PrivaVio.Gui
                         // Without animation the height jumps straight to ExpandedHeight or
                         // CollapsedHeight.
                         OnStateChanged();
+                        if (m_bExpanded && m_bToExpand)
+                        {
+                            showCloseTimer.Interval = this.m_nActiveInterval;
+                            showCloseTimer.Start();
+                        }
                     }
                             
                 }
@@ -239,11 +244,12 @@ namespace Bradanor.PrivaVio.Gui
             }
             this.Caption = hint;
             m_bToExpand = true;
-            // Already open: only the close countdown is restarted, using activeInterval as given,
-            // even when it is 0.
+            // Already open: only the close countdown is restarted; a zero activeInterval falls
+            // back to 4000 ms.
             if (this.Expanded)
             {
-                showCloseTimer.Interval = activeInterval;
+                m_nActiveInterval = activeInterval == 0 ? 4000 : activeInterval;
+                showCloseTimer.Interval = m_nActiveInterval;
                 showCloseTimer.Start();
             }
             else
