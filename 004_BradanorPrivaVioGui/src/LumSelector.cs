@@ -127,10 +127,14 @@ namespace Bradanor.PrivaVio.Gui
 					for(int i = 255; i >= 0; i--)
 					{
 						Color l = ColorHelper.HSLtoRGB(h.R, h.G, (byte)i);
-						wnd.DrawLine(new Pen(l), 0, pos, lum.Width, pos);
+						using(Pen pen = new Pen(l))
+							wnd.DrawLine(pen, 0, pos, lum.Width, pos);
 						pos += inc;
 					}
+					wnd.Dispose();
+					Image oldBmp = lum.BackgroundImage;
 					lum.BackgroundImage = bmp;
+					if(oldBmp != null) oldBmp.Dispose();
 
 					lum.Invalidate();
 				}
