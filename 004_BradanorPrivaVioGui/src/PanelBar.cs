@@ -316,7 +316,7 @@ namespace Bradanor.PrivaVio.Gui
 			// of the body alone skip the header work.
 			if (m_HeaderRect.IntersectsWith(e.ClipRectangle))
 			{
-				if (m_panelPane.PaintFromSkins)
+				if (m_panelPane != null && m_panelPane.PaintFromSkins)
 					PaintSkinHeader(e.Graphics);
 				else
 					PaintHeader(e.Graphics);
