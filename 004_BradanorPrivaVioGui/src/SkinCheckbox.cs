@@ -86,6 +86,8 @@ namespace Bradanor.PrivaVio.Gui
             SetStyle(ControlStyles.UserPaint, true);
             SetStyle(ControlStyles.DoubleBuffer, true);
             SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+            m_nInstances++;
+            m_bCounted = true;
         }
 
         public void BeginInit() {
@@ -106,8 +108,7 @@ namespace Bradanor.PrivaVio.Gui
                 
                 if (BoxImage == null)
                 {
-                    // Marks this instance as the owner of the shared images, which decides who
-                    // disposes them in Dispose.
+                    // Marks this instance as the one that loaded the shared images.
                     m_nHashCode = this.GetHashCode();
                     BoxImage = local.GetImage(XmlNodes.CheckBoxImages);
                 }
@@ -294,17 +295,23 @@ namespace Bradanor.PrivaVio.Gui
         static Image m_imgPressed = null;
         static Image m_imgCheckbox = null;
         static int m_nHashCode = -1;
+        static int m_nInstances = 0;
+        bool m_bCounted = false;
         DrawItemState m_eState = DrawItemState.Default;
 
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
 
-            // The four images are static and shared by every instance. Only the instance whose
-            // hash code was recorded when it loaded the box image disposes them, so closing any
-            // other check box leaves the shared images in place. Nulling them lets a later EndInit
-            // load them again.
-            if (disposing && (GetHashCode() == m_nHashCode))
+            // The four images are static and shared by every instance. Only the last live
+            // instance to be disposed releases them, so closing any other check box leaves the
+            // shared images in place. Nulling them lets a later EndInit load them again.
+            if (disposing && m_bCounted)
+            {
+                m_bCounted = false;
+                m_nInstances--;
+            }
+            if (disposing && (m_nInstances == 0))
             {
                 if (null != BoxImage)
                 {
