@@ -216,7 +216,11 @@ namespace Bradanor.PrivaVio.Gui
 			
 			//設置元件是圓角樣式
 			IntPtr rgn = Core.NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 3, 3);
+			System.Drawing.Region oldRegion = this.Region;
 			this.Region = System.Drawing.Region.FromHrgn(rgn);
+			this.Region.ReleaseHrgn(rgn);
+			if (oldRegion != null)
+				oldRegion.Dispose();
 		}
 
 		// 背景畫布
@@ -594,11 +598,11 @@ namespace Bradanor.PrivaVio.Gui
 									nSum +=  mcbo.GetItemHeight(i) + 1;
 								}
 								// Caps the pop-up at the summed item heights, one extra pixel per
-								// item, but never lets it run past the bottom of the primary
-								// screen less 2 pixels. With 5 items of 26 pixels the height is
+								// item, but never lets it run past the bottom of the screen it
+								// opens on less 2 pixels. With 5 items of 26 pixels the height is
 								// 135; with the pop-up top at y = 1000 on a 1080-high screen it
 								// becomes 78.
-								wndpos.cy = Math.Min(nSum, Screen.PrimaryScreen.Bounds.Height - wndpos.y - 2);
+								wndpos.cy = Math.Min(nSum, Screen.FromPoint(new Point(wndpos.x, wndpos.y)).Bounds.Bottom - wndpos.y - 2);
 								Marshal.StructureToPtr(wndpos, m.LParam, true);
 							}
 						}
