@@ -96,7 +96,11 @@ namespace Bradanor.PrivaVio.Gui
 			// The 5x5 rounded region clips the control to its current size, so it is rebuilt on
 			// every resize.
 			IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0,0,Width,Height,5,5);
+			System.Drawing.Region oldRegion = Region;
 			Region = Region.FromHrgn(hrgn);
+			Region.ReleaseHrgn(hrgn);
+			if(oldRegion!=null)
+				oldRegion.Dispose();
 			// Centres the inner box vertically; '-' binds tighter than '>>', so this is (Height -
 			// textBox.Height) / 2, e.g. (32 - 17) >> 1 = 7.
 			textBox.Top = this.Height-textBox.Height >> 1;
