@@ -999,7 +999,8 @@ namespace Bradanor.PrivaVio.Gui
 			// Clicks on the thumb or on a hovered arrow are left to OnMouseDown, which has already
 			// stepped the value.
 			if (!rect.Contains(pt.X, pt.Y)
-				&& m_eActiveButton != ScrollButton.RightButton && m_eActiveButton != ScrollButton.LeftButton)
+				&& m_eActiveButton != ScrollButton.RightButton && m_eActiveButton != ScrollButton.LeftButton
+				&& m_skinGroup.LeftNormalSkin != null && m_skinGroup.RightNormalSkin != null && m_skinGroup.ThumbNormalSkin != null)
 			{
 				if (Orientation == ScrollBarOrientation.Horizontal)
 				{
