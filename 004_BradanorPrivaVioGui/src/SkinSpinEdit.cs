@@ -83,6 +83,7 @@ namespace Bradanor.PrivaVio.Gui
             this.skinEdit.TabIndex = 0;
             this.skinEdit.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.skinEdit.TextChanged += new System.EventHandler(this.skinEdit_TextChanged);
+            this.skinEdit.Leave += new System.EventHandler(this.skinEdit_Leave);
             // 
             // upBtn
             // 
@@ -147,7 +148,13 @@ namespace Bradanor.PrivaVio.Gui
             // Clips the control to a rounded rectangle whose corners use a 5 by 5 ellipse. It is
             // rebuilt on every resize so the region matches the new size.
             IntPtr nHandle = NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 5, 5);
+            Region oldRegion = this.Region;
             this.Region = Region.FromHrgn(nHandle);
+            this.Region.ReleaseHrgn(nHandle);
+            if (oldRegion != null && oldRegion != this.Region)
+            {
+                oldRegion.Dispose();
+            }
         }
 
         /// <summary>
@@ -359,6 +366,11 @@ namespace Bradanor.PrivaVio.Gui
         #endregion
         private void skinEdit_TextChanged(object sender, EventArgs e)
         {
+            OnValueChangedEvent(EventArgs.Empty);
+        }
+
+        private void skinEdit_Leave(object sender, EventArgs e)
+        {
             try
             {
                 // Assigning the value to itself runs it through the clamp. Typed text like "abc"
@@ -369,7 +381,6 @@ namespace Bradanor.PrivaVio.Gui
             {
                 Value = 0;
             }
-            OnValueChangedEvent(EventArgs.Empty);
         }
 
 
