@@ -280,12 +280,12 @@ namespace Bradanor.PrivaVio.Gui
             }
             // Painting relies on the same Parent.Parent ThumbView layout for the checkbox setting,
             // caption alignment and caption colour.
-            ThumbView view = (Parent.Parent as ThumbView);
-            if (view.Checkboxes)
+            ThumbView view = (Parent != null ? Parent.Parent as ThumbView : null);
+            if (view != null && view.Checkboxes)
             {
                 SkinCheckbox.PaintStatic(pe.Graphics, DrawItemState.Default, m_bChecked, 3, 3);
             }
-            if (Text != string.Empty)
+            if (Text != string.Empty && view != null)
             {
                 StringFormat format = new StringFormat();
                 format.FormatFlags = StringFormatFlags.LineLimit;
@@ -308,10 +308,9 @@ namespace Bradanor.PrivaVio.Gui
                         format.Alignment = StringAlignment.Center;
                         if (Image != null)
                         {
-                            // Puts the caption below the image. The text box starts at the image's
-                            // bottom edge and keeps the remaining height.
-                            rect.Y += Image.Height;
-                            rect.Height -= Image.Height;
+                            // Puts the caption below the image: rect is the image's own box, so the
+                            // text box takes the item's whole height and the text its far edge.
+                            rect = new Rectangle(rect.X, 0, rect.Width, Height);
                         }
                         break;
                 }
