@@ -288,10 +288,12 @@ namespace Bradanor.PrivaVio.Gui
 					Rectangle r9 = pe.ClipRectangle;
 					IntPtr roundRectRgn = NativeMethods.CreateRoundRectRgn( r9.Left, pe.ClipRectangle.Top, pe.ClipRectangle.Right, pe.ClipRectangle.Bottom, ButtonCornerRadius, ButtonCornerRadius );
 					Region currentRegion = Region.FromHrgn( roundRectRgn );
+					currentRegion.ReleaseHrgn( roundRectRgn );
 
 					if ( currentRegion != null )
 					{
 						pe.Graphics.FillRegion( brush, currentRegion );
+						currentRegion.Dispose();
 					}
 				}
 				else
@@ -299,7 +301,9 @@ namespace Bradanor.PrivaVio.Gui
 					pe.Graphics.FillRectangle( brush, pe.ClipRectangle );
 					pe.Graphics.DrawRectangle( p, pe.ClipRectangle );
 				}
+				p.Dispose();
 			}
+			brush.Dispose();
 		}
 		public void PaintButtonBackground( PaintEventArgs pe, HMButtonState btnState )
 		{
@@ -434,11 +438,10 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				if ( m.WParam == IntPtr.Zero )//lParam points to a RECT. 
 				{
-					NCCALCSIZE_PARAMS pSizeParams =	(NCCALCSIZE_PARAMS)Marshal.PtrToStructure( m.LParam, typeof( NCCALCSIZE_PARAMS ) );
 					// Moves the top of the client area 2 pixels up into the non-client area, in
 					// both forms of WM_NCCALCSIZE.
-					pSizeParams.rgrc0.top -= 2;
-					Marshal.StructureToPtr( pSizeParams, m.LParam, false );
+					int top = Marshal.ReadInt32( m.LParam, 4 );
+					Marshal.WriteInt32( m.LParam, 4, top - 2 );
 				}
 				else
 				{
