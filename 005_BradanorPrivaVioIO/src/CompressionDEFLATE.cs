@@ -69,15 +69,21 @@ namespace Bradanor.PrivaVio.IO
 
         public Stream Compress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            byte[] bytes = new byte[stream.Length - stream.Position];
+            int offset = 0, read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+                offset += read;
+            Array.Resize(ref bytes, offset);
             return new MemoryStream(Compress(bytes));
         }
 
         public Stream Decompress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            byte[] bytes = new byte[stream.Length - stream.Position];
+            int offset = 0, read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+                offset += read;
+            Array.Resize(ref bytes, offset);
             return new MemoryStream(Decompress(bytes));
         }
 
@@ -159,15 +165,21 @@ namespace Bradanor.PrivaVio.IO
 
         public Stream Compress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            byte[] bytes = new byte[stream.Length - stream.Position];
+            int offset = 0, read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+                offset += read;
+            Array.Resize(ref bytes, offset);
             return new MemoryStream(Compress(bytes));
         }
 
         public Stream Decompress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length];
-            stream.Read(bytes, 0, bytes.Length);
+            byte[] bytes = new byte[stream.Length - stream.Position];
+            int offset = 0, read;
+            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
+                offset += read;
+            Array.Resize(ref bytes, offset);
             return new MemoryStream(Decompress(bytes));
         }
 
