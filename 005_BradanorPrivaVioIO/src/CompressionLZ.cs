@@ -48,7 +48,8 @@ namespace Bradanor.PrivaVio.IO
         public CompressionLZ()
         {
             Size = Pos = 0;
-            Source = Destination = new byte[BufferMaxSize + 16];  //reserve some for safety
+            Source = new byte[BufferMaxSize + 16];  //reserve some for safety
+            Destination = new byte[BufferMaxSize + 16];
             SourceSize = ChunkSize = BufferMaxSize;
             Hash = new short[this.MaxHashElements];
 
