@@ -83,10 +83,19 @@ namespace Bradanor.PrivaVio.IO
 						Stream stm = new FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
 						using( stm )
 						{
-							// The stream is closed when this block ends, which GDI+ may still need
-							// for some formats after decoding. Any decoding error is swallowed and
-							// the method returns null.
-							imgResult = Image.FromStream(stm, true);
+							// The file is copied into a memory stream that stays open with the image,
+							// since GDI+ may still need it for some formats after decoding. Any
+							// decoding error is swallowed and the method returns null.
+							byte[] data = new byte[stm.Length];
+							int read = 0;
+							while( read < data.Length )
+							{
+								int n = stm.Read(data, read, data.Length - read);
+								if( n <= 0 )
+									break;
+								read += n;
+							}
+							imgResult = Image.FromStream(new MemoryStream(data, 0, read), true);
 							stm.Close();
 						}
 						break;						
