@@ -282,10 +282,16 @@ namespace Bradanor.PrivaVio.IO
 			if (PaintImage != null && PaintImage.PixelFormat != PixelFormat.Format32bppArgb)
 			{
 				PaintImage.Save(sr, System.Drawing.Imaging.ImageFormat.Jpeg);
+				sr.Position = 0;
 				this.PaintImage = Image.FromStream(sr);
 				sr.Flush();
-				BaseImage.Save(sr, System.Drawing.Imaging.ImageFormat.Jpeg);
-				this.BaseImage = Image.FromStream(sr);
+				if (BaseImage != null)
+				{
+					sr = new MemoryStream();
+					BaseImage.Save(sr, System.Drawing.Imaging.ImageFormat.Jpeg);
+					sr.Position = 0;
+					this.BaseImage = Image.FromStream(sr);
+				}
 			}
 			info.AddValue("PaintImage", PaintImage, typeof(Image));
 			if (BaseImage != null)
@@ -314,6 +320,9 @@ namespace Bradanor.PrivaVio.IO
 			{
 				this.DisplayRectangle = (RectangleF)((Rectangle)info.GetValue("DisplayRectangle", typeof(Rectangle)));
 			}
+			Contrast = 100;
+			Alpha = 255;
+			colorHairLines = Color.White;
 			if (FindValueFromInfo(info, "Brightness"))
 				Brightness = info.GetInt32("Brightness");
 			if (FindValueFromInfo(info, "Contrast"))
@@ -342,17 +351,17 @@ namespace Bradanor.PrivaVio.IO
 				FileName  = info.GetString("StyleName");
 			PartInfo  = (SPartInfo)info.GetValue("PartInfo",  typeof(SPartInfo));
 			Image baseImage = null;
+			PaintImage  = (Image)info.GetValue("PaintImage", typeof(Image));
+			if (FindValueFromInfo(info, "BaseImage"))
+				BaseImage   = (Image)info.GetValue("BaseImage",  typeof(Image));
+			else
+				BaseImage   = PaintImage.Clone() as Image;
 			if (PartInfo.subtype != null && FindValueFromInfo(info, "BaseAlphaImage"))
 			{
 				baseImage = (Image)info.GetValue("BaseAlphaImage",  typeof(Image));
 				if (baseImage != null)
 					BaseImage = HMFilePart.CombineAlpha(BaseImage, baseImage);
 			}
-			PaintImage  = (Image)info.GetValue("PaintImage", typeof(Image));
-			if (FindValueFromInfo(info, "BaseImage"))
-				BaseImage   = (Image)info.GetValue("BaseImage",  typeof(Image));
-			else
-				BaseImage   = PaintImage.Clone() as Image;
 			if (FindValueFromInfo(info, "MaskImage"))
 				MaskImage   = (Image)info.GetValue("MaskImage",  typeof(Image));
 			else
@@ -574,7 +583,7 @@ namespace Bradanor.PrivaVio.IO
 		static private Cursor m_SizeNESWCursor = System.Windows.Forms.Cursors.SizeNESW; 
 		static private Cursor m_SizeWECursor = System.Windows.Forms.Cursors.SizeWE;
 		static private Cursor m_SizeAllCursor = System.Windows.Forms.Cursors.SizeAll;
-		static private Cursor m_DefaultCursor = DefaultCursor;
+		static private Cursor m_DefaultCursor = System.Windows.Forms.Cursors.Default;
 		static private Cursor m_HandCursor = System.Windows.Forms.Cursors.Hand; 
 		static private Cursor m_WaitCursor = System.Windows.Forms.Cursors.WaitCursor; 
 
