@@ -92,7 +92,7 @@ namespace Bradanor.PrivaVio.IO
 				// The file path is relative to Preferencer.CurrentDir. Any failure is shown in a
 				// message box and leaves m_xmlDocument null or partly set, so later getters return
 				// null or their defaults.
-				using (FileStream file = new FileStream(strCurDir + "\\" + xmlFileName, System.IO.FileMode.Open))
+				using (FileStream file = new FileStream(strCurDir + "\\" + xmlFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
 				{
 				    // read encrypted bytes
 				    BinaryReader reader = new BinaryReader(file);
