@@ -49,12 +49,12 @@ namespace Bradanor.PrivaVio.IO
 
                 if (size == img.Height)
                 {
-                    k = img.Height / 100;
+                    k = Math.Max(1, img.Height / 100);
                     r = new Rectangle(0, 0, img.Width / k, 100);
                 }
                 if (size == img.Width)
                 {
-                    k = img.Width / 100;
+                    k = Math.Max(1, img.Width / 100);
                     r = new Rectangle(0, 0, 100, img.Height / k);
                 }
                 Image newImage = new Bitmap(r.Width, r.Height);
