@@ -142,10 +142,11 @@ namespace Bradanor.PrivaVio.IO {
 		{
 			CompressionLZ lz = new CompressionLZ();
 			bool bSucceeded = false;
+			string strTempFileName = strFileName + ".tmp";
 			try
 			{
-				if(File.Exists(strFileName))	File.Delete(strFileName);
-				using(FileStream fstream = new FileStream(strFileName, FileMode.CreateNew, FileAccess.Write))
+				if(File.Exists(strTempFileName))	File.Delete(strTempFileName);
+				using(FileStream fstream = new FileStream(strTempFileName, FileMode.CreateNew, FileAccess.Write))
 				{
 					BinaryWriter bWriter = new BinaryWriter(fstream);
 					bWriter.Write(HM_FILE_PRJ_TITLE.ToCharArray());
@@ -167,10 +168,13 @@ namespace Bradanor.PrivaVio.IO {
 					fstream.Flush();
 					fstream.Close();
 				}
+				if(File.Exists(strFileName))	File.Delete(strFileName);
+				File.Move(strTempFileName, strFileName);
 				bSucceeded = true;
 			}
 			catch(Exception)
 			{
+				try { if(File.Exists(strTempFileName))	File.Delete(strTempFileName); } catch(Exception) {}
 				bSucceeded = false;
 			}
 			return bSucceeded;
