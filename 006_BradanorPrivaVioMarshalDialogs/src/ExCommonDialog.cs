@@ -241,11 +241,11 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		/// <returns><b>true</b> if method succeeds, otherwise false.</returns>
 		public virtual bool CloseDialog()
 		{
-			// Posts WM_COMMAND with ID 3 and returns at once; the dialog closes later on its own
+			// Posts WM_COMMAND with IDCANCEL (2) and returns at once; the dialog closes later on its own
 			// message loop.
 			if( Handle != IntPtr.Zero && NativeMethods.IsWindow(Handle) )
 			{
-				NativeMethods.PostMessage(Handle, (int)WM.COMMAND, new IntPtr(3), Handle);
+				NativeMethods.PostMessage(Handle, (int)WM.COMMAND, new IntPtr(2), Handle);
 				return true;
 			}
 			return false;
@@ -622,8 +622,11 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 
 				case (int)WM.SHOWWINDOW:
 				{
-					// Pushed on every WM_SHOWWINDOW, hide included, while OnClose pops only once.
-					m_dlgStack.Push(hWnd);
+					// Pushed only once per window, since OnClose pops only once.
+					if( !m_dlgStack.Contains(hWnd) )
+					{
+						m_dlgStack.Push(hWnd);
+					}
 					OnShow(EventArgs.Empty);
                     NativeMethods.UpdateWindow(this.Handle);
                     break;
@@ -738,8 +741,9 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 			IntPtr pPtr        = Marshal.AllocHGlobal(IntPtr.Size);
 			try
 			{
-				// The buffer from AllocHGlobal is not zeroed, so for a window that ignores this
-				// message the value read next is undefined.
+				// The buffer is zeroed first, so for a window that ignores this message the value
+				// read next is zero.
+				Marshal.WriteInt32(pDialogType, 0);
 				NativeMethods.SendMessage( handle, (uint)MarshalMessages.GETVALUE, pDialogType, IntPtr.Zero );
 				int nDlgType = Marshal.ReadInt32(pDialogType);
 				ExCommonDialog dlg = null;
