@@ -142,7 +142,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		{
 			get { return m_nFilterIndex; }
 			set {
-				if (m_nFilterIndex < 1)
+				if (value < 1)
 				{
 					throw new ArgumentException("Filter index can't less than 1");
 				}
@@ -268,8 +268,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 							structOFN_NT.lpstrFile = 
 								m_ofnNT.lpstrFile	= Marshal.StringToHGlobalAuto(strMem);
 							structOFN_NT.nMaxFile = 
-								m_ofnNT.nMaxFile = (strMem.Length - 1) 
-								* Marshal.SystemDefaultCharSize;
+								m_ofnNT.nMaxFile = strMem.Length - 1;
 							Marshal.StructureToPtr(structOFN_NT, ofnNotify.ipOfn, false);
 							break;
 					}
@@ -472,7 +471,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 							strFN += new string('\x00', MAX_PATH - strFN.Length);
 						}
 						m_ofnNT.lpstrFile = Marshal.StringToHGlobalAuto(strFN);
-						m_ofnNT.nMaxFile = strFN.Length * Marshal.SystemDefaultCharSize;
+						m_ofnNT.nMaxFile = strFN.Length;
 					}
 					else {
 						// nMaxFile is the initial buffer size hence it should be
@@ -481,7 +480,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 						// atleast nMaxFile no. of nulls
 						string strFN = new String('\x00', MAX_PATH);
 						m_ofnNT.lpstrFile = Marshal.StringToHGlobalAuto(strFN);
-						m_ofnNT.nMaxFile = (MAX_PATH) * Marshal.SystemDefaultCharSize;
+						m_ofnNT.nMaxFile = MAX_PATH;
 					}
 					if (InitialDirectory != null && InitialDirectory.Trim() != String.Empty) {
 						m_ofnNT.lpstrInitialDir = Marshal.StringToHGlobalAuto(ToNullTerminate(InitialDirectory));
@@ -491,7 +490,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 						m_ofnNT.lpstrDefExt = Marshal.StringToHGlobalAuto(ToNullTerminate(DefaultExt));
 					}					 
 					m_ofnNT.lpstrFileTitle = m_fileTitleBuffer;
-					m_ofnNT.nMaxFileTitle = MAX_PATH * Marshal.SystemDefaultCharSize;
+					m_ofnNT.nMaxFileTitle = MAX_PATH;
 					m_ofnNT.lpstrTitle = Marshal.StringToHGlobalAuto(ToNullTerminate(Title));
 					if (Filter != null && Filter.Trim() != String.Empty) {
 						m_ofnNT.lpstrFilter = Marshal.StringToHGlobalAuto(ToNullTerminate(strFilter));
