@@ -556,6 +556,7 @@ namespace Bradanor.PrivaVio.Panels
             this.eyeLashBtn.Size = new System.Drawing.Size(64, 44);
             this.eyeLashBtn.TabIndex = 36;
             this.eyeLashBtn.TransparentColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(0)))), ((int)(((byte)(64)))));
+            this.eyeLashBtn.Click += new System.EventHandler(this.eyeLashItem_Click);
             // 
             // eyeLineBtn
             // 
