@@ -27,6 +27,7 @@ namespace Bradanor.PrivaVio.Panels
 			waitDlg.Show();
 			Application.DoEvents();
 			
+			OleDbConnection conn = null;
 			try
 			{
 				workArea.RemoveItems(typeof(Bradanor.PrivaVio.Core.Outline));
@@ -41,7 +42,7 @@ namespace Bradanor.PrivaVio.Panels
 					     || (filterHairsColorType == 0 && m_eCurrentGroup != GroupType.Style))
 					{
 						
-						OleDbConnection conn = new OleDbConnection(HMHelper.ConnectionString);
+						conn = new OleDbConnection(HMHelper.ConnectionString);
 						
 						conn.Open();
 						Hashtable foldersToSearch = new Hashtable();
@@ -131,6 +132,11 @@ namespace Bradanor.PrivaVio.Panels
 			}
 			finally
 			{
+				if (conn != null)
+				{
+					conn.Close();
+				}
+				
 				// Runs even when the query throws or is skipped. If a filter dialog is already
 				// open it is closed and reopened through applyFilterBtn_Click so it matches the
 				// current group.
@@ -216,6 +222,7 @@ namespace Bradanor.PrivaVio.Panels
 				WaitDlg waitDlg = new WaitDlg();
 				waitDlg.Owner = pfd_sender.Owner;
 				waitDlg.InfoText = Localizer.Instance.GetString(XmlNodes.Searching);
+				OleDbConnection conn = null;
 				waitDlg.Show();
 				Application.DoEvents();
 				
@@ -224,7 +231,7 @@ namespace Bradanor.PrivaVio.Panels
 					if (m_eCurrentGroup != GroupType.Style)
 					{
 						SPartInfo sPart = GroupTypeToSPartInfo(m_eCurrentGroup);
-						OleDbConnection conn = new OleDbConnection(HMHelper.ConnectionString);
+						conn = new OleDbConnection(HMHelper.ConnectionString);
 						conn.Open();
 						Hashtable foldersToSearch = new Hashtable();
 						
@@ -300,6 +307,11 @@ namespace Bradanor.PrivaVio.Panels
 				}
 				catch (Exception)
 				{
+				}
+				
+				if (conn != null)
+				{
+					conn.Close();
 				}
 				
 				waitDlg.Close();
@@ -464,7 +476,7 @@ namespace Bradanor.PrivaVio.Panels
 					if (!filtersShowed.Contains(GroupType.Style))
 					{
 						FilterDlgSelections fd = new FilterDlgSelections();
-						fd.PartType = (int) pfd.Selections.PartType;
+						fd.PartType = 99;
 					
 						fd.UserSelections = new Hashtable();
 						
