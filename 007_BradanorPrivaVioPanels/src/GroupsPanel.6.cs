@@ -285,7 +285,7 @@ namespace Bradanor.PrivaVio.Panels
 					{
 						DirectoryInfo catalogInfo = new DirectoryInfo(catalog);
 
-						if(catalogInfo.GetFiles().Length > 0)
+						if(catalogInfo.GetFiles().Length > 0 && !catalogs.Contains((int)dataReader["part_item_id"]*10))
 							catalogs.Add((int)dataReader["part_item_id"]*10, catalog);
 					}
 
@@ -935,6 +935,9 @@ namespace Bradanor.PrivaVio.Panels
 
 				using (OleDbCommand command = new OleDbCommand(sqry, conn))
 				{
+					command.Parameters.Add(new OleDbParameter("@makeup_item_id",
+						Makeup.ToDB(Makeup.ElementType.Colorizer)));
+
 					using (OleDbDataAdapter adapter = new OleDbDataAdapter(command))
 					{
 						// fill the table with data
