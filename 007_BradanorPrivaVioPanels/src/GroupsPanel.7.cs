@@ -851,9 +851,13 @@ namespace Bradanor.PrivaVio.Panels
 				{
 					strPartItemsIds = strPartItemsIds.Substring(0, strPartItemsIds.Length - 1);
 
-					// Without selected part items there is no WHERE, and the later AND clauses
-					// then follow the FROM directly.
+					// Without selected part items an always-true WHERE is used, so the later AND
+					// clauses still follow a WHERE.
 					strSql += string.Format(" WHERE parts.part_item_id IN ({0})", strPartItemsIds);
+				}
+				else
+				{
+					strSql += " WHERE 1=1";
 				}
 
 				if (part_params.Count > 0)
