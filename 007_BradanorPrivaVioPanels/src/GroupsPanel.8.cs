@@ -470,8 +470,9 @@ namespace Bradanor.PrivaVio.Panels
                                 Instance.Invalidate();
                             }
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
+                            MessageShower.ShowError(ex.Message);
   
                         }
                     }
