@@ -599,15 +599,13 @@ namespace Bradanor.PrivaVio.Panels
 						{
 							sqlCommand.Parameters.Clear();
 							// Every stored value of this user parameter is removed first, so only
-							// the boxes still checked remain afterwards. This delete is committed
-							// on its own, and the inserts below run without a transaction.
+							// the boxes still checked remain afterwards. This delete and the
+							// inserts below are committed together in one transaction.
 							sqlCommand.Transaction = Connection.BeginTransaction();
 							sqlCommand.CommandText = "DELETE FROM parts_info WHERE part_id = ? AND user_parameter_value_id IN (SELECT user_parameter_value_id FROM user_parameter_values WHERE user_parameter_id = ?)";
 							sqlCommand.Parameters.Add("@part_id", OleDbType.Integer).Value = templIdEdit.Text;
 							sqlCommand.Parameters.Add("@user_parameter_id", OleDbType.Integer).Value = rows[0]["user_parameter_id"];
 							sqlCommand.ExecuteNonQuery();
-							sqlCommand.Transaction.Commit();
-							sqlCommand.Transaction = null;
 							
 							sqlCommand.Parameters.Clear();
 							sqlCommand.CommandText = "SELECT MAX(part_info_id)+1 FROM parts_info";
@@ -650,6 +648,8 @@ namespace Bradanor.PrivaVio.Panels
 									maxid = (int)maxid + 1;
 								}
 							}
+							sqlCommand.Transaction.Commit();
+							sqlCommand.Transaction = null;
 						}
 					}
 				}
@@ -717,6 +717,14 @@ namespace Bradanor.PrivaVio.Panels
 								sqlCommand.Parameters.Add("@part_id", OleDbType.Integer).Value = templIdEdit.Text;
 								sqlCommand.Parameters.Add("@user_parameter_value_id", OleDbType.Integer).Value = userParameterValueId;
 								sqlCommand.ExecuteNonQuery();
+								gender = new System.Data.DataTable();
+								sqlCommand.Parameters.Clear();
+								sqlCommand.CommandText = "SELECT part_info_id FROM parts_info WHERE part_info_id = ?";
+								sqlCommand.Parameters.Add("@part_info_id", OleDbType.Integer).Value = maxid;
+								using (OleDbDataAdapter DataAdapter = new OleDbDataAdapter(sqlCommand))
+								{
+									DataAdapter.Fill(gender);
+								}
 							}
 							else
 							{
