@@ -932,6 +932,8 @@ namespace Bradanor.PrivaVio.Panels
             foreach (SkinCombo combo in comboContainer.Controls)
             {
                 System.Data.DataTable dt  = combo.DataSource as System.Data.DataTable;
+                if (dt == null)
+                    continue;
                 if (dt.Columns.Contains("part_item_id"))
                 {
                     System.Data.DataRow[] rows = dt.Select(string.Format("part_item_name = '{0}'", Convert.ToString(combo.SelectedItem).Replace("'", "''")));
@@ -995,7 +997,9 @@ namespace Bradanor.PrivaVio.Panels
                 // Called directly because this handler toggles on value_name.Enabled and not on
                 // the checkbox state. That state flip has to happen before the box is unchecked.
                 this.skinCheckbox1_CheckedChanged(this, null);
+                skinCheckbox1.CheckedChanged -= new System.EventHandler(this.skinCheckbox1_CheckedChanged);
                 skinCheckbox1.Checked = false;
+                skinCheckbox1.CheckedChanged += new System.EventHandler(this.skinCheckbox1_CheckedChanged);
                 FilterByValueNameArgs e1 = new FilterByValueNameArgs();
                 e1.ResetFilter = true;
                 if (OnFilterByValueChanged != null)
