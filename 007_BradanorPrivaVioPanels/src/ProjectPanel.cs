@@ -493,8 +493,9 @@ namespace Bradanor.PrivaVio.Panels
 				DialogResult res = MessageShower.ShowWarningYesNoCancel(m_localizer.GetString(XmlNodes.ProjectPanelSaveProjectBefore));
 				if(res == DialogResult.Yes)
 				{					
-					// SaveProject opens a progress dialog only when it actually writes. If no
-					// dialog is found afterwards, the save was declined or skipped, so opening is
+					// SaveProject closes its progress dialog when it is done, and the work area
+					// stays modified unless the project was written. If no dialog is found and the
+					// work is still unsaved, the save was declined, skipped or failed, so opening is
 					// abandoned to keep unsaved work. When there is no owning form, the check is
 					// skipped.
 					SaveProject();	
@@ -509,7 +510,7 @@ namespace Bradanor.PrivaVio.Panels
 								pd = ownedForm as ProgressDlg;
 							}
 						}
-						if (pd == null)
+						if (pd == null && workArea.IsModified)
 						{
 							return;
 						}
@@ -732,7 +733,8 @@ namespace Bradanor.PrivaVio.Panels
 						workArea.SaveProject(workArea.ProjectFileName, m_bSaveWithSnapshots);
 					}
 					
-					saveAsBtn.Tag = null;
+					// A failed save leaves the work modified and marks a cancel, as an error does.
+					saveAsBtn.Tag = workArea.IsModified ? "" : null;
 				}
 
 				else
@@ -741,8 +743,10 @@ namespace Bradanor.PrivaVio.Panels
 					saveAsBtn.Tag = "";
 				}		
 			}
-			catch (System.Exception)
+			catch (System.Exception ex)
 			{
+				saveAsBtn.Tag = "";
+				MessageShower.ShowError(ex.Message);
 			}
 			finally
 			{
