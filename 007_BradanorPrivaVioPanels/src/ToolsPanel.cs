@@ -1878,7 +1878,7 @@ namespace Bradanor.PrivaVio.Panels
 				foreach (IWAObject d in workArea.Items)
 				{
 					d.Active = (d as Layer) != null ? ((Layer)d).PartInfo.IsHair() : false;
-					active	 = d.Active;
+					active	 = active || d.Active;
 				}
 				if(!active)
 					foreach (IWAObject d in workArea.Items)
@@ -1893,7 +1893,7 @@ namespace Bradanor.PrivaVio.Panels
 				foreach (IWAObject d in workArea.Items)
 				{
 					d.Active = (d as Layer) != null ? ((Layer)d).PartInfo.IsHair() : false;
-					active	 = d.Active;
+					active	 = active || d.Active;
 				}
 				if(!active)
 					foreach (IWAObject d in workArea.Items)
@@ -1997,7 +1997,8 @@ namespace Bradanor.PrivaVio.Panels
 				Bradanor.PrivaVio.Tools.Tool.Nope : Bradanor.PrivaVio.Tools.Tool.ColorizeHair;
 			
 			((Control)sender).Parent.Tag = toolsManager.CurrentTool == Bradanor.PrivaVio.Tools.Tool.Nope ? null : sender; 
-			workArea.ActiveLayer.AddUndo();
+			if( workArea.ActiveLayer != null )
+				workArea.ActiveLayer.AddUndo();
 			if( workArea.HasLayers && workArea.HasActiveLayer && workArea.ActiveLayer.IsHair)
 			{
 				// This copy of the hair layer's paint image is the clean source that every later
