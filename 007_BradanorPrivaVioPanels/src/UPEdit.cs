@@ -128,6 +128,9 @@ namespace Bradanor.PrivaVio.Panels
 		{
 			WorkArea workArea = WorkArea.Instance;
 			
+			if (workArea == null)
+				return 0;
+
 			// Order matters: unaligned contours send the user back to contour alignment before the
 			// profile is considered, and only with both done does Back reach personal
 			// characteristics.
