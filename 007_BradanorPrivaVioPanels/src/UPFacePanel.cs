@@ -735,13 +735,16 @@ namespace Bradanor.PrivaVio.Panels
 						float left = (panel.Width - newSz.Width)/2;
 						float top = (panel.Height - newSz.Height)/2;
 
+						GraphicsState hairState = pe.Graphics.Save();
+						pe.Graphics.ResetTransform();
 						pe.Graphics.ScaleTransform(scaleWidth, scaleHeight);
 						pe.Graphics.TranslateTransform(left, top, MatrixOrder.Append);
 
 						if (p.Brush != null && p.PathToDraw != null)
 							pe.Graphics.FillPath(p.Brush, p.PathToDraw);
 
-						DrawAdditionalPart(pe.Graphics, UserParameter.Skin_color, cmp);
+						DrawAdditionalPart(pe.Graphics, UserParameter.Hair_color, cmp);
+						pe.Graphics.Restore(hairState);
 					}
                     else if (UserParameter.Eyes_form == p.UP_id)
 					{
