@@ -338,25 +338,27 @@ namespace Bradanor.PrivaVio.Panels
 
             Hashtable userProfile = wA.UserProfile;
 
+            Object gender = Localizer.Instance.GetID(XmlNodes.Parameter_GenderIgnore);
+            Object female = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameFemale);
+            Object male = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameMale);
+            bool hasGender = userProfile.Contains(gender);
+            Object storedGender = hasGender ? userProfile[gender] : null;
+
             // Assigning the text raises TextChanged, which runs maleBtn_CheckedChanged and writes
-            // the name and the current button's gender back into the profile before the stored
-            // gender is read below.
+            // the name and the current button's gender back into the profile, so the stored
+            // gender is captured above first.
             if (userProfile.Contains(UserParameter.User_name))
                 unEdit.Text = userProfile[UserParameter.User_name].ToString();
             else
                 unEdit.Text = String.Empty;
 
-            Object gender = Localizer.Instance.GetID(XmlNodes.Parameter_GenderIgnore);
-            Object female = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameFemale);
-            Object male = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameMale);
-
             try
             {
-                if (userProfile.Contains(gender))
+                if (hasGender)
                 {
                     // Both IDs are compared as integers, so the stored value must convert with
                     // Convert.ToInt32. Any failure is swallowed and leaves the buttons unchanged.
-                    femaleBtn.Checked = (Convert.ToInt32(female) == Convert.ToInt32(userProfile[gender]));
+                    femaleBtn.Checked = (Convert.ToInt32(female) == Convert.ToInt32(storedGender));
                     maleBtn.Checked = !femaleBtn.Checked;
                 }
                 else
