@@ -31,38 +31,38 @@ namespace Bradanor.PrivaVio.Print
 				{
 					PRINTER_INFO_2[] printerInfo2 = new PRINTER_INFO_2[cReturned];
 					long offset = pAddr.ToInt64();
-					// Fields are read in declaration order, 4 bytes each: 13 pointers and 8 DWORDs
-					// make 21 fields, or 84 bytes per record.
+					// Fields are read in declaration order: 13 pointers of IntPtr.Size bytes each, then
+					// 8 DWORDs of 4 bytes each, or 84 bytes per record on 32-bit and 136 on 64-bit.
 					for(int i = 0; i < cReturned; i++)
 					{
 						printerInfo2[i].pServerName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pPrinterName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pShareName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pPortName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pDriverName = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pComment = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pLocation = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						// pDevMode and pSecurityDescriptor stay raw pointers into pAddr and must
 						// not be dereferenced after this method returns.
 						printerInfo2[i].pDevMode = Marshal.ReadIntPtr((IntPtr) offset);
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pSepFile = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pPrintProcessor = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pDatatype = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pParameters = Marshal.PtrToStringAuto(Marshal.ReadIntPtr((IntPtr) offset));
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].pSecurityDescriptor = Marshal.ReadIntPtr((IntPtr) offset);
-						offset += 4;
+						offset += IntPtr.Size;
 						printerInfo2[i].Attributes = (uint) Marshal.ReadInt32((IntPtr) offset);
 						offset += 4;
 						printerInfo2[i].Priority = (uint) Marshal.ReadInt32((IntPtr) offset);
