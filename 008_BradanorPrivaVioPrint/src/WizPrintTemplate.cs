@@ -414,7 +414,7 @@ namespace Bradanor.PrivaVio.Print
 					templatesView.ResetItems();
 					string paperKind = WizPrintTemplatesPreview.PrintDocument.DefaultPageSettings.PaperSize.Kind.ToString();
 
-					string itemName = ((GroupsItem)templatesView.Items[index]).Text;
+					string itemName = ((GroupsItem)templatesView.Items[args.ItemIndex]).Text;
 					MessageShower.ShowWarningOK(String.Format(m_localizer.GetString(XmlNodes.NOT_ENOUGH_SPACE), 
 						itemName, paperKind));
 				}
@@ -690,8 +690,9 @@ namespace Bradanor.PrivaVio.Print
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageShower.ShowInformOK(ex.Message);
 			}
 			finally
 			{
@@ -738,8 +739,9 @@ namespace Bradanor.PrivaVio.Print
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageShower.ShowInformOK(ex.Message);
 			}
 			finally
 			{
