@@ -357,7 +357,9 @@ namespace Bradanor.PrivaVio.Print
                     {   
                         // With AllImages, an entry "0" in the first position stands for the live
                         // work area, used only when it has objects. Any other entry is a 1-based
-                        // snapshot index. An index beyond the snapshot count leaves img null.
+                        // snapshot index; without objects the options page lists no work area item
+                        // first, so there the entries are 0-based. An index beyond the snapshot
+                        // count leaves img null.
                         if (i == 0 && WizPrintTemplate.DrawImages[i].ToString() == "0" 
                                    && wa.HasObjects)
                         {
@@ -366,6 +368,8 @@ namespace Bradanor.PrivaVio.Print
                         else
                         {
                             int ii = Convert.ToInt32(WizPrintTemplate.DrawImages[i]);
+                            if (!wa.HasObjects)
+                                ii++;
                             if (ii <= SnapShot.Instance.Items.Count)
                             {
                                 WorkAreaInfo wai = ((SnapShotItem)SnapShot.Instance.Items[ii-1]).Deserialize();
