@@ -489,7 +489,7 @@ namespace Bradanor
                         // selection, because selectedAlbum stays -1 until the user picks an entry.
                         if (newAlbum.Checked && name.Text.Length == 0)
                             MessageShower.ShowInformOK(Bradanor.PrivaVio.IO.XmlNodes.PicasaInsertAlbumName_Msg);
-                        else if (existAlbum.Checked && selectedAlbum == -1)
+                        else if (!newAlbum.Checked && (!existAlbum.Checked || selectedAlbum == -1))
                             MessageShower.ShowInformOK(Bradanor.PrivaVio.IO.XmlNodes.PicasaSelectAlbum_Msg);
                         else
                         {
@@ -650,9 +650,9 @@ namespace Bradanor
                                 }
                             }
                         }
-                        // An upload state is handled on the first completion that returns an
-                        // entry, and this branch closes the dialog.
-                        if (state.opType == UserState.OperationType.upload && e.Entry != null)
+                        // An upload completion that returns an entry closes the dialog once no
+                        // tracked operation remains.
+                        if (state.opType == UserState.OperationType.upload && e.Entry != null && states.Count == 0)
                         {
                             GC.Collect();
                             System.Threading.Thread.Sleep(1000);
