@@ -228,6 +228,12 @@ namespace Bradanor.PrivaVio.Effects
 		
 		public void SetWorkArea(WorkArea workArea)
 		{
+			if (m_workArea != null)
+			{
+				m_workArea.ActiveLayerChanged -= new Bradanor.PrivaVio.Core.WorkArea.ActiveLayerChangedHandler(this.workArea_ActiveLayerChanged);
+				m_workArea.MouseUp -= new System.Windows.Forms.MouseEventHandler(this.workArea_MouseUp);
+				m_workArea.ObjectDisplayRectChanged -= new Bradanor.PrivaVio.Core.WorkArea.ObjectDisplayRectChangedHandler(this.workArea_LayerDisplayRectChanged);
+			}
 			m_workArea = workArea;
 			if (workArea != null)
 			{
