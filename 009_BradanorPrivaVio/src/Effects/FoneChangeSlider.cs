@@ -520,6 +520,11 @@ namespace Bradanor.PrivaVio.Effects
 			if (Visible && !waInfo.Contours.Contains("Silhouette"))
 			{
 				PointF[] p = GetTotalRgn(waInfo, 1F, 1F);
+				if (p == null)
+				{
+					SetEnables();
+					return;
+				}
 				waInfo.Contours.Add("Silhouette", p);
 				WorkArea.Instance.RemoveItems(typeof(Outline));
 
@@ -573,7 +578,8 @@ namespace Bradanor.PrivaVio.Effects
 			if (!waInfo.Contours.Contains("Silhouette"))
 			{
 				PointF[] p = GetTotalRgn(waInfo, 1F, 1F);
-				waInfo.Contours.Add("Silhouette", p);
+				if (p != null)
+					waInfo.Contours.Add("Silhouette", p);
 			}
 
 			base.OnShowContours(contourNames);
