@@ -258,6 +258,10 @@ namespace Bradanor.PrivaVio.Effects
                 m_workArea.ObjectDisplayRectChanged += new WorkArea.ObjectDisplayRectChangedHandler(workArea_LayerDisplayRectChanged);
                 this.UpdatePreview();
             }
+            else
+            {
+                this.JitterObject = null;
+            }
 		}
         #endregion
 
