@@ -215,9 +215,9 @@ namespace Bradanor.PrivaVio.Effects
 			{
 				if(value <= 0)
 					value = 1;
-				// Non-positive counts become 1; the track value is value * 10, capped at the
-				// maximum, so 3 cycles store 30 and 20 cycles store 100 (read back as 11).
-				cycleScrollBar.Value = Math.Min(cycleScrollBar.Maximum, value * 10);
+				// Non-positive counts become 1; the track value is (value - 1) * 10, capped at the
+				// maximum, so 3 cycles store 20 and 20 cycles store 100 (read back as 11).
+				cycleScrollBar.Value = Math.Min(cycleScrollBar.Maximum, (value - 1) * 10);
 
 				palettePanel.Invalidate();
 			}
@@ -374,10 +374,10 @@ namespace Bradanor.PrivaVio.Effects
 			// colours a cycle is 69 px and each colour 9 px.
 			int cycleWidth = palettePanel.Width / CyclesCount;
 			// Guards the division when the palette is empty.
-			int gradientWidth = cycleWidth / (Palette.Length == 0 ? 1 : Palette.Length);
+			int gradientWidth = Math.Max(1, cycleWidth / (Palette.Length == 0 ? 1 : Palette.Length));
 
 			// Gradient Effect Panel
-			for(int j = 0; j < palettePanel.Width; )
+			for(int j = 0; j < palettePanel.Width && Palette.Length > 0; )
 			{
 				for(int i = 0; i < Palette.Length; i ++)
 				{
