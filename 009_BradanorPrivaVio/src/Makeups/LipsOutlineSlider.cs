@@ -300,7 +300,7 @@ namespace Bradanor.PrivaVio.Makeups
 				{
 					// A new color with intensity at its minimum would be invisible, so the slider
 					// is raised to 30% first (100*3/10 = 30).
-					if (intenScroll.Value == intenScroll.Minimum)
+					if (intenScroll.Value == intenScroll.Minimum && !value.Equals(Color.Transparent) && !value.IsEmpty)
 						intenScroll.Value = intenScroll.Maximum * 3 / 10;
 					m_selColor = value;
 					colorAnimator.SelectedColor = value;
