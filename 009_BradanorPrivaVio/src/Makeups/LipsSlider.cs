@@ -2292,6 +2292,8 @@ namespace Bradanor.PrivaVio.Makeups
         if (!SelectIndexForColor(colorCombo, col))
           colorCombo.SelectedIndex = -1;
         Shine = Convert.ToInt32(mu["Shine"]);
+        byte b = Convert.ToByte(mu["Intensity"]);
+        Intensivity = b < intensityScroll.Minimum ? (byte)intensityScroll.Maximum : b;
       }
       else
       {
