@@ -77,8 +77,8 @@ namespace Bradanor.PrivaVio.Makeups
         {
             try
             {
-                // Empty is returned when nothing is selected, when there is no table, or when the
-                // index is past the table rows. Any conversion failure also returns Empty, so
+                // Empty is returned when nothing is selected, when there is no table, or when no
+                // table row matches the selected item. Any conversion failure also returns Empty, so
                 // callers must treat Empty as "no colour".
                 if (cmb.SelectedIndex == -1 || cmb.DataSource == null)
                 {
@@ -87,11 +87,16 @@ namespace Bradanor.PrivaVio.Makeups
 
                 DataTable dt = cmb.DataSource as DataTable;
                 ColorConverter cnv = new ColorConverter();
-                // The combo items can outnumber the table rows, so the index is checked against
-                // the table.
-                if (cmb.SelectedIndex >= dt.Rows.Count) { return Color.Empty; }
+                // The combo items can be a subset of the table rows, so the row is found by the
+                // selected item text rather than by the index.
+                DataRow selRow = null;
+                foreach (DataRow r in dt.Rows)
+                {
+                    if (r["makeup_color"].ToString() == cmb.SelectedItem.ToString()) { selRow = r; break; }
+                }
+                if (selRow == null) { return Color.Empty; }
 
-                string sCol = ColorHelper.RegionalColor(dt.Rows[cmb.SelectedIndex]["makeup_color_value"].ToString());
+                string sCol = ColorHelper.RegionalColor(selRow["makeup_color_value"].ToString());
                 return (Color)cnv.ConvertFrom(sCol);
             }
             catch (Exception ex)
