@@ -598,7 +598,7 @@ namespace Bradanor.PrivaVio.Makeups
 			{
 				if (m_selColor != value)
 				{
-					if (intenScroll.Value == intenScroll.Minimum)
+					if (intenScroll.Value == intenScroll.Minimum && !value.Equals(Color.Transparent) && !value.IsEmpty)
 					{
 						// A first colour picked while the strength is at minimum jumps to 30% of
 						// the range, so the blush can be seen; with range 0..200 that gives 60.
