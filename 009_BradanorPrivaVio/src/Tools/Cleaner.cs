@@ -246,8 +246,9 @@ namespace Bradanor.PrivaVio.Tools
 		protected override void ToolMouseDown(Object sender, MouseEventArgs e)
 		{
             WorkArea workArea=WorkArea.Instance;
-            // Runs before the active-layer check, so it needs an active layer to exist.
-            workArea.ActiveLayer.UsedShadow = false;
+            // Runs before the tool-started check, whenever an active layer exists.
+            if (workArea.HasActiveLayer)
+                workArea.ActiveLayer.UsedShadow = false;
 			if (workArea.HasActiveLayer && ToolStarted)
 			{
                 //Здесь не надо бекапить, т.к. стирание просто визуальный процесс
@@ -269,7 +270,8 @@ namespace Bradanor.PrivaVio.Tools
         protected override void ToolMouseUp(Object sender, MouseEventArgs e)
         {
             base.ToolMouseUp(sender, e);
-            WorkArea.Instance.ActiveLayer.UsedShadow = true;
+            if (WorkArea.Instance.HasActiveLayer)
+                WorkArea.Instance.ActiveLayer.UsedShadow = true;
         }
 		protected void Initialize()
 		{
