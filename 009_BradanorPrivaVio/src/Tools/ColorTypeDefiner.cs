@@ -179,6 +179,8 @@ namespace Bradanor.PrivaVio.Tools
             {
                 m_colTypeName = String.Empty;
             }
+            try
+            {
             // Rejects a contradictory profile: hair and skin both warm while eyes, tanning and
             // lips are all non-warm, or the exact reverse. Unresolved or failed lookups count as
             // non-warm here, since IsWarm returns false for them.
@@ -231,10 +233,17 @@ namespace Bradanor.PrivaVio.Tools
                 m_colTypeName = String.Empty;
                 m_nColorTypeID = -1;
             }
-            // The connection is closed by hand here rather than by a using block, so an exception
-            // thrown above skips this close.
-            connection.Close ();
-            connection.Dispose ();
+            }
+            finally
+            {
+                // The connection is closed by hand here rather than by a using block, and this
+                // close also runs when an exception is thrown above.
+                if (connection != null)
+                {
+                    connection.Close ();
+                    connection.Dispose ();
+                }
+            }
         }
 
         /// <summary>
