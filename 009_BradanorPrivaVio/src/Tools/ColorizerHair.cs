@@ -74,8 +74,9 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				if (sourseMask.Size == sourseImage.Size)
 				{
-					// The three output bitmaps replace the fields without disposing the earlier
-					// ones.
+					// The three output bitmaps replace the fields after the earlier ones are
+					// disposed.
+					Dispose();
 					mask1 = new Bitmap(sourseMask.Width, sourseMask.Height);
 					mask2 = new Bitmap(sourseMask.Width, sourseMask.Height);
 					mask3 = new Bitmap(sourseMask.Width, sourseMask.Height);
@@ -171,6 +172,7 @@ namespace Bradanor.PrivaVio.Tools
 						mask3.UnlockBits(colorMask3);
 						sourseImage.UnlockBits(imageData);
 						sourseMask.UnlockBits(maskData);
+						Bitmap fresh1 = mask1, fresh2 = mask2, fresh3 = mask3;
 						mask1 = SmartTransparency(mask1.Clone() as Bitmap, imageBounds, alphaValue1);
 						// Both branches adjust mask2. Only count > 1 adds mask3.
 						if (count > 1)
@@ -180,6 +182,10 @@ namespace Bradanor.PrivaVio.Tools
 						}
 						else
 							mask2 = SmartTransparency(mask2.Clone() as Bitmap, imageBounds, alphaValue2);
+						fresh1.Dispose();
+						fresh2.Dispose();
+						if (fresh3 != mask3)
+							fresh3.Dispose();
 
 
 						// The masks are drawn in order, so a later colour covers an earlier one
