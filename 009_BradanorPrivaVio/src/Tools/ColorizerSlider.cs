@@ -37,10 +37,10 @@ namespace Bradanor.PrivaVio.Tools {
 				try {
 					// Fade is stored as a track-bar step, value * Maximum. With a Maximum of 100,
 					// a Fade of 0.25 becomes 25. A value the conversion or the track bar rejects
-					// sets the track bar to 0 instead of throwing.
+					// sets the track bar to its minimum instead of throwing.
 					fadeScroll.Value = Convert.ToInt32(value*fadeScroll.Maximum);
 				}catch {
-					fadeScroll.Value = 0;
+					fadeScroll.Value = fadeScroll.Minimum;
 				}
 			}
 		}
