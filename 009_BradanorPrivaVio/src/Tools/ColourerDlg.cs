@@ -936,9 +936,12 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				if(StandartColorNeeded!=null)
                     StandartColorNeeded(this, EventArgs.Empty);
-				workArea.ActiveLayer.UsedShadow = true;
+				if(workArea.ActiveLayer != null)
+					workArea.ActiveLayer.UsedShadow = true;
 				return;
 			}
+			if(workArea.ActiveLayer == null)
+				return;
 			// The colourised colour's channels, 0..255, become shifts of -128..127. The slider
 			// lines below then map those shifts to 0..100 the same way AlignScrollBars does.
 			// Example: R = 200 gives a shift of 72 and a slider value of 78.
