@@ -38,9 +38,11 @@ namespace Bradanor.PrivaVio.Tools
 						Layer lay = (Layer)item as Layer;
 						if (lay.HasMakeup) lay.ApplyMakeups();
 						
-						// Layers need an entry in m_layRects, which this class never fills on its
-						// own, or the unboxing cast fails.
-						RectangleF r = (RectangleF)m_layRects[lay.GetHashCode()];
+						// Layers without an entry in m_layRects, which this class never fills on its
+						// own, do not contribute to the bound.
+						object entry = m_layRects[lay.GetHashCode()];
+						if (entry == null) continue;
+						RectangleF r = (RectangleF)entry;
 						if (m_bound.IsEmpty) m_bound = r;
 						else m_bound = RectangleF.Union(m_bound, r);
 					}
