@@ -29,7 +29,7 @@ namespace Bradanor.PrivaVio.Tools
 			WorkArea.Instance.Cursor = HMCursors.Brush;
 			WorkArea.Instance.LockItems = true;
 
-			_thresholdShift = 128;
+			Expouser = 128;
 			Initialize();
 		}
 
