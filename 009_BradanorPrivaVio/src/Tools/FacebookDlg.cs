@@ -493,7 +493,7 @@ namespace Bradanor.PrivaVio.Tools
                     MessageShower.ShowInformOK(XmlNodes.IDS_NONAME);
                     return;
                 }
-                if (existAlbum.Checked && selectedAlbum == -1)
+                if (!newAlbum.Checked && (!existAlbum.Checked || selectedAlbum == -1))
                 {
                     MessageShower.ShowInformOK(XmlNodes.IDS_NOSELECT);
                     return;
@@ -542,7 +542,7 @@ namespace Bradanor.PrivaVio.Tools
             {
                 ProgressDlg.Instance.Dispose();
             }
-            if (error)
+            if (error || e.Error != null)
             {
                 MessageShower.ShowInformOK(XmlNodes.IDS_FACEBOOKERROR);
             }
