@@ -328,6 +328,7 @@ namespace Bradanor.PrivaVio.Tools
 						// changes the bitmap it receives.
 						thumbClone = ColorizeBitmap((Bitmap)(img.Clone()), clr);
 						Thumbnails.Add(((Image)thumbClone.Clone()));
+						thumbClone.Dispose();
 					}
 					thumbClone = null;
 					attrs.Dispose();
