@@ -800,7 +800,7 @@ namespace Bradanor.PrivaVio.Tools
                 // The layer and the database are updated only after the file is saved. Cancelling
                 // the save dialog leaves both unchanged and raises no Apply.
                 work.ActiveLayer.PartInfo = this.PartInfo;
-                this.UpdateDB(partName);
+                this.UpdateDB(this.saveDlg.FileName);
 			}
             if (this.Apply != null)
                 this.Apply(this, EventArgs.Empty);
@@ -921,6 +921,7 @@ namespace Bradanor.PrivaVio.Tools
 				conn.Open();
 			}
 			OleDbTransaction trans = conn.BeginTransaction();
+			bool rolledBack = false;
 			try
 			{
 				string query = "SELECT part_id FROM parts WHERE part_file_name = ?";
@@ -951,6 +952,7 @@ namespace Bradanor.PrivaVio.Tools
 			}
 			catch
 			{
+				rolledBack = true;
 				try
 				{
 					trans.Rollback();
@@ -963,7 +965,10 @@ namespace Bradanor.PrivaVio.Tools
 			}
 			finally
 			{
-				trans.Commit();
+				if(!rolledBack)
+				{
+					trans.Commit();
+				}
 			}
 		}
 
