@@ -66,21 +66,17 @@ namespace Bradanor.PrivaVio.Tools
 		
 
 		        // For a vertical or horizontal line, IsTrueDirection always returns true. The
-		        // start is therefore moved 1 unit off the axis and the path rebuilt as a diagonal.
+		        // walk along the axis is therefore stopped here once it reaches the end point.
 		        if (startPoint.X == endPoint.X && startPoint.Y != endPoint.Y)
 		        {
-			        startPoint.X -= 1;
-			        PathPoints path = new PathPoints(startPoint, endPoint, step);
-			        m_points = path.Path;
-			        return;
+			        if (dirStepY > 0 ? cy >= endPoint.Y : cy <= endPoint.Y)
+				        break;
 		        }
 
 		        if (startPoint.Y == endPoint.Y && startPoint.X != endPoint.X)
 		        {
-			        startPoint.Y -= 1;
-                    PathPoints path = new PathPoints(startPoint, endPoint, step);
-			        m_points = path.Path;
-			        return;
+			        if (dirStepX > 0 ? cx >= endPoint.X : cx <= endPoint.X)
+				        break;
 		        }
 		
 
@@ -153,18 +149,14 @@ namespace Bradanor.PrivaVio.Tools
 
 		        if (startPoint.X == endPoint.X && startPoint.Y != endPoint.Y)
 		        {
-			        startPoint.X -= 1;
-			        PathPoints path = new PathPoints(startPoint, endPoint, step);
-			        m_points = path.Path;
-			        return;
+			        if (dirStepY > 0 ? cy >= endPoint.Y : cy <= endPoint.Y)
+				        break;
 		        }
 
 		        if (startPoint.Y == endPoint.Y && startPoint.X != endPoint.X)
 		        {
-			        startPoint.Y -= 1;
-                    PathPoints path = new PathPoints(startPoint, endPoint, step);
-			        m_points = path.Path;
-			        return;
+			        if (dirStepX > 0 ? cx >= endPoint.X : cx <= endPoint.X)
+				        break;
 		        }
 		
 
@@ -218,7 +210,7 @@ namespace Bradanor.PrivaVio.Tools
 	        }
 
 	        // When start and end share an X or Y, this returns true regardless of position. The
-	        // constructors handle that case by shifting the start before looping.
+	        // constructors handle that case by stopping the walk along the axis themselves.
 	        return retVal || (startPoint.X == endPoint.X || startPoint.Y == endPoint.Y);
         }
 
