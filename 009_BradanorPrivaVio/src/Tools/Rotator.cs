@@ -189,7 +189,7 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				// Undo is recorded only at right angles, so intermediate angles during dragging do
 				// not flood the undo history.
-				if (angle == 0 || angle == 90 || angle == 180 || angle == 270)
+				if (angle % 90 == 0)
 					layer.AddUndo();
 
 				RectangleF d = GetRotRectBound(angle, rect);
@@ -210,7 +210,7 @@ namespace Bradanor.PrivaVio.Tools
                     layer.PaintImage = RotateImage(angle, layer.BaseImage, layer);
                 }
 
-                if (angle == 0 || angle == 90 || angle == 180 || angle == 270)
+                if (angle % 90 == 0)
 				{
 					if (layer.ShadowImage != null)
 					{
