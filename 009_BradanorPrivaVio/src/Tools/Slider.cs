@@ -167,7 +167,11 @@ namespace Bradanor.PrivaVio.Tools
          {
             // The region is rebuilt on each size change so it matches the current bounds.
             IntPtr hRgn = NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, CornerRadius, CornerRadius);
+            System.Drawing.Region oldRegion = Region;
             Region = System.Drawing.Region.FromHrgn(hRgn);
+            Region.ReleaseHrgn(hRgn);
+            if (oldRegion != null)
+               oldRegion.Dispose();
          }
       }
 
@@ -185,6 +189,7 @@ namespace Bradanor.PrivaVio.Tools
             pe.Graphics.FillRegion(colorBrush, Region);
          else
             pe.Graphics.FillRectangle(colorBrush, recColorRect);
+         colorBrush.Dispose();
 
 
          // Order matters: gradient first, then the image, then the shadows on top of both.
@@ -258,11 +263,16 @@ namespace Bradanor.PrivaVio.Tools
                   }
                }
 
+               if (startPoint != Point.Empty && endPoint == Point.Empty)
+                  endPoint = new Point((int)outlineBounds.Left + cnt, (int)outlineBounds.Bottom);
+
                // Alpha fades from 200 at the outer edge to 43 at the fifth line in. The inner
                // edges get a darkened StartColor and the mirrored edges get white.
-               pe.Graphics.DrawLine(new Pen(Color.FromArgb(ShadowColors[cnt], ControlPaint.Dark(StartColor, 0.2f))), startPoint, endPoint);
+               using (Pen pen = new Pen(Color.FromArgb(ShadowColors[cnt], ControlPaint.Dark(StartColor, 0.2f))))
+                  pe.Graphics.DrawLine(pen, startPoint, endPoint);
                // Mirrors onto the right edge. Example: Width 100 and startPoint.X 0 give x = 98.
-               pe.Graphics.DrawLine(new Pen(Color.FromArgb(ShadowColors[cnt], Color.White)), Width - startPoint.X - 2, startPoint.Y, Width - endPoint.X - 2, endPoint.Y);
+               using (Pen pen = new Pen(Color.FromArgb(ShadowColors[cnt], Color.White)))
+                  pe.Graphics.DrawLine(pen, Width - startPoint.X - 2, startPoint.Y, Width - endPoint.X - 2, endPoint.Y);
             }
 
             // top and bottom
@@ -287,9 +297,14 @@ namespace Bradanor.PrivaVio.Tools
                   }
                }
 
-               pe.Graphics.DrawLine(new Pen(Color.FromArgb(ShadowColors[cnt], ControlPaint.Dark(StartColor, 0.2f))), startPoint, endPoint);
+               if (startPoint != Point.Empty && endPoint == Point.Empty)
+                  endPoint = new Point((int)outlineBounds.Right, (int)outlineBounds.Top + cnt);
+
+               using (Pen pen = new Pen(Color.FromArgb(ShadowColors[cnt], ControlPaint.Dark(StartColor, 0.2f))))
+                  pe.Graphics.DrawLine(pen, startPoint, endPoint);
                // Mirrors onto the bottom edge, shifted 3 px right.
-               pe.Graphics.DrawLine(new Pen(Color.FromArgb(ShadowColors[cnt], Color.White)), startPoint.X + 3, Height - startPoint.Y - 2, endPoint.X + 3, Height - endPoint.Y - 2);
+               using (Pen pen = new Pen(Color.FromArgb(ShadowColors[cnt], Color.White)))
+                  pe.Graphics.DrawLine(pen, startPoint.X + 3, Height - startPoint.Y - 2, endPoint.X + 3, Height - endPoint.Y - 2);
             }
          }
       }
