@@ -478,6 +478,7 @@ namespace Bradanor.PrivaVio.Tools {
 
             img.Save(_stream, ImageFormat.Gif);
 
+            _stream.Position = 0;
             Bitmap _bmp = (Bitmap)Image.FromStream(_stream);
 
             // Palette returns a copy, so it stays usable after the bitmap is disposed.
@@ -499,6 +500,7 @@ namespace Bradanor.PrivaVio.Tools {
             MemoryStream _stream = new MemoryStream();
             img.Save(_stream, ImageFormat.Gif);
 
+            _stream.Position = 0;
             Color _transparent = Color.Black;
             int _nTransparent = _transparent.ToArgb();
 
