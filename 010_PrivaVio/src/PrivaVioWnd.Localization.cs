@@ -13,6 +13,8 @@ using Bradanor.PrivaVio.Panels;
 
 	public partial class PrivaVioWnd : Bradanor.PrivaVio.Gui.FadeForm, Bradanor.PrivaVio.Core.IActionNotify, IMessageFilter, Bradanor.PrivaVio.Core.IWizardSheet
 	{
+		private ArrayList m_toolBarButtons;
+
 		public void Localize()
 		{
 			try
@@ -56,7 +58,16 @@ using Bradanor.PrivaVio.Panels;
 				var val = localizer.GetAttribute( XmlNodes.New, XmlAttributes.Caption );
 
 				hmToolBar.NormalImages.Clear();
+				hmToolBar.ActiveImages.Clear();
+				hmToolBar.DownImages.Clear();
+				hmToolBar.SelectedImages.Clear();
 				ArrayList buttonsToHide = new ArrayList();
+				if (m_toolBarButtons == null)
+				{
+					m_toolBarButtons = new ArrayList();
+					foreach (ToolBarButton b in hmToolBar.Buttons)
+						m_toolBarButtons.Add(b);
+				}
 				// Ids 98 to 105 are walked in order, and each maps to toolbar button and image
 				// slot (int)node - 98, so id 98 feeds button 0 and id 105 feeds button 7. The
 				// image lists are filled in this same order, so ImageIndex = index stays true only
@@ -64,22 +75,24 @@ using Bradanor.PrivaVio.Panels;
 				for ( XmlNodes node = (XmlNodes)98; node <= (XmlNodes)105; ++node)
 				{
 					int index = (int)node - 98;
-					hmToolBar.Buttons[index].ImageIndex = index;
+					ToolBarButton toolBarButton = index < m_toolBarButtons.Count ? m_toolBarButtons[index] as ToolBarButton : null;
+					if (toolBarButton != null)
+						toolBarButton.ImageIndex = index;
 					hmToolBar.NormalImages.Add(localizer.GetImage(node, XmlAttributes.Image));
 					hmToolBar.ActiveImages.Add(localizer.GetImage(node, XmlAttributes.ImageActive));
 					hmToolBar.DownImages.Add(localizer.GetImage(node, XmlAttributes.ImageDown));
 					Image image = localizer.GetImage(node, XmlAttributes.SelectedImage);
 					if (image != null)
 						hmToolBar.SelectedImages.Add(image);
-					if (index < hmToolBar.Buttons.Count)
+					if (toolBarButton != null)
 					{
-						this.hmToolBar.Buttons[index].ToolTipText = localizer.GetHint(node);
-						this.hmToolBar.Buttons[index].Text = localizer.GetString(node);						
+						toolBarButton.ToolTipText = localizer.GetHint(node);
+						toolBarButton.Text = localizer.GetString(node);						
 					}
 
-                    if( !HMHelper.ItemIsVisible( node ) )
+                    if( !HMHelper.ItemIsVisible( node ) && toolBarButton != null )
                     {
-                        buttonsToHide.Add( hmToolBar.Buttons[index] ); 
+                        buttonsToHide.Add( toolBarButton ); 
                     }
 
 				}
