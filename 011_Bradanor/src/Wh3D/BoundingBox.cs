@@ -8,9 +8,11 @@ namespace Bradanor.Wh3D {
 		public Vector3 Upper;
 
 		/// <summary>
-		/// Left as all zeros by default, so Contribute only widens it from the origin.
+		/// Starts with Lower at the largest and Upper at the smallest values, so the first Contribute sets both.
 		/// </summary>
-		public static BoundingBox MaxMin;
+		public static BoundingBox MaxMin = new BoundingBox(
+			new Vector3(float.MaxValue, float.MaxValue, float.MaxValue),
+			new Vector3(float.MinValue, float.MinValue, float.MinValue));
 
 		public BoundingBox(Vector3 lower, Vector3 upper) {
 			Lower = lower;
