@@ -141,7 +141,7 @@ namespace Bradanor.Wh3D {
 		protected override void MadeNotLive() {
 			// Unlinks in the reverse order of MadeLive and uses the same parent, so every
 			// StartListen has a matching StopListen.
-			if (Transform.Val != null) {
+			if (toWorldDep != null) {
 				fromWorldDep.StopListen(toWorldDep);
 				fromWorldDep = null;
 
@@ -232,8 +232,11 @@ namespace Bradanor.Wh3D {
 				if (this==GetTransformNode(CurCamera))
 					return Matrix.Identity;
 
-				if (GetTransformNode(this) == null)
+				Node tn = GetTransformNode(this);
+				if (tn == null)
 					return rootXFormToCamera;
+				if (tn != this)
+					return tn.XFormToCamera;
 
 				updateXFormToCamera_TN();
 				return xformToCamera;
