@@ -49,7 +49,7 @@ namespace Bradanor.PrivaVio.Makeups
 			{
 				if (m_selColor != value)
 				{
-					if (intenScroll.Value == intenScroll.Minimum)
+					if (intenScroll.Value == intenScroll.Minimum && !value.Equals(Color.Transparent) && !value.IsEmpty)
 						intenScroll.Value = intenScroll.Maximum * 3 / 10;
 					m_selColor = value;
 					colorAnimator.SelectedColor = value;

@@ -506,7 +506,7 @@ namespace Bradanor.PrivaVio.Makeups
 				{
 					// A fresh colour should not start at the faintest intensity. Example: range
 					// 128..255 gives 128 + 127*3/10 = 166.
-					if(intenScrollBar.Value == intenScrollBar.Minimum)
+					if(intenScrollBar.Value == intenScrollBar.Minimum && !value.Equals(Color.Transparent) && !value.IsEmpty)
 						intenScrollBar.Value = intenScrollBar.Minimum + 
 							(intenScrollBar.Maximum - intenScrollBar.Minimum) 
 							* 3 / 10;
