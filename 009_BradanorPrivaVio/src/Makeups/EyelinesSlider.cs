@@ -1693,7 +1693,9 @@ namespace Bradanor.PrivaVio.Makeups
 						intenScrollBar.Maximum * 8 / 10;
 					}
 					Tag					= 1;	//it should not reset scrollbars
-					DataRow dr			= data.Rows[colorCombo.SelectedIndex];
+					// The items are the chosen palette's colours only, while the table holds every
+					// colour of the element, so the row is found by the item's name.
+					DataRow dr			= data.Select(string.Format("makeup_color = '{0}'", colorCombo.SelectedItem))[0];
 
 					// Example: range 128..255 gives DX 127, so an intensity at its minimum moves
 					// to 128 + 42 = 170.
