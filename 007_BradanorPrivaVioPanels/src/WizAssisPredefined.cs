@@ -239,7 +239,7 @@ namespace Bradanor.PrivaVio.Panels
 		{
 			try
 			{
-				FileStream fs = new FileStream(file, FileMode.Open);
+				FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read);
 				XmlTextReader xmlReader = new XmlTextReader(fs);
 				xmlReader.XmlResolver = null;
 
