@@ -1249,9 +1249,11 @@ namespace PrivaVio
 				switch(mr) 
 				{
 					// Yes saves and closes, No closes without saving, and Cancel keeps the window
-					// open. Nothing is asked when the project is unmodified.
+					// open; a save that was cancelled or failed keeps it open too. Nothing is asked
+					// when the project is unmodified.
 					case DialogResult.Yes:
 						projectPage.SaveProject();
+						e.Cancel = workArea.IsModified;
 						break;
 					case DialogResult.No:
 						e.Cancel = false;
