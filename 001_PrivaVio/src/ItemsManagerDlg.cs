@@ -748,6 +748,7 @@ namespace PrivaVio
 			{
 				IntPtr region = NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
 				this.Region = Region.FromHrgn(region);
+				this.Region.ReleaseHrgn(region);
 			}
 
 			base.OnResize (e);

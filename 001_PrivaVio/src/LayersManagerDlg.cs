@@ -731,6 +731,7 @@ namespace PrivaVio
             {
                 IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0, 0, base.Width, base.Height, 10, 10);
                 base.Region = Region.FromHrgn(hrgn);
+                base.Region.ReleaseHrgn(hrgn);
             }
             base.OnResize(e);
         }

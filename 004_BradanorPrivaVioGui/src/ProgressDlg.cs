@@ -157,7 +157,9 @@ namespace Bradanor.PrivaVio.Gui
 		{
 			// Radius 10 matches the panel's CornerRadius. The region has a fixed size, so it is
 			// rebuilt on every resize.
-			this.Region = Region.FromHrgn(NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 10, 10));
+			IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0, 0, this.Width, this.Height, 10, 10);
+			this.Region = Region.FromHrgn(hrgn);
+			this.Region.ReleaseHrgn(hrgn);
 		}
 		#endregion
 
