@@ -3,9 +3,12 @@ using System.IO;
 using System.Windows.Forms;
 using Bradanor.PrivaVio.Core;
 using Bradanor.PrivaVio.Effects;
+using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.IO;
 using PrivaVio.Tests.Makeups;
+using PrivaVio.Tests.Panels;
 using Xunit;
+using Page = Bradanor.PrivaVio.Core.Panels;
 
 namespace PrivaVio.Tests.Effects
 {
@@ -69,6 +72,41 @@ namespace PrivaVio.Tests.Effects
 				Assert.NotEqual(0, Changed(before, wa.ActiveLayer.PaintImage));
 				wa.Undo();
 				Assert.Equal(0, Changed(before, wa.ActiveLayer.PaintImage));
+			}
+		}
+
+		/// <summary>
+		/// Hair on the photo, the photo deleted (Delete key, Yes) and the background change panel
+		/// shown for the hair alone; a photo brought in then takes the first background.
+		/// </summary>
+		[Fact]
+		public void BackgroundChangesAPhotoBroughtInAfterThePanelShowedNoFace()
+		{
+			using (PageHost host = new PageHost())
+			{
+				string photo = Path.Combine(host.Dir, "Data/ImageIn/SampleFace.jpg");
+				using (new FileDialogAnswer(photo, 0))
+					host.Press(Page.Project, "importFromFileBtn");
+				host.Settle();
+				host.WorkArea.AddLayer(Path.Combine(host.Dir, "Data/Parts/HairsFemale/LongWavy.hmp"), true);
+				host.WorkArea.ActiveLayer = host.WorkArea.BaseLayer;
+				host.Answers.Enqueue(DialogResult.Yes);
+				host.WorkArea.DeleteKey();
+				host.Go(Page.Tools);
+				Control tools = host.Page(Page.Tools);
+				((CustomTabPage)tools.Controls.Find("funPage", true)[0]).PageButton.InvokeClick();
+				SkinButton fone = (SkinButton)tools.Controls.Find("funFoneBtn", true)[0];
+				fone.InvokeClick();
+
+				host.Go(Page.Project);
+				using (new FileDialogAnswer(photo, 0))
+					host.Press(Page.Project, "importFromFileBtn");
+				host.Settle();
+				Bitmap before = (Bitmap)host.WorkArea.BaseLayer.PaintImage.Clone();
+				host.Go(Page.Tools);
+				fone.InvokeClick();
+				MakeupSliderTests.Commit((ComboBox)tools.Controls.Find("foneCombo", true)[0]);
+				Assert.NotEqual(0, Changed(before, host.WorkArea.BaseLayer.PaintImage));
 			}
 		}
 

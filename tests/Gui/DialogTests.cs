@@ -35,6 +35,10 @@ namespace PrivaVio.Tests.Gui
 			Assert.Equal(Color.FromArgb(200, 100, 50), dlg.SelectedColor);
 			Assert.Equal("233 188 166 14 153 200 ", Enter(dlg, "lum", "200"));
 			Assert.Equal("200 99 49 14 153 125 ", Enter(dlg, "lum", "125"));
+			// A hue and saturation then picked with the mouse keep the luminance typed.
+			Enter(dlg, "lum", "200");
+			UserInput.Click(dlg.Controls.Find("hueSatSelector", true)[0], new Point(40, 30), false);
+			Assert.InRange(dlg.SelectedColor.GetBrightness() * 255, 196, 204);
 			dlg.Dispose();
 		}
 

@@ -328,7 +328,8 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
-		/// The sample hair fitted, the tools page's multi-colour hair takes a palette colour: the
+		/// The sample hair fitted, then glasses: the tools page's make-up and hair colour tabs
+		/// make the hair the active layer, and its multi-colour hair takes a palette colour: the
 		/// hair's pixels change.
 		/// </summary>
 		[Fact]
@@ -340,9 +341,17 @@ namespace PrivaVio.Tests.Panels
 				ClickThumb(panel.thumbView, 0);
 				Layer hair = host.WorkArea.ActiveLayer;
 				Bitmap before = new Bitmap(hair.PaintImage);
+				Tab(panel, "accessoriesPage");
+				ClickThumb(panel.accessView, 0);
 
 				host.Go(Page.Tools);
 				Control tools = host.Page(Page.Tools);
+				foreach (string page in new string[] { "paintPage", "hairColorPage" })
+				{
+					Find<CustomTabPage>(tools, page).PageButton.InvokeClick();
+					Assert.Same(hair, host.WorkArea.ActiveLayer);
+					Assert.Single(host.WorkArea.ActiveObjects);
+				}
 				Find<SkinButton>(tools, "colorizeHairBtn").InvokeClick();
 				Find<SkinCombo>(tools, "colorizerPaletteCombo").SelectedIndex = 0;
 				Choose(Find<SkinCombo>(tools, "colorizerColorCombo"), "Copper");

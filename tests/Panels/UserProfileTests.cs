@@ -112,6 +112,39 @@ namespace PrivaVio.Tests.Panels
 		}
 
 		/// <summary>
+		/// A male Anna saved, then the name changed and female clicked: opening the project again
+		/// brings back the name and the male button.
+		/// </summary>
+		[Fact]
+		public void OpenedProjectBringsBackTheNameAndGender()
+		{
+			using (PageHost host = WithPhoto())
+			{
+				string project = Path.Combine(host.Dir, "anna.hpr");
+				host.Next();
+				SkinEdit name = host.Find<SkinEdit>(Page.UPUSerName, "unEdit");
+				UserInput.Type(name.Controls[0], "Anna");
+				UserInput.Click(host.Find<Control>(Page.UPUSerName, "maleBtn"), new Point(5, 5), false);
+				host.Go(Page.Project);
+				using (new FileDialogAnswer(project, 0))
+					host.Press(Page.Project, "saveAsBtn");
+				host.Settle();
+
+				host.Go(Page.UPUSerName);
+				UserInput.Type(name.Controls[0], "B");
+				UserInput.Click(host.Find<Control>(Page.UPUSerName, "femaleBtn"), new Point(5, 5), false);
+				host.Go(Page.Project);
+				host.Answers.Enqueue(DialogResult.No);
+				using (new FileDialogAnswer(project, 0))
+					host.Press(Page.Project, "openBtn");
+				host.Settle();
+				Assert.Equal(project, host.WorkArea.ProjectFileName);
+				Assert.Equal("Anna", name.Text);
+				Assert.True(host.Find<RadioButton>(Page.UPUSerName, "maleBtn").Checked);
+			}
+		}
+
+		/// <summary>
 		/// The hair type is ticked in its open list (on its tick box) as the message loop hands the
 		/// pointer to the list's message filter, and kept in the profile when the list closes.
 		/// </summary>

@@ -119,6 +119,21 @@ namespace PrivaVio.Tests.Tools
 			Assert.Equal(255, Pixel(part, 30, 5).A);
 		}
 
+		/// <summary>
+		/// A click beside the photo leaves no layer active; the eraser then pressed on the photo
+		/// erases nothing.
+		/// </summary>
+		[Fact]
+		public void EraserWithNoLayerActiveLeavesThePhoto()
+		{
+			Drag(At(m_wa.BaseLayer, -20, -20));
+			Assert.False(m_wa.HasActiveLayer);
+			m_manager.CurrentTool = Tool.Cleaner;
+			Drag(At(m_wa.BaseLayer, 30, 80), At(m_wa.BaseLayer, 50, 80));
+
+			Assert.Equal(255, Pixel(m_wa.BaseLayer, 40, 80).A);
+		}
+
 		[Fact]
 		public void MakeupEraserBringsTheFaceBackUnderItsStroke()
 		{
