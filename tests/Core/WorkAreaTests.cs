@@ -171,6 +171,33 @@ namespace PrivaVio.Tests.Core
 			Assert.False(loaded.IsModified);
 		}
 
+		/// <summary>
+		/// A dropped picture (24-bit, as a JPEG one is) coloured blue comes back from the saved
+		/// project with its own red picture as the base image.
+		/// </summary>
+		[Fact]
+		public void ColouredPictureKeepsItsBaseImageInTheProject()
+		{
+			string dir = TestData.Install();
+			string file = Path.Combine(dir, "face.hpr");
+			Bitmap bmp = new Bitmap(40, 30, PixelFormat.Format24bppRgb);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.Clear(Color.Red);
+			WorkArea wa = new WorkArea();
+			Layer picture = new Layer(wa);
+			picture.BaseImage = bmp;
+			picture.DisplayRectangle = new RectangleF(0, 0, 40, 30);
+			wa.AddLayer(picture);
+			picture.ColorizedColor = Color.Blue;
+			Assert.True(wa.SaveProject(file, false));
+
+			WorkArea loaded = new WorkArea();
+			Assert.True(loaded.LoadProject(file));
+			Color baseColor = ((Bitmap)loaded.Layers[0].BaseImage).GetPixel(5, 5);
+			Assert.InRange(baseColor.R, 240, 255);
+			Assert.InRange(baseColor.B, 0, 20);
+		}
+
 		[Fact]
 		public void FlatImageHoldsTheLayersInTheirOrder()
 		{

@@ -7,6 +7,10 @@ namespace PrivaVio.Tests.IO
 {
 	public class ProjectFileTests
 	{
+		/// <summary>
+		/// A saved project gives its header, preview and content back; a later save over it that
+		/// fails leaves it as it was.
+		/// </summary>
 		[Fact]
 		public void SavedProjectGivesItsHeaderPreviewAndContent()
 		{
@@ -27,6 +31,14 @@ namespace PrivaVio.Tests.IO
 			Assert.True(loaded.LoadProject102(file));
 			Assert.Equal("curly", loaded.HairStyle);
 			Assert.Equal("3", loaded.UserProfile[UserParameter.Hair_type].ToString());
+
+			// A save over it that fails (on a profile value it cannot write) leaves the project
+			// saved before.
+			saved.UserProfile[UserParameter.Hair_type] = null;
+			Assert.False(saved.SaveProject102(file));
+			WorkAreaInfo kept = new WorkAreaInfo();
+			Assert.True(kept.LoadProject102(file));
+			Assert.Equal("curly", kept.HairStyle);
 		}
 
 		[Fact]

@@ -9,6 +9,7 @@ using Bradanor.PrivaVio.Gui;
 using Bradanor.PrivaVio.Panels;
 using Bradanor.PrivaVio.Print;
 using PrivaVio.Tests.Gui;
+using PrivaVio.Tests.Panels;
 using Xunit;
 
 namespace PrivaVio.Tests.MainWindow
@@ -314,6 +315,26 @@ namespace PrivaVio.Tests.MainWindow
 				w.Toolbar("exitBtn");
 				Assert.Equal(2, w.Messages.Count);
 				Assert.True(w.Window.IsDisposed || !w.Window.Visible);
+			}
+		}
+
+		/// <summary>
+		/// Exit with changes answered Yes keeps the window when the Save As of the unnamed project
+		/// is cancelled.
+		/// </summary>
+		[Fact]
+		public void ClosingKeepsTheWindowWhenTheSaveIsCancelled()
+		{
+			using (TestWindow w = new TestWindow())
+			{
+				w.LoadPhoto();
+				w.WorkArea.SetModifiedFlag(true);
+				w.Answers.Enqueue(DialogResult.Yes);
+				using (new FileDialogAnswer(null, 0))
+					w.Toolbar("exitBtn");
+				Assert.Equal("The project has changed. Save it?", w.Messages[0]);
+				Assert.True(w.Window.Visible);
+				Assert.True(w.WorkArea.IsModified);
 			}
 		}
 	}

@@ -7,7 +7,8 @@ namespace PrivaVio.Tests.Panels
 	/// <summary>
 	/// Answers the next file dialog that shows (Mono's FileDialog behind ExOpenFileDialog and
 	/// ExSaveFileDialog) as a user does: picks the file type, types the file name and presses the
-	/// Open/Save button, again on each tick while it stays open.
+	/// Open/Save button, again on each tick while it stays open; with no file name it presses
+	/// Cancel.
 	/// </summary>
 	public class FileDialogAnswer : IDisposable
 	{
@@ -37,6 +38,11 @@ namespace PrivaVio.Tests.Panels
 				FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
 				if (dialog == null || !form.Visible)
 					continue;
+				if (m_fileName == null)
+				{
+					((Button)Field(dialog, "cancelButton")).PerformClick();
+					return;
+				}
 				if (m_filterIndex > 0)
 					((ComboBox)Field(dialog, "fileTypeComboBox")).SelectedIndex = m_filterIndex - 1;
 				((ComboBox)Field(dialog, "fileNameComboBox")).Text = m_fileName;

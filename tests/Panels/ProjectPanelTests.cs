@@ -47,7 +47,8 @@ namespace PrivaVio.Tests.Panels
 		/// <summary>
 		/// Save as, export by name into the folder the dialog opens in as JPEG, PNG and Metafile
 		/// (the first, second and sixth entries of the export filter), save, new (which goes on
-		/// to the photo import) and open, each from its button.
+		/// to the photo import) and open, each from its button; open with changes answered Yes
+		/// saves them and opens the picked project.
 		/// </summary>
 		[Fact]
 		public void ProjectIsSavedExportedStartedAnewAndOpenedAgain()
@@ -95,6 +96,18 @@ namespace PrivaVio.Tests.Panels
 				Assert.Equal(project, host.WorkArea.ProjectFileName);
 				Assert.True(host.WorkArea.ContoursAligned);
 				Assert.Equal(moved, host.WorkArea.BaseLayer.Location);
+
+				// Open with changes, answered Yes: the work is saved, then the picked project opens.
+				string other = Path.Combine(host.Dir, "other.hpr");
+				File.Copy(project, other);
+				host.WorkArea.BaseLayer.Move(10, 0);
+				host.WorkArea.SetModifiedFlag(true);
+				host.Answers.Enqueue(DialogResult.Yes);
+				Click(host, "openBtn", other, 0);
+				Assert.Empty(host.Answers);
+				Assert.Equal(other, host.WorkArea.ProjectFileName);
+				Assert.Equal(moved, host.WorkArea.BaseLayer.Location);
+				Assert.False(host.WorkArea.IsModified);
 			}
 		}
 	}
