@@ -72,7 +72,7 @@ namespace Bradanor.PrivaVio.IO
         /// Compresses the current block with LZRW1-KH
         /// </summary>
 
-        private int Compressionn()
+        private int CompressBlock()
         {
             //source starts off as fully filled
             Pos = Size = 0;
@@ -171,7 +171,7 @@ namespace Bradanor.PrivaVio.IO
             return FindHashMatch;
         }
 
-        private int Decompressionn()
+        private int DecompressBlock()
         {
             Pos = 0;
             Size = 0;
@@ -301,7 +301,7 @@ namespace Bradanor.PrivaVio.IO
             while (SourceSize == ChunkSize)
             {
                 SourceSize = (ushort)stream.Read(Source, 0, ChunkSize);
-                ushort csz = (ushort)Compressionn();
+                ushort csz = (ushort)CompressBlock();
                 bw.Write(csz);
                 bw.Write(Destination, 0, csz);
             }
@@ -322,7 +322,7 @@ namespace Bradanor.PrivaVio.IO
             {
                 SourceSize = br.ReadUInt16();
                 br.Read(Source, 0, SourceSize);
-                i = Decompressionn();
+                i = DecompressBlock();
                 ms_dest.Write(Destination, 0, i);
             }
             ms_dest.Seek(0, SeekOrigin.Begin);

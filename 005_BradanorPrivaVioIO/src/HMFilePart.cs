@@ -952,7 +952,7 @@ namespace Bradanor.PrivaVio.IO
                             iRet = false;
                         }
                     }
-                    catch (Exception asdleex)
+                    catch (Exception)
                     {
                         iRet = false;
                     }

@@ -46,19 +46,19 @@ namespace Bradanor.PrivaVio.IO
 		}
 		#endregion
 
-		SPartInfo	artInfo;
-		Image		aintImage;
+		SPartInfo	m_partInfo;
+		Image		m_paintImage;
 
 		public SPartInfo PartInfo
 		{
-			get{	return artInfo;}
-			set{	artInfo=value;}
+			get{	return m_partInfo;}
+			set{	m_partInfo=value;}
 		}
 
 		public Image	PaintImage
 		{
-			get{	return aintImage;}
-			set{	aintImage=value;}
+			get{	return m_paintImage;}
+			set{	m_paintImage=value;}
 		}
 
 		public ImportExportPart()
