@@ -252,7 +252,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust1.Name = "cust1";
             this.cust1.Size = new System.Drawing.Size(16, 16);
             this.cust1.TabIndex = 1;
-            this.cust1.Click += new System.EventHandler(this.col48_Click);
+            this.cust1.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust2
             // 
@@ -263,7 +263,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust2.Name = "cust2";
             this.cust2.Size = new System.Drawing.Size(16, 16);
             this.cust2.TabIndex = 2;
-            this.cust2.Click += new System.EventHandler(this.col48_Click);
+            this.cust2.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust3
             // 
@@ -274,7 +274,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust3.Name = "cust3";
             this.cust3.Size = new System.Drawing.Size(16, 16);
             this.cust3.TabIndex = 3;
-            this.cust3.Click += new System.EventHandler(this.col48_Click);
+            this.cust3.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust4
             // 
@@ -285,7 +285,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust4.Name = "cust4";
             this.cust4.Size = new System.Drawing.Size(16, 16);
             this.cust4.TabIndex = 4;
-            this.cust4.Click += new System.EventHandler(this.col48_Click);
+            this.cust4.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust5
             // 
@@ -296,7 +296,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust5.Name = "cust5";
             this.cust5.Size = new System.Drawing.Size(16, 16);
             this.cust5.TabIndex = 5;
-            this.cust5.Click += new System.EventHandler(this.col48_Click);
+            this.cust5.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust6
             // 
@@ -307,7 +307,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust6.Name = "cust6";
             this.cust6.Size = new System.Drawing.Size(16, 16);
             this.cust6.TabIndex = 6;
-            this.cust6.Click += new System.EventHandler(this.col48_Click);
+            this.cust6.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust7
             // 
@@ -318,7 +318,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust7.Name = "cust7";
             this.cust7.Size = new System.Drawing.Size(16, 16);
             this.cust7.TabIndex = 7;
-            this.cust7.Click += new System.EventHandler(this.col48_Click);
+            this.cust7.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust8
             // 
@@ -329,7 +329,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust8.Name = "cust8";
             this.cust8.Size = new System.Drawing.Size(16, 16);
             this.cust8.TabIndex = 8;
-            this.cust8.Click += new System.EventHandler(this.col48_Click);
+            this.cust8.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust9
             // 
@@ -340,7 +340,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust9.Name = "cust9";
             this.cust9.Size = new System.Drawing.Size(16, 16);
             this.cust9.TabIndex = 9;
-            this.cust9.Click += new System.EventHandler(this.col48_Click);
+            this.cust9.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust10
             // 
@@ -351,7 +351,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust10.Name = "cust10";
             this.cust10.Size = new System.Drawing.Size(16, 16);
             this.cust10.TabIndex = 10;
-            this.cust10.Click += new System.EventHandler(this.col48_Click);
+            this.cust10.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust11
             // 
@@ -362,7 +362,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust11.Name = "cust11";
             this.cust11.Size = new System.Drawing.Size(16, 16);
             this.cust11.TabIndex = 11;
-            this.cust11.Click += new System.EventHandler(this.col48_Click);
+            this.cust11.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust12
             // 
@@ -373,7 +373,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust12.Name = "cust12";
             this.cust12.Size = new System.Drawing.Size(16, 16);
             this.cust12.TabIndex = 12;
-            this.cust12.Click += new System.EventHandler(this.col48_Click);
+            this.cust12.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust13
             // 
@@ -384,7 +384,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust13.Name = "cust13";
             this.cust13.Size = new System.Drawing.Size(16, 16);
             this.cust13.TabIndex = 13;
-            this.cust13.Click += new System.EventHandler(this.col48_Click);
+            this.cust13.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust14
             // 
@@ -395,7 +395,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust14.Name = "cust14";
             this.cust14.Size = new System.Drawing.Size(16, 16);
             this.cust14.TabIndex = 14;
-            this.cust14.Click += new System.EventHandler(this.col48_Click);
+            this.cust14.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust15
             // 
@@ -406,7 +406,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust15.Name = "cust15";
             this.cust15.Size = new System.Drawing.Size(16, 16);
             this.cust15.TabIndex = 15;
-            this.cust15.Click += new System.EventHandler(this.col48_Click);
+            this.cust15.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // cust16
             // 
@@ -417,7 +417,7 @@ namespace Bradanor.PrivaVio.Gui
             this.cust16.Name = "cust16";
             this.cust16.Size = new System.Drawing.Size(16, 16);
             this.cust16.TabIndex = 16;
-            this.cust16.Click += new System.EventHandler(this.col48_Click);
+            this.cust16.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // colorPanel
             // 
@@ -700,7 +700,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col48.Name = "col48";
             this.col48.Size = new System.Drawing.Size(16, 16);
             this.col48.TabIndex = 178;
-            this.col48.Click += new System.EventHandler(this.col48_Click);
+            this.col48.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col47
             // 
@@ -710,7 +710,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col47.Name = "col47";
             this.col47.Size = new System.Drawing.Size(16, 16);
             this.col47.TabIndex = 177;
-            this.col47.Click += new System.EventHandler(this.col48_Click);
+            this.col47.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col46
             // 
@@ -720,7 +720,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col46.Name = "col46";
             this.col46.Size = new System.Drawing.Size(16, 16);
             this.col46.TabIndex = 176;
-            this.col46.Click += new System.EventHandler(this.col48_Click);
+            this.col46.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col45
             // 
@@ -730,7 +730,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col45.Name = "col45";
             this.col45.Size = new System.Drawing.Size(16, 16);
             this.col45.TabIndex = 175;
-            this.col45.Click += new System.EventHandler(this.col48_Click);
+            this.col45.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col44
             // 
@@ -740,7 +740,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col44.Name = "col44";
             this.col44.Size = new System.Drawing.Size(16, 16);
             this.col44.TabIndex = 174;
-            this.col44.Click += new System.EventHandler(this.col48_Click);
+            this.col44.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col43
             // 
@@ -750,7 +750,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col43.Name = "col43";
             this.col43.Size = new System.Drawing.Size(16, 16);
             this.col43.TabIndex = 173;
-            this.col43.Click += new System.EventHandler(this.col48_Click);
+            this.col43.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col42
             // 
@@ -760,7 +760,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col42.Name = "col42";
             this.col42.Size = new System.Drawing.Size(16, 16);
             this.col42.TabIndex = 172;
-            this.col42.Click += new System.EventHandler(this.col48_Click);
+            this.col42.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col41
             // 
@@ -770,7 +770,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col41.Name = "col41";
             this.col41.Size = new System.Drawing.Size(16, 16);
             this.col41.TabIndex = 171;
-            this.col41.Click += new System.EventHandler(this.col48_Click);
+            this.col41.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col40
             // 
@@ -780,7 +780,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col40.Name = "col40";
             this.col40.Size = new System.Drawing.Size(16, 16);
             this.col40.TabIndex = 170;
-            this.col40.Click += new System.EventHandler(this.col48_Click);
+            this.col40.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col39
             // 
@@ -790,7 +790,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col39.Name = "col39";
             this.col39.Size = new System.Drawing.Size(16, 16);
             this.col39.TabIndex = 169;
-            this.col39.Click += new System.EventHandler(this.col48_Click);
+            this.col39.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col38
             // 
@@ -800,7 +800,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col38.Name = "col38";
             this.col38.Size = new System.Drawing.Size(16, 16);
             this.col38.TabIndex = 168;
-            this.col38.Click += new System.EventHandler(this.col48_Click);
+            this.col38.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col37
             // 
@@ -810,7 +810,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col37.Name = "col37";
             this.col37.Size = new System.Drawing.Size(16, 16);
             this.col37.TabIndex = 167;
-            this.col37.Click += new System.EventHandler(this.col48_Click);
+            this.col37.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col36
             // 
@@ -820,7 +820,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col36.Name = "col36";
             this.col36.Size = new System.Drawing.Size(16, 16);
             this.col36.TabIndex = 166;
-            this.col36.Click += new System.EventHandler(this.col48_Click);
+            this.col36.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col35
             // 
@@ -830,7 +830,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col35.Name = "col35";
             this.col35.Size = new System.Drawing.Size(16, 16);
             this.col35.TabIndex = 165;
-            this.col35.Click += new System.EventHandler(this.col48_Click);
+            this.col35.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col34
             // 
@@ -840,7 +840,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col34.Name = "col34";
             this.col34.Size = new System.Drawing.Size(16, 16);
             this.col34.TabIndex = 164;
-            this.col34.Click += new System.EventHandler(this.col48_Click);
+            this.col34.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col33
             // 
@@ -850,7 +850,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col33.Name = "col33";
             this.col33.Size = new System.Drawing.Size(16, 16);
             this.col33.TabIndex = 163;
-            this.col33.Click += new System.EventHandler(this.col48_Click);
+            this.col33.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col32
             // 
@@ -860,7 +860,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col32.Name = "col32";
             this.col32.Size = new System.Drawing.Size(16, 16);
             this.col32.TabIndex = 162;
-            this.col32.Click += new System.EventHandler(this.col48_Click);
+            this.col32.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col31
             // 
@@ -870,7 +870,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col31.Name = "col31";
             this.col31.Size = new System.Drawing.Size(16, 16);
             this.col31.TabIndex = 161;
-            this.col31.Click += new System.EventHandler(this.col48_Click);
+            this.col31.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col30
             // 
@@ -880,7 +880,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col30.Name = "col30";
             this.col30.Size = new System.Drawing.Size(16, 16);
             this.col30.TabIndex = 160;
-            this.col30.Click += new System.EventHandler(this.col48_Click);
+            this.col30.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col29
             // 
@@ -890,7 +890,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col29.Name = "col29";
             this.col29.Size = new System.Drawing.Size(16, 16);
             this.col29.TabIndex = 159;
-            this.col29.Click += new System.EventHandler(this.col48_Click);
+            this.col29.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col28
             // 
@@ -900,7 +900,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col28.Name = "col28";
             this.col28.Size = new System.Drawing.Size(16, 16);
             this.col28.TabIndex = 158;
-            this.col28.Click += new System.EventHandler(this.col48_Click);
+            this.col28.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col27
             // 
@@ -910,7 +910,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col27.Name = "col27";
             this.col27.Size = new System.Drawing.Size(16, 16);
             this.col27.TabIndex = 157;
-            this.col27.Click += new System.EventHandler(this.col48_Click);
+            this.col27.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col26
             // 
@@ -920,7 +920,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col26.Name = "col26";
             this.col26.Size = new System.Drawing.Size(16, 16);
             this.col26.TabIndex = 156;
-            this.col26.Click += new System.EventHandler(this.col48_Click);
+            this.col26.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col25
             // 
@@ -930,7 +930,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col25.Name = "col25";
             this.col25.Size = new System.Drawing.Size(16, 16);
             this.col25.TabIndex = 155;
-            this.col25.Click += new System.EventHandler(this.col48_Click);
+            this.col25.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col24
             // 
@@ -940,7 +940,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col24.Name = "col24";
             this.col24.Size = new System.Drawing.Size(16, 16);
             this.col24.TabIndex = 154;
-            this.col24.Click += new System.EventHandler(this.col48_Click);
+            this.col24.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col23
             // 
@@ -950,7 +950,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col23.Name = "col23";
             this.col23.Size = new System.Drawing.Size(16, 16);
             this.col23.TabIndex = 153;
-            this.col23.Click += new System.EventHandler(this.col48_Click);
+            this.col23.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col22
             // 
@@ -960,7 +960,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col22.Name = "col22";
             this.col22.Size = new System.Drawing.Size(16, 16);
             this.col22.TabIndex = 152;
-            this.col22.Click += new System.EventHandler(this.col48_Click);
+            this.col22.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col21
             // 
@@ -970,7 +970,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col21.Name = "col21";
             this.col21.Size = new System.Drawing.Size(16, 16);
             this.col21.TabIndex = 151;
-            this.col21.Click += new System.EventHandler(this.col48_Click);
+            this.col21.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col20
             // 
@@ -980,7 +980,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col20.Name = "col20";
             this.col20.Size = new System.Drawing.Size(16, 16);
             this.col20.TabIndex = 150;
-            this.col20.Click += new System.EventHandler(this.col48_Click);
+            this.col20.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col19
             // 
@@ -990,7 +990,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col19.Name = "col19";
             this.col19.Size = new System.Drawing.Size(16, 16);
             this.col19.TabIndex = 149;
-            this.col19.Click += new System.EventHandler(this.col48_Click);
+            this.col19.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col18
             // 
@@ -1000,7 +1000,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col18.Name = "col18";
             this.col18.Size = new System.Drawing.Size(16, 16);
             this.col18.TabIndex = 148;
-            this.col18.Click += new System.EventHandler(this.col48_Click);
+            this.col18.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col17
             // 
@@ -1010,7 +1010,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col17.Name = "col17";
             this.col17.Size = new System.Drawing.Size(16, 16);
             this.col17.TabIndex = 147;
-            this.col17.Click += new System.EventHandler(this.col48_Click);
+            this.col17.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col16
             // 
@@ -1020,7 +1020,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col16.Name = "col16";
             this.col16.Size = new System.Drawing.Size(16, 16);
             this.col16.TabIndex = 146;
-            this.col16.Click += new System.EventHandler(this.col48_Click);
+            this.col16.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col15
             // 
@@ -1030,7 +1030,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col15.Name = "col15";
             this.col15.Size = new System.Drawing.Size(16, 16);
             this.col15.TabIndex = 145;
-            this.col15.Click += new System.EventHandler(this.col48_Click);
+            this.col15.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col14
             // 
@@ -1040,7 +1040,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col14.Name = "col14";
             this.col14.Size = new System.Drawing.Size(16, 16);
             this.col14.TabIndex = 144;
-            this.col14.Click += new System.EventHandler(this.col48_Click);
+            this.col14.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col13
             // 
@@ -1050,7 +1050,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col13.Name = "col13";
             this.col13.Size = new System.Drawing.Size(16, 16);
             this.col13.TabIndex = 143;
-            this.col13.Click += new System.EventHandler(this.col48_Click);
+            this.col13.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col12
             // 
@@ -1060,7 +1060,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col12.Name = "col12";
             this.col12.Size = new System.Drawing.Size(16, 16);
             this.col12.TabIndex = 142;
-            this.col12.Click += new System.EventHandler(this.col48_Click);
+            this.col12.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col11
             // 
@@ -1070,7 +1070,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col11.Name = "col11";
             this.col11.Size = new System.Drawing.Size(16, 16);
             this.col11.TabIndex = 141;
-            this.col11.Click += new System.EventHandler(this.col48_Click);
+            this.col11.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col10
             // 
@@ -1080,7 +1080,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col10.Name = "col10";
             this.col10.Size = new System.Drawing.Size(16, 16);
             this.col10.TabIndex = 140;
-            this.col10.Click += new System.EventHandler(this.col48_Click);
+            this.col10.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col9
             // 
@@ -1090,7 +1090,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col9.Name = "col9";
             this.col9.Size = new System.Drawing.Size(16, 16);
             this.col9.TabIndex = 139;
-            this.col9.Click += new System.EventHandler(this.col48_Click);
+            this.col9.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col8
             // 
@@ -1100,7 +1100,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col8.Name = "col8";
             this.col8.Size = new System.Drawing.Size(16, 16);
             this.col8.TabIndex = 138;
-            this.col8.Click += new System.EventHandler(this.col48_Click);
+            this.col8.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col7
             // 
@@ -1110,7 +1110,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col7.Name = "col7";
             this.col7.Size = new System.Drawing.Size(16, 16);
             this.col7.TabIndex = 137;
-            this.col7.Click += new System.EventHandler(this.col48_Click);
+            this.col7.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col6
             // 
@@ -1120,7 +1120,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col6.Name = "col6";
             this.col6.Size = new System.Drawing.Size(16, 16);
             this.col6.TabIndex = 136;
-            this.col6.Click += new System.EventHandler(this.col48_Click);
+            this.col6.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col5
             // 
@@ -1130,7 +1130,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col5.Name = "col5";
             this.col5.Size = new System.Drawing.Size(16, 16);
             this.col5.TabIndex = 135;
-            this.col5.Click += new System.EventHandler(this.col48_Click);
+            this.col5.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col4
             // 
@@ -1140,7 +1140,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col4.Name = "col4";
             this.col4.Size = new System.Drawing.Size(16, 16);
             this.col4.TabIndex = 134;
-            this.col4.Click += new System.EventHandler(this.col48_Click);
+            this.col4.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col3
             // 
@@ -1150,7 +1150,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col3.Name = "col3";
             this.col3.Size = new System.Drawing.Size(16, 16);
             this.col3.TabIndex = 133;
-            this.col3.Click += new System.EventHandler(this.col48_Click);
+            this.col3.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col2
             // 
@@ -1160,7 +1160,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col2.Name = "col2";
             this.col2.Size = new System.Drawing.Size(16, 16);
             this.col2.TabIndex = 132;
-            this.col2.Click += new System.EventHandler(this.col48_Click);
+            this.col2.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // col1
             // 
@@ -1170,7 +1170,7 @@ namespace Bradanor.PrivaVio.Gui
             this.col1.Name = "col1";
             this.col1.Size = new System.Drawing.Size(16, 16);
             this.col1.TabIndex = 131;
-            this.col1.Click += new System.EventHandler(this.col48_Click);
+            this.col1.Click += new System.EventHandler(this.colorSwatch_Click);
             // 
             // addCustomBtn
             // 

@@ -110,7 +110,7 @@ namespace Bradanor.PrivaVio.Gui
 					lumSelector.SelectedColor	= value;
 					lumSelector.Lum				= hsl.B;
 					
-					// Callers such as col48_Click and hueEdit_KeyUp set these Tags before
+					// Callers such as colorSwatch_Click and hueEdit_KeyUp set these Tags before
 					// assigning, so the selector updates above do not convert HSL back to RGB.
 					// That round trip would overwrite the RGB the user chose with a rounded value.
 					hueSatSelector.Tag = "1"; // for not converting
@@ -146,7 +146,7 @@ namespace Bradanor.PrivaVio.Gui
 		/// One handler is shared by all 48 basic and 16 custom swatches. Only the clicked swatch
 		/// keeps a 3D border.
 		/// </summary>
-		private void col48_Click(object sender, System.EventArgs e)
+		private void colorSwatch_Click(object sender, System.EventArgs e)
 		{
 			foreach (Panel p in colorsPanel.Controls)
 				p.BorderStyle = BorderStyle.None;

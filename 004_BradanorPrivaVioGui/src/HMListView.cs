@@ -32,7 +32,7 @@ namespace Bradanor.PrivaVio.Gui
 		/// GroupsItem children in the order they were added. RearrangeItems places them row by row
 		/// from this list.
 		/// </summary>
-		protected ArrayList ai;
+		protected ArrayList m_items;
 
 		[Browsable(true), DefaultValue(null)]
 		public SkinGroups DownButtonSkinGroup
@@ -317,7 +317,7 @@ namespace Bradanor.PrivaVio.Gui
 			DownButtonSkinGroup	= new SkinGroups();
 			UpButtonSkinGroup	= new SkinGroups();
 
-			ai = new ArrayList();
+			m_items = new ArrayList();
 			Size = new Size(200, 129);
 			CornerRadius = 0;
 
@@ -405,14 +405,14 @@ namespace Bradanor.PrivaVio.Gui
 
 		public virtual void ClearItems()
 		{
-			// Controls.Remove already drops c from ai through OnControlRemoved, so the following
-			// ai.Remove finds nothing.
+			// Controls.Remove already drops c from m_items through OnControlRemoved, so the following
+			// m_items.Remove finds nothing.
 			FirstVisibleRow = 0;
-			while (ai.Count != 0)
+			while (m_items.Count != 0)
 			{
-				Control c = ai[0] as Control;
+				Control c = m_items[0] as Control;
 				Controls.Remove(c);
-				ai.Remove(c);
+				m_items.Remove(c);
 				c.Dispose();
 				c = null;
 			}
@@ -430,7 +430,7 @@ namespace Bradanor.PrivaVio.Gui
 			if (m_nCols > 0)
 			{
 				// For example, 13 items in 6 columns give 3 rows.
-				m_nRows = (int)Math.Ceiling( (float)ai.Count / (float)m_nCols );
+				m_nRows = (int)Math.Ceiling( (float)m_items.Count / (float)m_nCols );
 			}
 			else return;
 			Point pt = new Point(BorderIndent, m_headerRect.Height);
@@ -441,11 +441,11 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				for (int j = 0; j < m_nCols; j++)
 				{
-					if (i * m_nCols + j >= ai.Count)
+					if (i * m_nCols + j >= m_items.Count)
 					{
-						if (ai.Count > 0)
+						if (m_items.Count > 0)
 						{
-							Control cnt = ai[ai.Count - 1] as Control;
+							Control cnt = m_items[m_items.Count - 1] as Control;
 							// Down stays enabled while the last item, already placed, still ends
 							// below the control's height.
 							m_downBtn.Enabled = (cnt != null && cnt.Bottom > Height);
@@ -454,10 +454,10 @@ namespace Bradanor.PrivaVio.Gui
 						{
 							m_downBtn.Enabled = false;
 						}
-						m_upBtn.Enabled = (FirstVisibleRow > 0 && ai.Count > 0);
+						m_upBtn.Enabled = (FirstVisibleRow > 0 && m_items.Count > 0);
 						return;
 					}
-					Control c = ai[i * m_nCols + j] as Control;
+					Control c = m_items[i * m_nCols + j] as Control;
 					// Rows before the first visible one are parked above the top edge. Rows past
 					// the last whole visible row are moved just below Bottom. Only whole visible
 					// rows are placed at pt.
@@ -565,7 +565,7 @@ namespace Bradanor.PrivaVio.Gui
 		{
 			if ( e.Control is GroupsItem )
 			{
-				ai.Add(e.Control);
+				m_items.Add(e.Control);
 				e.Control.CausesValidation	= true;
 			}
 			base.OnControlAdded (e);
@@ -575,7 +575,7 @@ namespace Bradanor.PrivaVio.Gui
 		{
 			if ( e.Control is GroupsItem )
 			{
-				ai.Remove(e.Control);
+				m_items.Remove(e.Control);
 			}
 			base.OnControlRemoved (e);
 		}
