@@ -200,16 +200,16 @@ namespace Bradanor.PrivaVio.Panels
 				return;
 			}
 			
-			CustomTabPage pgng = tabCtrl.TabPages[tabCtrl.SelectedIndex];
-			if (pgng.Equals(hairPage))
+			CustomTabPage activePage = tabCtrl.TabPages[tabCtrl.SelectedIndex];
+			if (activePage.Equals(hairPage))
 			{
 				pView = thumbView;
 			}
-			else if (pgng.Equals(accessoriesPage))
+			else if (activePage.Equals(accessoriesPage))
 			{
 				pView = accessView;
 			}
-			else if (pgng.Equals(hairStylePage))
+			else if (activePage.Equals(hairStylePage))
 			{
 				pView = stylesView;
 			}

@@ -348,7 +348,7 @@ namespace Bradanor.PrivaVio.Panels
 			}
 		}
 
-		private void stylesBtn1_Click(object sender, System.EventArgs e)
+		private void stylesBtn_Click(object sender, System.EventArgs e)
 		{
 			SkinButton swapBtn = sender as SkinButton;
 

@@ -207,7 +207,7 @@ namespace Bradanor.PrivaVio.Panels
             }
         }
 
-        private void skinButton1_Click(object sender, EventArgs e)
+        private void saveActiveLayerAsPart_Click(object sender, EventArgs e)
         {
             Layer activeLayer = workArea.ActiveLayer;
             if (activeLayer == null)

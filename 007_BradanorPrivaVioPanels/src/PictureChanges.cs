@@ -18,11 +18,11 @@ namespace Bradanor.PrivaVio.Panels
 		private SkinTrackBar contrast;
 		protected SkinLabel brightnessLabel;
 		protected SkinLabel contrastLabel;
-		protected SkinLabel gl;
-		protected SkinLabel rl;
+		protected SkinLabel greenLabel;
+		protected SkinLabel redLabel;
 		private SkinTrackBar green;
 		private SkinTrackBar red;
-		protected SkinLabel bl;
+		protected SkinLabel blueLabel;
 		private SkinTrackBar blue;
 		private WorkArea workArea;
 		private GradientPanel gradientPanel;
@@ -107,9 +107,9 @@ namespace Bradanor.PrivaVio.Panels
 			//image
 			this.pictureBox.Image = localizer.GetImage( XmlNodes.ChangesWizShowImage);
 			//labels
-			this.rl.Text = localizer.GetString( XmlNodes.LayerPanelRedLabel);
-			this.gl.Text = localizer.GetString( XmlNodes.LayerPanelGreenLabel);
-			this.bl.Text = localizer.GetString( XmlNodes.LayerPanelBlueLabel);
+			this.redLabel.Text = localizer.GetString( XmlNodes.LayerPanelRedLabel);
+			this.greenLabel.Text = localizer.GetString( XmlNodes.LayerPanelGreenLabel);
+			this.blueLabel.Text = localizer.GetString( XmlNodes.LayerPanelBlueLabel);
 			this.brightnessLabel.Text = localizer.GetString( XmlNodes.LayerPanelBrightnessLabel);
 			this.contrastLabel.Text = localizer.GetString( XmlNodes.LayerPanelContrastLabel);
 			//tool tip
@@ -230,11 +230,11 @@ namespace Bradanor.PrivaVio.Panels
 			this.contrast = new Bradanor.PrivaVio.Gui.SkinTrackBar();
 			this.brightnessLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
 			this.contrastLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
-			this.gl = new Bradanor.PrivaVio.Gui.SkinLabel();
-			this.rl = new Bradanor.PrivaVio.Gui.SkinLabel();
+			this.greenLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
+			this.redLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
 			this.green = new Bradanor.PrivaVio.Gui.SkinTrackBar();
 			this.red = new Bradanor.PrivaVio.Gui.SkinTrackBar();
-			this.bl = new Bradanor.PrivaVio.Gui.SkinLabel();
+			this.blueLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
 			this.blue = new Bradanor.PrivaVio.Gui.SkinTrackBar();
 			this.toolTip = new System.Windows.Forms.ToolTip( this.components );
 			this.infoLabel = new Bradanor.PrivaVio.Gui.SkinLabel();
@@ -244,11 +244,11 @@ namespace Bradanor.PrivaVio.Panels
 			this.contrast.BeginInit();
 			this.brightnessLabel.BeginInit();
 			this.contrastLabel.BeginInit();
-			this.gl.BeginInit();
-			this.rl.BeginInit();
+			this.greenLabel.BeginInit();
+			this.redLabel.BeginInit();
 			this.green.BeginInit();
 			this.red.BeginInit();
-			this.bl.BeginInit();
+			this.blueLabel.BeginInit();
 			this.blue.BeginInit();
 			this.infoLabel.BeginInit();
 			this.headerLabel.BeginInit();
@@ -316,35 +316,35 @@ namespace Bradanor.PrivaVio.Panels
 			this.contrastLabel.Text = "Contrast";
 			this.contrastLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// gl
+			// greenLabel
 			// 
-			this.gl.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
-			this.gl.BackColor = System.Drawing.Color.Transparent;
-			this.gl.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
-			this.gl.ForeColor = System.Drawing.Color.White;
-			this.gl.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.gl.Location = new System.Drawing.Point( 58 , 559 );
-			this.gl.Name = "gl";
-			this.gl.RightToLeft = System.Windows.Forms.RightToLeft.No;
-			this.gl.Size = new System.Drawing.Size( 101 , 16 );
-			this.gl.TabIndex = 109;
-			this.gl.Text = "Green";
-			this.gl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.greenLabel.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
+			this.greenLabel.BackColor = System.Drawing.Color.Transparent;
+			this.greenLabel.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
+			this.greenLabel.ForeColor = System.Drawing.Color.White;
+			this.greenLabel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.greenLabel.Location = new System.Drawing.Point( 58 , 559 );
+			this.greenLabel.Name = "greenLabel";
+			this.greenLabel.RightToLeft = System.Windows.Forms.RightToLeft.No;
+			this.greenLabel.Size = new System.Drawing.Size( 101 , 16 );
+			this.greenLabel.TabIndex = 109;
+			this.greenLabel.Text = "Green";
+			this.greenLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
-			// rl
+			// redLabel
 			// 
-			this.rl.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
-			this.rl.BackColor = System.Drawing.Color.Transparent;
-			this.rl.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
-			this.rl.ForeColor = System.Drawing.Color.White;
-			this.rl.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.rl.Location = new System.Drawing.Point( 78 , 513 );
-			this.rl.Name = "rl";
-			this.rl.RightToLeft = System.Windows.Forms.RightToLeft.No;
-			this.rl.Size = new System.Drawing.Size( 61 , 16 );
-			this.rl.TabIndex = 108;
-			this.rl.Text = "Red";
-			this.rl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.redLabel.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
+			this.redLabel.BackColor = System.Drawing.Color.Transparent;
+			this.redLabel.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
+			this.redLabel.ForeColor = System.Drawing.Color.White;
+			this.redLabel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.redLabel.Location = new System.Drawing.Point( 78 , 513 );
+			this.redLabel.Name = "redLabel";
+			this.redLabel.RightToLeft = System.Windows.Forms.RightToLeft.No;
+			this.redLabel.Size = new System.Drawing.Size( 61 , 16 );
+			this.redLabel.TabIndex = 108;
+			this.redLabel.Text = "Red";
+			this.redLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// green
 			// 
@@ -376,20 +376,20 @@ namespace Bradanor.PrivaVio.Panels
 			this.red.ThumbNormal = ( (System.Drawing.Image)( resources.GetObject( "red.ThumbNormal" ) ) );
 			this.red.PositionChanged += new Bradanor.PrivaVio.Gui.PositionChangedHandler( this.redScroll_PositionChanged );
 			// 
-			// bl
+			// blueLabel
 			// 
-			this.bl.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
-			this.bl.BackColor = System.Drawing.Color.Transparent;
-			this.bl.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
-			this.bl.ForeColor = System.Drawing.Color.White;
-			this.bl.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-			this.bl.Location = new System.Drawing.Point( 58 , 605 );
-			this.bl.Name = "bl";
-			this.bl.RightToLeft = System.Windows.Forms.RightToLeft.No;
-			this.bl.Size = new System.Drawing.Size( 101 , 16 );
-			this.bl.TabIndex = 111;
-			this.bl.Text = "Blue";
-			this.bl.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+			this.blueLabel.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Top ) ) );
+			this.blueLabel.BackColor = System.Drawing.Color.Transparent;
+			this.blueLabel.Font = new System.Drawing.Font( "Tahoma" , 8.25F , System.Drawing.FontStyle.Bold , System.Drawing.GraphicsUnit.Point , ( (byte)( 204 ) ) );
+			this.blueLabel.ForeColor = System.Drawing.Color.White;
+			this.blueLabel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.blueLabel.Location = new System.Drawing.Point( 58 , 605 );
+			this.blueLabel.Name = "blueLabel";
+			this.blueLabel.RightToLeft = System.Windows.Forms.RightToLeft.No;
+			this.blueLabel.Size = new System.Drawing.Size( 101 , 16 );
+			this.blueLabel.TabIndex = 111;
+			this.blueLabel.Text = "Blue";
+			this.blueLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
 			// 
 			// blue
 			// 
@@ -451,10 +451,10 @@ namespace Bradanor.PrivaVio.Panels
 			// 
 			this.Controls.Add( this.infoLabel );
 			this.Controls.Add( this.headerLabel );
-			this.Controls.Add( this.bl );
+			this.Controls.Add( this.blueLabel );
 			this.Controls.Add( this.blue );
-			this.Controls.Add( this.gl );
-			this.Controls.Add( this.rl );
+			this.Controls.Add( this.greenLabel );
+			this.Controls.Add( this.redLabel );
 			this.Controls.Add( this.green );
 			this.Controls.Add( this.red );
 			this.Controls.Add( this.contrastLabel );
@@ -468,11 +468,11 @@ namespace Bradanor.PrivaVio.Panels
 			this.contrast.EndInit();
 			this.brightnessLabel.EndInit();
 			this.contrastLabel.EndInit();
-			this.gl.EndInit();
-			this.rl.EndInit();
+			this.greenLabel.EndInit();
+			this.redLabel.EndInit();
 			this.green.EndInit();
 			this.red.EndInit();
-			this.bl.EndInit();
+			this.blueLabel.EndInit();
 			this.blue.EndInit();
 			this.infoLabel.EndInit();
 			this.headerLabel.EndInit();

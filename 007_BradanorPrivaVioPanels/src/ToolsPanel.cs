@@ -254,7 +254,7 @@ namespace Bradanor.PrivaVio.Panels
 			this.colorizeHairBtn.TabIndex = 43;
 			this.colorizeHairBtn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.colorizeHairBtn.UsedPushingState = true;
-			this.colorizeHairBtn.Click += new System.EventHandler(this.skinButton1_Click);
+			this.colorizeHairBtn.Click += new System.EventHandler(this.colorizeHairBtn_Click);
 			// 
 			// colorSliderPanel
 			// 
@@ -1991,7 +1991,7 @@ namespace Bradanor.PrivaVio.Panels
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void skinButton1_Click(object sender, System.EventArgs e)
+		private void colorizeHairBtn_Click(object sender, System.EventArgs e)
 		{
 			toolsManager.CurrentTool = toolsManager.CurrentTool == Bradanor.PrivaVio.Tools.Tool.ColorizeHair ? 
 				Bradanor.PrivaVio.Tools.Tool.Nope : Bradanor.PrivaVio.Tools.Tool.ColorizeHair;

@@ -71,7 +71,7 @@ namespace Bradanor.PrivaVio.Panels
             this.selection1Btn.TabStop = true;
             this.selection1Btn.Text = "I\'m know my type";
             this.selection1Btn.UseVisualStyleBackColor = false;
-            this.selection1Btn.CheckedChanged += new System.EventHandler(this.selection1Btn_CheckedChanged);
+            this.selection1Btn.CheckedChanged += new System.EventHandler(this.colorTypeSelection_Changed);
             // 
             // selection2Btn
             // 
@@ -85,7 +85,7 @@ namespace Bradanor.PrivaVio.Panels
             this.selection2Btn.TabIndex = 4;
             this.selection2Btn.Text = "I\'m know my color type";
             this.selection2Btn.UseVisualStyleBackColor = false;
-            this.selection2Btn.CheckedChanged += new System.EventHandler(this.selection1Btn_CheckedChanged);
+            this.selection2Btn.CheckedChanged += new System.EventHandler(this.colorTypeSelection_Changed);
             // 
             // colorTypeCombo
             // 
@@ -102,7 +102,7 @@ namespace Bradanor.PrivaVio.Panels
             this.colorTypeCombo.RightToLeft = System.Windows.Forms.RightToLeft.No;
             this.colorTypeCombo.Size = new System.Drawing.Size(216, 21);
             this.colorTypeCombo.TabIndex = 5;
-            this.colorTypeCombo.SelectionChangeCommitted += new System.EventHandler(this.selection1Btn_CheckedChanged);
+            this.colorTypeCombo.SelectionChangeCommitted += new System.EventHandler(this.colorTypeSelection_Changed);
             // 
             // selection3Btn
             // 
@@ -116,7 +116,7 @@ namespace Bradanor.PrivaVio.Panels
             this.selection3Btn.TabIndex = 6;
             this.selection3Btn.Text = "Skip this step";
             this.selection3Btn.UseVisualStyleBackColor = false;
-            this.selection3Btn.CheckedChanged += new System.EventHandler(this.selection1Btn_CheckedChanged);
+            this.selection3Btn.CheckedChanged += new System.EventHandler(this.colorTypeSelection_Changed);
             // 
             // headerLabel
             // 

@@ -427,7 +427,7 @@ namespace Bradanor.PrivaVio.Panels
             }
         }
 
-        private void selection1Btn_CheckedChanged(object sender, EventArgs e)
+        private void colorTypeSelection_Changed(object sender, EventArgs e)
         {
             SetEnables();
 

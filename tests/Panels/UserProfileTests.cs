@@ -94,7 +94,7 @@ namespace PrivaVio.Tests.Panels
 				Choose(host, Page.UPColorType, Combo(host, Page.UPColorType, UserParameter.Skin_color), 1, "combo_SelectionChangeCommitted");
 				Assert.Equal("122", profile[UserParameter.Skin_color]);
 				UserInput.Click(host.Find<Control>(Page.UPColorType, "selection2Btn"), new Point(5, 5), false);
-				Choose(host, Page.UPColorType, host.Find<ComboBox>(Page.UPColorType, "colorTypeCombo"), 2, "selection1Btn_CheckedChanged");
+				Choose(host, Page.UPColorType, host.Find<ComboBox>(Page.UPColorType, "colorTypeCombo"), 2, "colorTypeSelection_Changed");
 				Assert.Equal("3", profile[UserParameter.Color_type]);
 				Assert.True(host.WorkArea.HasUserProfile);
 
