@@ -59,22 +59,22 @@ namespace Bradanor.PrivaVio.Effects
 				{
 					if( obj is Layer )
 					{
-						Layer  LRM = (Layer)obj;
+						Layer  layer = (Layer)obj;
 						
 						// добавляем изменения в undo
-						LRM.AddUndo();
+						layer.AddUndo();
 						
 						// если на объекте есть историческое наложение макияжа, возвращаем к исходному состоянию
-						if( LRM.HasMakeup == true )
-							LRM.ApplyMakeups();
+						if( layer.HasMakeup == true )
+							layer.ApplyMakeups();
 						
 						// обработка стандартным алгоритмом
-						Bitmap bitmap = LRM.BaseImage as Bitmap;
+						Bitmap bitmap = layer.BaseImage as Bitmap;
 						// The filter runs on BaseImage in place, and PaintImage receives a clone,
 						// so the two never share one bitmap.
 						bitmap = this.Transform( bitmap );
 						if( bitmap != null )
-							LRM.PaintImage = (Image)bitmap.Clone();
+							layer.PaintImage = (Image)bitmap.Clone();
 					}
 				}
 				m_workArea.Invalidate();
@@ -151,20 +151,20 @@ namespace Bradanor.PrivaVio.Effects
 				{
 					if( obj is Layer )
 					{
-						Layer  LRM = (Layer)obj;				
+						Layer  layer = (Layer)obj;				
 
 						// добавляем изменения в undo
-						LRM.AddUndo();
+						layer.AddUndo();
 						
 						// если на объекте есть историческое наложение макияжа, возвращаем к исходному состоянию
-						if( LRM.HasMakeup == true )
-							LRM.ApplyMakeups();
+						if( layer.HasMakeup == true )
+							layer.ApplyMakeups();
 						
 						// обработка стандартным алгоритмом
-						Bitmap bitmap = LRM.BaseImage as Bitmap;
+						Bitmap bitmap = layer.BaseImage as Bitmap;
 						bitmap = this.Transform( bitmap );
 						if( bitmap != null )
-							LRM.PaintImage = (Image)bitmap.Clone();
+							layer.PaintImage = (Image)bitmap.Clone();
 					}
 				}
 				m_workArea.Invalidate();
@@ -382,20 +382,20 @@ namespace Bradanor.PrivaVio.Effects
 				{
 					if( obj is Layer )
 					{
-						Layer  LRM = (Layer)obj;				
+						Layer  layer = (Layer)obj;				
 
 						// добавляем изменения в undo
-						LRM.AddUndo();
+						layer.AddUndo();
 						
 						// если на объекте есть историческое наложение макияжа, возвращаем к исходному состоянию
-						if( LRM.HasMakeup == true )
-							LRM.ApplyMakeups();
+						if( layer.HasMakeup == true )
+							layer.ApplyMakeups();
 						
 						// обработка стандартным алгоритмом
-						Bitmap bitmap = LRM.BaseImage as Bitmap;
+						Bitmap bitmap = layer.BaseImage as Bitmap;
 						bitmap = this.Transform( bitmap );
 						if( bitmap != null )
-							LRM.PaintImage = (Image)bitmap.Clone();
+							layer.PaintImage = (Image)bitmap.Clone();
 					}
 				}
 				m_workArea.Invalidate();
@@ -426,20 +426,20 @@ namespace Bradanor.PrivaVio.Effects
 				{
 					if( obj is Layer )
 					{
-						Layer  LRM = (Layer)obj;				
+						Layer  layer = (Layer)obj;				
 
 						// добавляем изменения в undo
-						LRM.AddUndo();
+						layer.AddUndo();
 						
 						// если на объекте есть историческое наложение макияжа, возвращаем к исходному состоянию
-						if( LRM.HasMakeup == true )
-							LRM.ApplyMakeups();
+						if( layer.HasMakeup == true )
+							layer.ApplyMakeups();
 						
 						// обработка стандартным алгоритмом
-						Bitmap bitmap = LRM.BaseImage as Bitmap;
+						Bitmap bitmap = layer.BaseImage as Bitmap;
 						bitmap = this.Transform( bitmap );
 						if( bitmap != null )
-							LRM.PaintImage = (Image)bitmap.Clone();
+							layer.PaintImage = (Image)bitmap.Clone();
 					}
 				}
 				m_workArea.Invalidate();
@@ -489,23 +489,23 @@ namespace Bradanor.PrivaVio.Effects
 				{
 					if( obj is Layer )
 					{
-						Layer  LRM = (Layer)obj;				
+						Layer  layer = (Layer)obj;				
 
 						// добавляем изменения в undo
-						LRM.AddUndo();
+						layer.AddUndo();
 						
 						// если на объекте есть историческое наложение макияжа, возвращаем к исходному состоянию
-						if( LRM.HasMakeup == true )
-							LRM.ApplyMakeups();
+						if( layer.HasMakeup == true )
+							layer.ApplyMakeups();
 						
 						// обработка стандартным алгоритмом
-						Bitmap bitmap = LRM.BaseImage as Bitmap;
+						Bitmap bitmap = layer.BaseImage as Bitmap;
 						bitmap = this.Transform( bitmap );
 						// Unlike the other effects, grayscale also replaces BaseImage, because
 						// Transform returns a new bitmap rather than changing the one passed in.
-						LRM.BaseImage = bitmap;
+						layer.BaseImage = bitmap;
 						if( bitmap != null )
-							LRM.PaintImage = (Image)bitmap.Clone();
+							layer.PaintImage = (Image)bitmap.Clone();
 					}
 				}
 				m_workArea.Invalidate();

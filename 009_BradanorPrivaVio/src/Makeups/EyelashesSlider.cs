@@ -204,7 +204,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form1Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form1Btn.UsedPushingState = true;
 			this.form1Btn.UseVisualStyleBackColor = false;
-			this.form1Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form1Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form2Btn
 			// 
@@ -223,7 +223,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form2Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form2Btn.UsedPushingState = true;
 			this.form2Btn.UseVisualStyleBackColor = false;
-			this.form2Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form2Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form3Btn
 			// 
@@ -242,7 +242,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form3Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form3Btn.UsedPushingState = true;
 			this.form3Btn.UseVisualStyleBackColor = false;
-			this.form3Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form3Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form4Btn
 			// 
@@ -261,7 +261,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form4Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form4Btn.UsedPushingState = true;
 			this.form4Btn.UseVisualStyleBackColor = false;
-			this.form4Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form4Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// applyBtn
 			// 
@@ -295,7 +295,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form5Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form5Btn.UsedPushingState = true;
 			this.form5Btn.UseVisualStyleBackColor = false;
-			this.form5Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form5Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form6Btn
 			// 
@@ -314,7 +314,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form6Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form6Btn.UsedPushingState = true;
 			this.form6Btn.UseVisualStyleBackColor = false;
-			this.form6Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form6Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// filterCheck
 			// 
@@ -864,7 +864,7 @@ namespace Bradanor.PrivaVio.Makeups
 		{
 			if (layer != null)
 			{
-				bool adc = false;
+				bool leveled = false;
 				SPartInfo spi = layer.LayerInfo.PartInfo;
 				WorkArea wa = WorkArea.Instance;
 				if (spi.Contours != null && spi.Contours.Count > 0)
@@ -873,7 +873,7 @@ namespace Bradanor.PrivaVio.Makeups
 					{
 						layer.Level2(wa.WorkAreaInfo.Contours);
 					}
-					adc = true;
+					leveled = true;
 				}
 				else if (wa.WorkAreaInfo.Contours != null && wa.WorkAreaInfo.Contours.Count > 0)
 				{
@@ -895,7 +895,7 @@ namespace Bradanor.PrivaVio.Makeups
 						RectangleF right_prc_e = DrawHelper.GetPointsBound(right_rgn_e, 0.35f);
 						// Horizontal centres of both eyes and their average top edge anchor the
 						// level.
-						adc = layer.Level(1, left_prc_e.Left + left_prc_e.Width / 2, right_prc_e.Left + right_prc_e.Width / 2, (left_prc_e.Top + right_prc_e.Top) / 2);
+						leveled = layer.Level(1, left_prc_e.Left + left_prc_e.Width / 2, right_prc_e.Left + right_prc_e.Width / 2, (left_prc_e.Top + right_prc_e.Top) / 2);
 					}
 					else if (wa.WorkAreaInfo.Contours.Contains("Lips") &&
 						2 == layer.LayerInfo.PartInfo.level_type)
@@ -906,11 +906,11 @@ namespace Bradanor.PrivaVio.Makeups
 							m.Scale(ssx, ssy);
 							m.TransformPoints(rgn_l);
 						}
-						RectangleF prlr = DrawHelper.GetPointsBound(rgn_l, 0.35f);
-						adc = layer.Level(2, prlr.Left, prlr.Right, prlr.Top + prlr.Height / 2);
+						RectangleF lipsBounds = DrawHelper.GetPointsBound(rgn_l, 0.35f);
+						leveled = layer.Level(2, lipsBounds.Left, lipsBounds.Right, lipsBounds.Top + lipsBounds.Height / 2);
 					}
 				}
-				return adc;
+				return leveled;
 			}
 			return false;
 		}
@@ -996,7 +996,7 @@ namespace Bradanor.PrivaVio.Makeups
 			}
 		}
 
-		private void form1Btn_Click(object sender, EventArgs e)
+		private void formBtn_Click(object sender, EventArgs e)
 		{
 			// The sender's index in m_formButtons becomes the form. Repaint runs before the slow
 			// rebuild.

@@ -241,7 +241,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form1Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form1Btn.UsedPushingState = true;
 			this.form1Btn.UseVisualStyleBackColor = false;
-			this.form1Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form1Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form2Btn
 			// 
@@ -260,7 +260,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form2Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form2Btn.UsedPushingState = true;
 			this.form2Btn.UseVisualStyleBackColor = false;
-			this.form2Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form2Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form3Btn
 			// 
@@ -279,7 +279,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form3Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form3Btn.UsedPushingState = true;
 			this.form3Btn.UseVisualStyleBackColor = false;
-			this.form3Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form3Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form4Btn
 			// 
@@ -298,7 +298,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form4Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form4Btn.UsedPushingState = true;
 			this.form4Btn.UseVisualStyleBackColor = false;
-			this.form4Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form4Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// applyBtn
 			// 
@@ -1801,7 +1801,7 @@ namespace Bradanor.PrivaVio.Makeups
 		/// Shared click handler for all four shape buttons. The shape is the button's position in
 		/// m_formButtons, which Localize fills in the order form1..form4.
 		/// </summary>
-		private void form1Btn_Click(object sender, EventArgs e)
+		private void formBtn_Click(object sender, EventArgs e)
 		{
 			Form = m_formButtons.IndexOf(sender);
 

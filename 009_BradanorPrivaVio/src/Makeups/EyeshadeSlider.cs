@@ -322,7 +322,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form4Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form4Btn.UsedPushingState = true;
 			this.form4Btn.UseVisualStyleBackColor = false;
-			this.form4Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form4Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form3Btn
 			// 
@@ -341,7 +341,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form3Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form3Btn.UsedPushingState = true;
 			this.form3Btn.UseVisualStyleBackColor = false;
-			this.form3Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form3Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form2Btn
 			// 
@@ -360,7 +360,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form2Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form2Btn.UsedPushingState = true;
 			this.form2Btn.UseVisualStyleBackColor = false;
-			this.form2Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form2Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form1Btn
 			// 
@@ -379,7 +379,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form1Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form1Btn.UsedPushingState = true;
 			this.form1Btn.UseVisualStyleBackColor = false;
-			this.form1Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form1Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form5Btn
 			// 
@@ -398,7 +398,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form5Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form5Btn.UsedPushingState = true;
 			this.form5Btn.UseVisualStyleBackColor = false;
-			this.form5Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form5Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// form6Btn
 			// 
@@ -417,7 +417,7 @@ namespace Bradanor.PrivaVio.Makeups
 			this.form6Btn.TransparentColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(0)), ((System.Byte)(64)));
 			this.form6Btn.UsedPushingState = true;
 			this.form6Btn.UseVisualStyleBackColor = false;
-			this.form6Btn.Click += new System.EventHandler(this.form1Btn_Click);
+			this.form6Btn.Click += new System.EventHandler(this.formBtn_Click);
 			// 
 			// intenScroll
 			// 
@@ -1896,7 +1896,7 @@ namespace Bradanor.PrivaVio.Makeups
 				showContBtn.Checked = false;
 		}
 
-		private void form1Btn_Click(object sender, System.EventArgs e)
+		private void formBtn_Click(object sender, System.EventArgs e)
 		{
 			this.Form = this.m_formButtons.IndexOf(sender);
 			this.EyeshadeSlider_TuningChanged(sender, e);

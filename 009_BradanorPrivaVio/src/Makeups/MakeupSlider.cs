@@ -747,13 +747,13 @@ namespace Bradanor.PrivaVio.Makeups
             // The unknown-file image is used as the base for the edited swatch.
             using (Image resImg = Bradanor.PrivaVio.Core.DrawHelper.GetResampleThumb(img, sz.Width, sz.Height))
             {
-                Bitmap bsec = resImg.Clone() as Bitmap;
-                Image bmpNew = new Bitmap(bsec.Width, bsec.Height, PixelFormat.Format32bppArgb);
-                if (ColorAnimator.ColorizeBitmap(bsec, mkpColor, null))
+                Bitmap swatch = resImg.Clone() as Bitmap;
+                Image bmpNew = new Bitmap(swatch.Width, swatch.Height, PixelFormat.Format32bppArgb);
+                if (ColorAnimator.ColorizeBitmap(swatch, mkpColor, null))
                 {
-                    using (Graphics tstgr = Graphics.FromImage(bmpNew))
+                    using (Graphics swatchGraphics = Graphics.FromImage(bmpNew))
                     {
-                        tstgr.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                        swatchGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                         ImageAttributes ia = new ImageAttributes();
                         System.Drawing.Imaging.ColorMatrix colormatrix = new System.Drawing.Imaging.ColorMatrix();
                         // The scaling here must stay the same as in the HSBC branch of
@@ -769,9 +769,9 @@ namespace Bradanor.PrivaVio.Makeups
                             System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
                         // The swatch is drawn at the image list size, not at the resampled size
                         // sz, because it replaces an existing entry in that list.
-                        tstgr.DrawImage(bsec, new Rectangle(0, 0, sc.ImageList.ImageSize.Width,
-                            sc.ImageList.ImageSize.Height), 0, 0, bsec.Width, bsec.Height, GraphicsUnit.Pixel, ia);
-                        tstgr.Dispose();
+                        swatchGraphics.DrawImage(swatch, new Rectangle(0, 0, sc.ImageList.ImageSize.Width,
+                            sc.ImageList.ImageSize.Height), 0, 0, swatch.Width, swatch.Height, GraphicsUnit.Pixel, ia);
+                        swatchGraphics.Dispose();
                     }
                     // A clone is stored because bmpNew is disposed on the next line.
                     sc.ImageList.Images[selectIndex] = bmpNew.Clone() as Image;
@@ -779,7 +779,7 @@ namespace Bradanor.PrivaVio.Makeups
                 }
                 else
                 {
-                    bsec.Dispose();
+                    swatch.Dispose();
                 }           
             }    
            
@@ -815,7 +815,7 @@ namespace Bradanor.PrivaVio.Makeups
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    Bitmap bsec = resImg.Clone() as Bitmap;
+                    Bitmap swatch = resImg.Clone() as Bitmap;
                     Color mkpColor;
 
                     IsFormString = GetFormStringHSBC(dt.Rows[i]["makeup_color_value"], out mkpColor,
@@ -828,10 +828,10 @@ namespace Bradanor.PrivaVio.Makeups
                         mkpColor = (Color)cnv.ConvertFrom(ColorHelper.RegionalColor(dt.Rows[i]["makeup_color_value"].ToString()));
                     }
                     
-                    Image bmpNew = new Bitmap(bsec.Width, bsec.Height, PixelFormat.Format32bppArgb);
+                    Image bmpNew = new Bitmap(swatch.Width, swatch.Height, PixelFormat.Format32bppArgb);
                     // A row whose bitmap cannot be colourised gets no item and no image. This
                     // keeps Items and ImageList.Images at the same indices.
-                    if (ColorAnimator.ColorizeBitmap(bsec, mkpColor, colorFnc))
+                    if (ColorAnimator.ColorizeBitmap(swatch, mkpColor, colorFnc))
                     {
                         if (!IsFormString)
                         {
@@ -840,17 +840,17 @@ namespace Bradanor.PrivaVio.Makeups
                                 // The window colour is painted first, so the transparent parts of
                                 // the swatch match the list background.
                                 gr.FillRectangle(SystemBrushes.Window, 0, 0, resImg.Width, resImg.Height);
-                                gr.DrawImageUnscaled(bsec, 0, 0);
+                                gr.DrawImageUnscaled(swatch, 0, 0);
                             }
                         }
                         else
                         {
-                            using (Graphics tstgr = Graphics.FromImage(bmpNew))
+                            using (Graphics swatchGraphics = Graphics.FromImage(bmpNew))
                             {
                                 // For HSBC values, brightness, contrast, saturation and hue are
                                 // applied through a colour matrix. The scaling must match
                                 // UpdateColorInCombo.
-                                tstgr.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Low;
+                                swatchGraphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Low;
                                 ImageAttributes ia = new ImageAttributes();
                                 System.Drawing.Imaging.ColorMatrix colormatrix = new System.Drawing.Imaging.ColorMatrix();
                                 colormatrix = Bradanor.PrivaVio.Core.DrawHelper.SetBrightness(colormatrix, ((float)brightness) / 255);
@@ -859,8 +859,8 @@ namespace Bradanor.PrivaVio.Makeups
                                 colormatrix = Bradanor.PrivaVio.Core.DrawHelper.SimpleHueRotate(colormatrix, ((float)hue * 180 / 128));
                                 ia.SetColorMatrix(colormatrix,
                                     System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
-                                tstgr.DrawImage(bsec, new Rectangle(0, 0, bsec.Width, bsec.Height), 0, 0, bsec.Width, bsec.Height, GraphicsUnit.Pixel, ia);
-                                tstgr.Dispose();
+                                swatchGraphics.DrawImage(swatch, new Rectangle(0, 0, swatch.Width, swatch.Height), 0, 0, swatch.Width, swatch.Height, GraphicsUnit.Pixel, ia);
+                                swatchGraphics.Dispose();
                             }
                         }
 
@@ -876,7 +876,7 @@ namespace Bradanor.PrivaVio.Makeups
                     }
                     else
                     {
-                        bsec.Dispose();
+                        swatch.Dispose();
                     }
                 }
             }

@@ -362,7 +362,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			// The left-cheek quad runs from the image's left edge to the eye's left edge, between
 			// the eye top and the middle height of the lips.
-			PointF[] triddlePts = new PointF[4]{
+			PointF[] cheekQuad = new PointF[4]{
 				new PointF(0, lEyeBound.Bottom - lEyeBound.Height),
 				new PointF(lEyeBound.Left, lEyeBound.Bottom - lEyeBound.Height),
 				new PointF(lipsBound.Left, lipsBound.Top + lipsBound.Height / 2.0f),
@@ -371,7 +371,7 @@ namespace Bradanor.PrivaVio.Makeups
 			using (GraphicsPath gp = new GraphicsPath())
 			{
 				gp.StartFigure();
-				gp.AddPolygon(triddlePts);
+				gp.AddPolygon(cheekQuad);
 				gp.CloseFigure();
 
 				faceRgn.Intersect(gp);
@@ -379,7 +379,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			// The angle is measured from the vertical: a cheek slope running straight down gives
 			// 0, so the ellipse is tilted by how far the eye-to-lips edge leans from vertical.
-			double angle = Math.PI / 2 - Math.Atan2((triddlePts[2].Y - triddlePts[1].Y), (triddlePts[2].X - triddlePts[1].X));
+			double angle = Math.PI / 2 - Math.Atan2((cheekQuad[2].Y - cheekQuad[1].Y), (cheekQuad[2].X - cheekQuad[1].X));
 			using (GraphicsPath gp = new GraphicsPath())
 			{
 				RectangleF rc = DrawHelper.GetRegionBound(faceRgn);
@@ -458,7 +458,7 @@ namespace Bradanor.PrivaVio.Makeups
 			Image im = WorkArea.Instance.BaseLayer.BaseImage;
 			// The right-cheek quad runs from the eye's right edge to the image's right edge,
 			// between the eye top and the middle height of the lips.
-			PointF[] triddlePts = new PointF[4]{
+			PointF[] cheekQuad = new PointF[4]{
 				new PointF(rEyeBound.Right, rEyeBound.Top),
 				new PointF(im.Width, rEyeBound.Top),
 				new PointF(im.Width, lipsBound.Top + lipsBound.Height / 2.0f),
@@ -467,7 +467,7 @@ namespace Bradanor.PrivaVio.Makeups
 			using (GraphicsPath gp = new GraphicsPath())
 			{
 				gp.StartFigure();
-				gp.AddPolygon(triddlePts);
+				gp.AddPolygon(cheekQuad);
 				gp.CloseFigure();
 
 				faceRgn.Intersect(gp);
@@ -475,7 +475,7 @@ namespace Bradanor.PrivaVio.Makeups
 
 			// The X difference is taken in reverse order compared with the left cheek, so the
 			// angle mirrors the left side and the rotation below uses the opposite sign.
-			double angle = Math.PI / 2 - Math.Atan2((triddlePts[3].Y - triddlePts[0].Y), (triddlePts[0].X - triddlePts[3].X));
+			double angle = Math.PI / 2 - Math.Atan2((cheekQuad[3].Y - cheekQuad[0].Y), (cheekQuad[0].X - cheekQuad[3].X));
 			using (GraphicsPath gp = new GraphicsPath())
 			{
 				RectangleF rc = DrawHelper.GetRegionBound(faceRgn);

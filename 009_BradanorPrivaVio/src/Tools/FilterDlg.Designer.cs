@@ -171,7 +171,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo7.Size = new System.Drawing.Size(182, 23);
 			this.combo7.TabIndex = 8;
 			this.combo7.Visible = false;
-			this.combo7.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo7.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// combo1
 			// 
@@ -190,7 +190,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo1.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo1.Size = new System.Drawing.Size(182, 23);
 			this.combo1.TabIndex = 2;
-			this.combo1.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo1.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// cancelBtn
 			// 
@@ -258,7 +258,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo6.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo6.Size = new System.Drawing.Size(182, 23);
 			this.combo6.TabIndex = 7;
-			this.combo6.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo6.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// combo5
 			// 
@@ -277,7 +277,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo5.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo5.Size = new System.Drawing.Size(182, 23);
 			this.combo5.TabIndex = 6;
-			this.combo5.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo5.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// combo3
 			// 
@@ -296,7 +296,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo3.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo3.Size = new System.Drawing.Size(182, 23);
 			this.combo3.TabIndex = 4;
-			this.combo3.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo3.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// combo4
 			// 
@@ -315,7 +315,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo4.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo4.Size = new System.Drawing.Size(182, 23);
 			this.combo4.TabIndex = 5;
-			this.combo4.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo4.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// combo2
 			// 
@@ -334,7 +334,7 @@ namespace Bradanor.PrivaVio.Tools
 			this.combo2.RightToLeft = System.Windows.Forms.RightToLeft.No;
 			this.combo2.Size = new System.Drawing.Size(182, 23);
 			this.combo2.TabIndex = 3;
-			this.combo2.DropUp += new System.EventHandler(this.combo2_DropUp);
+			this.combo2.DropUp += new System.EventHandler(this.combo_DropUp);
 			// 
 			// FilterDlg
 			// 

@@ -142,7 +142,7 @@ namespace Bradanor.PrivaVio.Tools
 			}
 		}
 		
-		private void combo2_DropUp(object sender, EventArgs e)
+		private void combo_DropUp(object sender, EventArgs e)
 		{
 			CheckComboBox cmb = sender as CheckComboBox;
 			// Nothing is reported when the drop-down closes with no change, which avoids

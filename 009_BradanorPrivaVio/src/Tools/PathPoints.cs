@@ -30,12 +30,12 @@ namespace Bradanor.PrivaVio.Tools
 		        step = 1;
 
 	        // Находим точки на приращение
-	        float tanys = deltaY / (deltaX == 0 ? 1 : deltaX);
-	        if (tanys < 1)
+	        float slope = deltaY / (deltaX == 0 ? 1 : deltaX);
+	        if (slope < 1)
 	        {
 		        // Для шага на одну точку
 		        float x1 = (float)step;
-		        dirStepY = step * tanys;
+		        dirStepY = step * slope;
 		        dirStepX = x1;
 	        }
 	        else
@@ -43,7 +43,7 @@ namespace Bradanor.PrivaVio.Tools
 		        // Для шага на одну точку
 		        float y1 = (float)step;
 		        dirStepY = y1;
-		        dirStepX = y1 / tanys;
+		        dirStepX = y1 / slope;
 	        }
 
 	        // Корректируем шаг в соответствии с направлением
@@ -114,12 +114,12 @@ namespace Bradanor.PrivaVio.Tools
 		        step = 1;
 
 	        // Находим точки на приращение
-	        float tanys = deltaY / (deltaX == 0 ? 1 : deltaX);
-	        if (tanys < 1)
+	        float slope = deltaY / (deltaX == 0 ? 1 : deltaX);
+	        if (slope < 1)
 	        {
 		        // Для шага на одну точку
 		        float x1 = (float)step;
-		        dirStepY = step * tanys;
+		        dirStepY = step * slope;
 		        dirStepX = x1;
 	        }
 	        else
@@ -127,7 +127,7 @@ namespace Bradanor.PrivaVio.Tools
 		        // Для шага на одну точку
 		        float y1 = (float)step;
 		        dirStepY = y1;
-		        dirStepX = y1 / tanys;
+		        dirStepX = y1 / slope;
 	        }
 
 	        // Корректируем шаг в соответствии с направлением
