@@ -1395,7 +1395,7 @@ namespace Bradanor.PrivaVio.Print
 
 				if(richTextBox.Text.Trim() != string.Empty)
 				{
-					int chrar = 0;
+					int nextChar = 0;
 					// In the header case the text starts under the logo, so it is shifted down by
 					// the logo height.
 					Rectangle margin = new Rectangle(textMargin.Left, (int)curYPos + (LogoInHeader? picSize.Height : 0), textMargin.Width, (int)rtpSize.Height);
@@ -1405,11 +1405,11 @@ namespace Bradanor.PrivaVio.Print
 					do
 					{
 						RectangleF rtbSize = new RectangleF();
-						richTextBox.Print(chrar, richTextBox.TextLength, e, margin, false, out rtbSize);
-						chrar = richTextBox.Print(chrar, richTextBox.TextLength, e, margin);
+						richTextBox.Print(nextChar, richTextBox.TextLength, e, margin, false, out rtbSize);
+						nextChar = richTextBox.Print(nextChar, richTextBox.TextLength, e, margin);
 						margin.Offset(0, (int)rtbSize.Height);
 					}
-					while(chrar < richTextBox.TextLength);
+					while(nextChar < richTextBox.TextLength);
 				}
 			}
 			else
@@ -1421,16 +1421,16 @@ namespace Bradanor.PrivaVio.Print
 
 				if(richTextBox.Text.Trim() != string.Empty)
 				{
-					int chrar = 0;
+					int nextChar = 0;
 					Rectangle margin = new Rectangle(textMargin.Left, (int)curYPos, textMargin.Width, (int)rtpSize.Height);
 					do
 					{
 						RectangleF rtbSize = new RectangleF();
-						richTextBox.Print(chrar, richTextBox.TextLength, e, margin, false, out rtbSize);
-						chrar = richTextBox.Print(chrar, richTextBox.TextLength, e, margin);
+						richTextBox.Print(nextChar, richTextBox.TextLength, e, margin, false, out rtbSize);
+						nextChar = richTextBox.Print(nextChar, richTextBox.TextLength, e, margin);
 						margin.Offset(0, (int)rtbSize.Height);
 					}
-					while(chrar < richTextBox.TextLength);
+					while(nextChar < richTextBox.TextLength);
 				}
 
 				// For a footer, DrawLogo places the logo so its bottom edge sits at the y given

@@ -289,14 +289,14 @@ namespace Bradanor.PrivaVio.Print
                 IWizardSheet wizSheet = instance.FindForm() as IWizardSheet;
                 WizPrintOptionsPage wizPrOptPage = wizSheet.Pages[(int)WizPages.PrintOptions] as WizPrintOptionsPage;
 
-                Rectangle rrr = Rectangle.Empty;
+                Rectangle contentBounds = Rectangle.Empty;
             
                 // Recommendation pages come before any image pages. This branch keeps returning
                 // with HasMorePages set while UPInfo reports more text.
                 if (!RecommIsPrinted && wizPrOptPage.PrintRecommendations)
                 {
-                    rrr = wizPrOptPage.PrintLogoWithText(ee, IsPreview);
-                    PrintPageEventArgs curE = new PrintPageEventArgs(ee.Graphics, rrr,
+                    contentBounds = wizPrOptPage.PrintLogoWithText(ee, IsPreview);
+                    PrintPageEventArgs curE = new PrintPageEventArgs(ee.Graphics, contentBounds,
                                                     ee.PageBounds, ee.PageSettings);
                     ee.HasMorePages = UPInfo.PrintRecommendations(curE);
                     // With NoFace set, the recommendation page is not counted, so the increment is
@@ -319,12 +319,12 @@ namespace Bradanor.PrivaVio.Print
                     }
                 }
 
-                rrr = wizPrOptPage.PrintLogoWithText(ee, IsPreview);
+                contentBounds = wizPrOptPage.PrintLogoWithText(ee, IsPreview);
 
                 //filter image-before drawing it
                 ee.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 PrintPageEventArgs eNew = new
-                    PrintPageEventArgs(ee.Graphics, rrr, ee.PageBounds, ee.PageSettings);
+                    PrintPageEventArgs(ee.Graphics, contentBounds, ee.PageBounds, ee.PageSettings);
                 eNew.Graphics.InterpolationMode = 
                     System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
                     
@@ -434,8 +434,8 @@ namespace Bradanor.PrivaVio.Print
                 sf.LineAlignment = StringAlignment.Far;	
                 sf.Alignment = StringAlignment.Center;
                 Font f = new Font("Tahoma", 12);
-                Rectangle rrrr = eNew.MarginBounds;
-                eNew.Graphics.DrawString(s, f, Brushes.Black, rrrr, sf);
+                Rectangle marginBounds = eNew.MarginBounds;
+                eNew.Graphics.DrawString(s, f, Brushes.Black, marginBounds, sf);
                 f.Dispose();
                 
                 //end drawing
