@@ -3,7 +3,7 @@ using System.Collections;
 using Microsoft.DirectX.Direct3D;
 using Microsoft.DirectX;
 
-using IND = System.Collections.Specialized.HybridDictionary;
+using System.Collections.Specialized;
 
 namespace Bradanor.Wh3D {
 
@@ -39,7 +39,7 @@ namespace Bradanor.Wh3D {
 			notifySet.Remove(n);
 		}
 
-		static IDictionary notifySet = new IND();
+		static IDictionary notifySet = new HybridDictionary();
 		
 
 		//////////////////////////////////////////////////

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using Microsoft.DirectX;
 using Microsoft.DirectX.Direct3D;
 
-using IND = System.Collections.Specialized.HybridDictionary;
+using System.Collections.Specialized;
 
 namespace Bradanor.Wh3D {
 	/**
@@ -246,7 +246,7 @@ namespace Bradanor.Wh3D {
 		//////////////////////////////////////////////////////////////////////
 		// Renderable Support
 
-		protected static IDictionary activeLights = new IND();
+		protected static IDictionary activeLights = new HybridDictionary();
 		private IDictionary ieLights;
 
 		private IDictionary ieLightsSuperposition;
@@ -261,7 +261,7 @@ namespace Bradanor.Wh3D {
 					ls.Remove(l);
 				} else {
 					if (ls == null) {
-						ls = new IND();
+						ls = new HybridDictionary();
 						curLightingContext.ieLightsSuperposition = ls;
 					}
 					ls.Add(l,null);
@@ -394,7 +394,7 @@ namespace Bradanor.Wh3D {
 
 		public void AddLight(Light l) {
 			if (ieLights==null)
-				ieLights = new IND();
+				ieLights = new HybridDictionary();
 			ieLights.Add(l,null);
 		}
 		public void RemoveLight(Light l) {
