@@ -5,7 +5,6 @@ using System.Drawing.Printing;
 
 using SX_PDF_LIB_NET;
 using Bradanor.PrivaVio.IO;
-using WindowsGraphics = System.Drawing.Graphics;
 
 namespace Bradanor.PrivaVio.Print
 {
@@ -125,7 +124,7 @@ namespace Bradanor.PrivaVio.Print
 					// graphics over a bitmap of the page at 100 dpi, one pixel to 1/100 inch, shows the
 					// library the page instead.
 					Bitmap measurementPage = null;
-					WindowsGraphics dummy;
+					Graphics dummy;
 					try
 					{
 						dummy = settings.PrinterSettings.CreateMeasurementGraphics();
@@ -134,7 +133,7 @@ namespace Bradanor.PrivaVio.Print
 					{
 						measurementPage = new Bitmap(pageBounds.Width, pageBounds.Height);
 						measurementPage.SetResolution(100, 100);
-						dummy = WindowsGraphics.FromImage(measurementPage);
+						dummy = Graphics.FromImage(measurementPage);
 					}
 
 					// This copies PrintDocument's order: BeginPrint once, then PrintPage until
@@ -143,7 +142,7 @@ namespace Bradanor.PrivaVio.Print
 
 					do
 					{
-						using (WindowsGraphics gfx = printer.StartPage(dummy))
+						using (Graphics gfx = printer.StartPage(dummy))
 						{
 							PrintPageEventArgs pea = new PrintPageEventArgs(gfx, margins, pageBounds, settings);
 							WizPrintTemplatesPreview.document_PrintPage(WizPrintTemplatesPreview.Instance , pea);
