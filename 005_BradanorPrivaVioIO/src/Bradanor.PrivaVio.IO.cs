@@ -40,9 +40,9 @@ namespace Bradanor.PrivaVio.IO
 		public SPartInfo(int epiType) : this()
 		{
 			this.type = epiType;
-			this.subtype = new int[8];
+			this.subtype = new int[PI_SUBTYPE_COUNT];
 			int i;
-			for (i = 0; (i < 8); i = (i + 1))
+			for (i = 0; (i < PI_SUBTYPE_COUNT); i = (i + 1))
 			{
 				this.subtype[i] = -1;
 			}
@@ -82,7 +82,7 @@ namespace Bradanor.PrivaVio.IO
 				BinaryReader r = new BinaryReader(fs);
 				this.type = r.ReadInt32();
 				int i;
-				for (i = 0; (i < 8); i = (i + 1))
+				for (i = 0; (i < PI_SUBTYPE_COUNT); i = (i + 1))
 				{
 					this.subtype[i] = r.ReadInt32();
 				}
@@ -163,88 +163,88 @@ namespace Bradanor.PrivaVio.IO
 			// left null.
 			Bradanor.PrivaVio.IO.SPartInfo val = new Bradanor.PrivaVio.IO.SPartInfo();
 			val.type = type;
-			val.subtype = new int[8];
+			val.subtype = new int[PI_SUBTYPE_COUNT];
 			return val;
 		}
 		
 		public static bool IsUndefined(Bradanor.PrivaVio.IO.SPartInfo info)
 		{
-			return (info.type == 0);
+			return (info.type == (int)EpiTypes.PitUndefined);
 		}
 		
 		public bool IsUndefined()
 		{
-			return (this.type == 0);
+			return (this.type == (int)EpiTypes.PitUndefined);
 		}
 		
 		public static bool IsHair(Bradanor.PrivaVio.IO.SPartInfo info)
 		{
-			return (info.type == 1);
+			return (info.type == (int)EpiTypes.PitHair);
 		}
 		
 		public bool IsHair()
 		{
-			return (this.type == 1);
+			return (this.type == (int)EpiTypes.PitHair);
 		}
 		
 		public bool IsBeard()
 		{
-			return (this.type == 3);
+			return (this.type == (int)EpiTypes.PitBeard);
 		}
 		
 		public bool IsLens()
 		{
-			return (this.type == 0xc);
+			return (this.type == (int)EpiTypes.PitLens);
 		}
 		
 		public static bool IsBeard(Bradanor.PrivaVio.IO.SPartInfo info)
 		{
-			return (info.type == 3);
+			return (info.type == (int)EpiTypes.PitBeard);
 		}
 		
 		public bool IsAccessor()
 		{
-			return (this.type == 2);
+			return (this.type == (int)EpiTypes.PitAccess);
 		}
 		
 		public bool IsNecklace()
 		{
-			return (this.type == 0xe);
+			return (this.type == (int)EpiTypes.PitNecklace);
 		}
 		
 		public bool IsHat()
 		{
-			return (this.type == 7);
+			return (this.type == (int)EpiTypes.PitHat);
 		}
 		
 		public bool IsStyle()
 		{
-			return (this.type == 99);
+			return (this.type == (int)EpiTypes.PitStyle);
 		}
 		
 		public bool IsGlasses()
 		{
-			return (this.type == 5);
+			return (this.type == (int)EpiTypes.PitGlasses);
 		}
 		
 		public static bool IsEarRing(Bradanor.PrivaVio.IO.SPartInfo info)
 		{
-			return (info.type == 4);
+			return (info.type == (int)EpiTypes.PitEarRing);
 		}
 		
 		public bool IsEarRing()
 		{
-			return (this.type == 4);
+			return (this.type == (int)EpiTypes.PitEarRing);
 		}
 		
 		public static bool IsEeyeshade(Bradanor.PrivaVio.IO.SPartInfo info)
 		{
-			return (info.type == 0xb);
+			return (info.type == (int)EpiTypes.PitEeyeshade);
 		}
 		
 		public bool IsEeyeshade()
 		{
-			return (this.type == 0xb);
+			return (this.type == (int)EpiTypes.PitEeyeshade);
 		}
 		
 		public bool IsGeneralBinding
@@ -252,7 +252,7 @@ namespace Bradanor.PrivaVio.IO
 			get
 				{
 					// level_type 0 is general binding. 1 is eyes, 2 is lips and 3 is lens.
-					return (this.level_type == 0);
+					return (this.level_type == (int)BindingType.General);
 				}
 		}
 		
@@ -260,7 +260,7 @@ namespace Bradanor.PrivaVio.IO
 		{
 			get
 				{
-					return (this.level_type == 3);
+					return (this.level_type == (int)BindingType.Lens);
 				}
 		}
 		
@@ -268,7 +268,7 @@ namespace Bradanor.PrivaVio.IO
 		{
 			get
 				{
-					return (this.level_type == 2);
+					return (this.level_type == (int)BindingType.Lips);
 				}
 		}
 		
@@ -276,7 +276,7 @@ namespace Bradanor.PrivaVio.IO
 		{
 			get
 				{
-					return (this.level_type == 1);
+					return (this.level_type == (int)BindingType.Eyes);
 				}
 		}
 		

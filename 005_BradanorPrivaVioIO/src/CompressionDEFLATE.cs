@@ -91,7 +91,7 @@ namespace Bradanor.PrivaVio.IO
         {
             get
             {
-                return "DEFLATE";
+                return m_CompressorName;
             }
         }
 
