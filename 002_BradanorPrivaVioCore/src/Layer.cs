@@ -1264,7 +1264,7 @@ namespace Bradanor.PrivaVio.Core
                 FileStream strmInput = File.OpenRead(strNewImage);
                 Bitmap imageNew = new Bitmap(strmInput);
 
-                HMFilePart.CatalogFromPart(new SPartInfo(1));
+                HMFilePart.CatalogFromPart(new SPartInfo((int)EpiTypes.PitHair));
 
                 string strDirImagePath = Path.GetDirectoryName(strNewImage) + "\\Replaced Templates\\";
                 using (FileStream stream = File.OpenWrite(strFileName))
