@@ -487,8 +487,8 @@ namespace Bradanor.PrivaVio.Panels
 
         protected void FillThumbView(DataView view)
         {
-            SPartInfo partInfo = new SPartInfo(1);  // Capelli
-            partInfo.subtype[0] = 1;    // Da Donna
+            SPartInfo partInfo = new SPartInfo((int)EpiTypes.PitHair);  // Capelli
+            partInfo.subtype[0] = (int)EpiSubtypes.PitFemale;    // Da Donna
 
             // path contenente le parti
             string path = HMFilePart.CatalogFromPart(partInfo);

@@ -125,7 +125,7 @@ namespace Bradanor.PrivaVio.Panels
 		{
 			// Pages[3] is expected to be a WizAssisSex. Going back lands on page 18 for a
 			// predefined choice, otherwise on page 17.
-			WizAssisSex page = wizSheet.Pages[3] as WizAssisSex;
+			WizAssisSex page = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;
 
 			// Set next page
 			if(page.IsPredefined == true)

@@ -238,7 +238,7 @@ namespace Bradanor.PrivaVio.Panels {
 			if (CurrentPart == EpiTypes.PitGlasses) {
 				// Page 3 is read as the gender page. On the back step from Wardrobe, male users
 				// are sent to page 5. Otherwise the sheet's default navigation applies.
-				WizAssisSex page = wizSheet.Pages[3] as WizAssisSex;
+				WizAssisSex page = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;
 				if (page.IsMale) {
 					wizSheet.NextActivePage = 5;
 				}

@@ -187,7 +187,7 @@ namespace Bradanor.PrivaVio.Panels
 			// DoEvents lets the wait dialog paint before the blocking file parse below.
 			Application.DoEvents();
 
-			WizAssisSex isMaleChecker = wizSheet.Pages[ 3 ] as WizAssisSex;
+			WizAssisSex isMaleChecker = wizSheet.Pages[ (int)AssistantPages.SexPage ] as WizAssisSex;
 
 			string xmlFile = string.Empty;
 			string appPath = Path.GetDirectoryName( Application.ExecutablePath );
