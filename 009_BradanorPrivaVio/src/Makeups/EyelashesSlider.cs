@@ -532,7 +532,7 @@ namespace Bradanor.PrivaVio.Makeups
             strWhereClause += " FROM parts INNER JOIN parts_info ON parts.part_id = parts_info.part_id";
 			// Part item 9 is also the type passed to SPartInfo.FromType below, so the query and
 			// the catalogue folder refer to the same kind of part.
-			strWhereClause += string.Format(" WHERE parts.part_item_id = {0}", 9);
+			strWhereClause += string.Format(" WHERE parts.part_item_id = {0}", (int)EpiTypes.PitEyelash);
 			if (pars.Length > 0)
 			{
 				strWhereClause += " AND parts_info.user_parameter_value_id In (";
@@ -552,7 +552,7 @@ namespace Bradanor.PrivaVio.Makeups
 			OleDbConnection conn = new OleDbConnection(HMHelper.ConnectionString);
 			conn.Open();
 
-			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType(9));
+			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType((int)EpiTypes.PitEyelash));
 			if (wa.HasFrontPhoto)
 			{
 				PointF pt = wa.BaseLayer.Location;
@@ -699,7 +699,7 @@ namespace Bradanor.PrivaVio.Makeups
 			mup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 			OnMakeupReady(mup);
 
-			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType(9));
+			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType((int)EpiTypes.PitEyelash));
 			if (wa.HasFrontPhoto)				
 			{
 				PointF pt = wa.BaseLayer.Location;
@@ -881,7 +881,7 @@ namespace Bradanor.PrivaVio.Makeups
 					float ssx = (float)layer.PaintImage.Width / layer.BaseImage.Width;
 					float ssy = (float)layer.PaintImage.Height / layer.BaseImage.Height;
 					if (wa.WorkAreaInfo.Contours.Contains("LeftEye") && wa.WorkAreaInfo.Contours.Contains("RightEye") &&
-					    1 == layer.LayerInfo.PartInfo.level_type)
+					    (int)BindingType.Eyes == layer.LayerInfo.PartInfo.level_type)
 					{
 						PointF[] left_rgn_e = (PointF[])((Array)wa.WorkAreaInfo.Contours["LeftEye"]).Clone();
 						PointF[] right_rgn_e = (PointF[])((Array)wa.WorkAreaInfo.Contours["RightEye"]).Clone();
@@ -895,10 +895,10 @@ namespace Bradanor.PrivaVio.Makeups
 						RectangleF right_prc_e = DrawHelper.GetPointsBound(right_rgn_e, 0.35f);
 						// Horizontal centres of both eyes and their average top edge anchor the
 						// level.
-						leveled = layer.Level(1, left_prc_e.Left + left_prc_e.Width / 2, right_prc_e.Left + right_prc_e.Width / 2, (left_prc_e.Top + right_prc_e.Top) / 2);
+						leveled = layer.Level((int)BindingType.Eyes, left_prc_e.Left + left_prc_e.Width / 2, right_prc_e.Left + right_prc_e.Width / 2, (left_prc_e.Top + right_prc_e.Top) / 2);
 					}
 					else if (wa.WorkAreaInfo.Contours.Contains("Lips") &&
-						2 == layer.LayerInfo.PartInfo.level_type)
+						(int)BindingType.Lips == layer.LayerInfo.PartInfo.level_type)
 					{
 						PointF[] rgn_l = (PointF[])((Array)wa.WorkAreaInfo.Contours["Lips"]).Clone();
 						using (Matrix m = new Matrix())
@@ -907,7 +907,7 @@ namespace Bradanor.PrivaVio.Makeups
 							m.TransformPoints(rgn_l);
 						}
 						RectangleF lipsBounds = DrawHelper.GetPointsBound(rgn_l, 0.35f);
-						leveled = layer.Level(2, lipsBounds.Left, lipsBounds.Right, lipsBounds.Top + lipsBounds.Height / 2);
+						leveled = layer.Level((int)BindingType.Lips, lipsBounds.Left, lipsBounds.Right, lipsBounds.Top + lipsBounds.Height / 2);
 					}
 				}
 				return leveled;
