@@ -1174,7 +1174,7 @@ namespace PrivaVio
 
 		private void DoMarker()
 		{
-			NextActivePage = 1;
+			NextActivePage = Convert.ToInt32(Bradanor.PrivaVio.Core.Panels.Marker);
 		}
 		
 		private void DoTools()

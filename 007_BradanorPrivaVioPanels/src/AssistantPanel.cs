@@ -732,7 +732,7 @@ namespace Bradanor.PrivaVio.Panels
 				this.nextBtn.Enabled = true;
 				// Hiding resets the wizard so it reopens at the first step with only Next and
 				// Cancel available.
-				this.NextActivePage = 0; 
+				this.NextActivePage = (int)AssistantPages.StartPage; 
 				
 				this.finishBtn.Hide();
 				this.cancelBtn.Show();

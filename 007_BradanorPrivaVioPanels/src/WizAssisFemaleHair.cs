@@ -407,7 +407,7 @@ namespace Bradanor.PrivaVio.Panels
 
         public int OnWizardBack(IWizardSheet wizSheet)
         {
-            wizSheet.NextActivePage = 3;
+            wizSheet.NextActivePage = (int)AssistantPages.SexPage;
             return 0;
         }
 

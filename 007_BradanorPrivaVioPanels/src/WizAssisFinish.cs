@@ -129,9 +129,9 @@ namespace Bradanor.PrivaVio.Panels
 
 			// Set next page
 			if(page.IsPredefined == true)
-				wizSheet.NextActivePage= 18;
+				wizSheet.NextActivePage= (int)AssistantPages.PredefinedPage;
 			else
-				wizSheet.NextActivePage = 17;
+				wizSheet.NextActivePage = (int)AssistantPages.GlassesPage;
 
 			return 0;
 		}

@@ -225,10 +225,10 @@ namespace Bradanor.PrivaVio.Panels {
          // Only Wardrobe and Mustache override the next page. Other parts use the sheet's default.
          switch (CurrentPart) {
             case EpiTypes.PitGlasses:
-                wizSheet.NextActivePage = 19;
+                wizSheet.NextActivePage = (int)AssistantPages.FinishPage;
                 break;
             case EpiTypes.PitBeard:
-                wizSheet.NextActivePage = 17;
+                wizSheet.NextActivePage = (int)AssistantPages.GlassesPage;
                 break;
          }
 			return 0;
@@ -240,7 +240,7 @@ namespace Bradanor.PrivaVio.Panels {
 				// are sent to page 5. Otherwise the sheet's default navigation applies.
 				WizAssisSex page = wizSheet.Pages[(int)AssistantPages.SexPage] as WizAssisSex;
 				if (page.IsMale) {
-					wizSheet.NextActivePage = 5;
+					wizSheet.NextActivePage = (int)AssistantPages.MaleBeardPage;
 				}
 			}
 			return 0;

@@ -156,7 +156,7 @@ namespace Bradanor.PrivaVio.Panels
 		{
 			// Back always goes to page index 3, the same index OnPageSetActive reads as the gender
 			// page.
-			wizSheet.NextActivePage = 3;
+			wizSheet.NextActivePage = (int)AssistantPages.SexPage;
 			return 0;
 		}
 
