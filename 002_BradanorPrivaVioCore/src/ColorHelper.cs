@@ -323,7 +323,7 @@ namespace Bradanor.PrivaVio.Core
 							uintCurRow[uintRow] = (uintCurRow[uintRow] & 0xFF000000) +
 								((uint)(inColor.R) << 16) +
 								((uint)(inColor.G) << 8) +
-								((uint)(inColor.B));
+								inColor.B;
 						}
 					}
 				}
@@ -636,7 +636,7 @@ namespace Bradanor.PrivaVio.Core
 			G = Math.Min(255f, Math.Max(0.0f, G));
 			B = Math.Min(255f, Math.Max(0.0f, B));
 
-			return Color.FromArgb((int)(byte)R, (int)(byte)G, (int)(byte)B);
+			return Color.FromArgb((byte)R, (byte)G, (byte)B);
 		}
 
 		public static Color YUVtoRGB(float Y, float U, float V)
@@ -650,7 +650,7 @@ namespace Bradanor.PrivaVio.Core
 			float G = Math.Min(255, Math.Max(Y - 0.166667f * U - .5f * V, 0));
 			float B = Math.Min(255, Math.Max(Y + U, 0));
 
-			return Color.FromArgb((int)(byte)R, (int)(byte)G, (int)(byte)B);
+			return Color.FromArgb((byte)R, (byte)G, (byte)B);
 		}
 
 		public static Color RGBtoYUV(Color lRGBColor)
@@ -668,14 +668,14 @@ namespace Bradanor.PrivaVio.Core
 			U = Math.Min(255, Math.Max(0, U));
 			V = Math.Min(255, Math.Max(0, V));
 			
-			return Color.FromArgb((int)(byte)Y, (int)(byte)U, (int)(byte)V);
+			return Color.FromArgb((byte)Y, (byte)U, (byte)V);
 		}
 
 		public static void RGBtoYUV(Color c, out float Y, out float U, out float V)
 		{
-			float R = (float)c.R;
-			float G = (float)c.G;
-			float B = (float)c.B;
+			float R = c.R;
+			float G = c.G;
+			float B = c.B;
 
 			// These rounded weights give unbiased U and V that can be negative, unlike the
 			// byte-packed overload.

@@ -544,7 +544,7 @@ namespace Bradanor.PrivaVio.Core
                     if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizer))
                     {
                         Makeup makeup = makeups[Makeup.ElementType.Colorizer] as Makeup;
-                        clr = ColorTranslator.FromWin32((int)makeup["Color"]);
+                        clr = ColorTranslator.FromWin32(makeup["Color"]);
                     }
                     return clr;
                 }
@@ -561,7 +561,7 @@ namespace Bradanor.PrivaVio.Core
                     if (makeups != null && makeups.ContainsForEdit(Makeup.ElementType.Colorizer))
                     {
                         m = makeups[Makeup.ElementType.Colorizer] as Makeup;
-                        oldcolor = ColorTranslator.FromWin32((int)m["Color"]);
+                        oldcolor = ColorTranslator.FromWin32(m["Color"]);
                     }
 
                     if (oldcolor.Equals(value) == false)

@@ -82,11 +82,11 @@ namespace Bradanor.PrivaVio.Gui
 				{
 					// Incoming image fades up while the outgoing one fades down. With 10 frames at
 					// step 3, alpha is 0.3 in and 0.7 out.
-					alpha = (float)m_nAnimationStepNum / (float)m_nAnimationsFrames;
+					alpha = (float)m_nAnimationStepNum / m_nAnimationsFrames;
 				}
 				else
 				{
-					alpha = (float)(m_nAnimationsFrames - m_nAnimationStepNum) / (float)m_nAnimationsFrames;
+					alpha = (float)(m_nAnimationsFrames - m_nAnimationStepNum) / m_nAnimationsFrames;
 				}
 
 				float [][] arrColorMatrixElements = { 

@@ -75,7 +75,7 @@ namespace Bradanor.PrivaVio.Gui
 			m_nFrame++;
 			if (m_nFrame < FadeFrames)
 			{
-				Opacity = (double)m_nFrame / (double)FadeFrames;
+				Opacity = (double)m_nFrame / FadeFrames;
 				return;
 			}
 			fadeTimer.Stop();

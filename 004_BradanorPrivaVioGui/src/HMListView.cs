@@ -161,7 +161,7 @@ namespace Bradanor.PrivaVio.Gui
 				if (ItemSize.IsEmpty) return 0;
 				// Counts only rows that fit completely. For Height 129, header 20, spacing 5 and
 				// item height 40: 109 / 45 = 2.42, which gives 2.
-				int ret = (int)Math.Floor((float)(Height - m_headerRect.Height) / (float)(ItemSpacing + ItemSize.Height));
+				int ret = (int)Math.Floor((float)(Height - m_headerRect.Height) / (ItemSpacing + ItemSize.Height));
 				return ret;
 			}
 		}
@@ -169,7 +169,7 @@ namespace Bradanor.PrivaVio.Gui
 		{
 			get{
 				// Also counts a partly shown row, so the same 2.42 gives 3.
-				return (int)Math.Ceiling((float)(Height - m_headerRect.Height) / (float)(ItemSpacing + ItemSize.Height));
+				return (int)Math.Ceiling((float)(Height - m_headerRect.Height) / (ItemSpacing + ItemSize.Height));
 			}
 		}
 		protected int Columns
@@ -426,11 +426,11 @@ namespace Bradanor.PrivaVio.Gui
 				return;
 			// Only columns that fit completely are counted. Width 200, indent 5 and item width 30
 			// plus spacing 5 give 195 / 35 = 5.57, which becomes 5 columns.
-			m_nCols = (int)Math.Floor( (double)(Width - m_nBorderIndent) / (double)(ItemSize.Width + ItemSpacing));
+			m_nCols = (int)Math.Floor( (double)(Width - m_nBorderIndent) / (ItemSize.Width + ItemSpacing));
 			if (m_nCols > 0)
 			{
 				// For example, 13 items in 6 columns give 3 rows.
-				m_nRows = (int)Math.Ceiling( (float)m_items.Count / (float)m_nCols );
+				m_nRows = (int)Math.Ceiling( (float)m_items.Count / m_nCols );
 			}
 			else return;
 			Point pt = new Point(BorderIndent, m_headerRect.Height);

@@ -39,8 +39,8 @@ namespace Bradanor.PrivaVio.Gui
 			// RGBtoHSL hands back hue in R and saturation in G; the other channels are not used
 			// here.
 			Color c = ColorHelper.RGBtoHSL(m_selColor);
-			Hue = (int)c.R;
-			Saturation = (int)c.G;
+			Hue = c.R;
+			Saturation = c.G;
 		}
 
 		/// <summary> 
@@ -151,8 +151,8 @@ namespace Bradanor.PrivaVio.Gui
 			// Hue 0..255 maps left to right and saturation runs bottom to top, matching the
 			// spectrum. With Width 176 and Hue 128, x = 88.35, rounded to 88. Hue 255 gives 176,
 			// clamped to 175.
-			int x = Convert.ToInt32((float)Width * (float)Hue / 255f);
-			int y = Convert.ToInt32((1 - (float)Saturation / 255f) * Height);
+			int x = Convert.ToInt32((float)Width * Hue / 255f);
+			int y = Convert.ToInt32((1 - Saturation / 255f) * Height);
 
 			// Clamp so the marker stays inside the control.
 			if (x < 0) { x = 0; }
@@ -185,8 +185,8 @@ namespace Bradanor.PrivaVio.Gui
 			this.Capture = true;
 			// Fields are set directly so one press raises a single event, not one per property. At
 			// nX = 175 of 176, hue is 253.55, rounded to 254.
-			m_nHue = Convert.ToInt32( (float)255 * (float)nX / (float)this.Width );
-			m_nSat = Convert.ToInt32( (float)255 - (float)255 * (float)nY / (float)this.Height );
+			m_nHue = Convert.ToInt32( (float)255 * nX / this.Width );
+			m_nSat = Convert.ToInt32( 255 - (float)255 * nY / this.Height );
 			OnPickerChanged(new System.EventArgs());
 		}
 
@@ -217,8 +217,8 @@ namespace Bradanor.PrivaVio.Gui
 				if (e.Y < 0){ nY = 0; }
 				if (e.X >= this.Width){ nX = Width - 1; }
 				if (e.Y >= this.Height){ nY = Height - 1; }
-				m_nHue = Convert.ToInt32( (float)255 * (float)nX / (float)this.Width );
-				m_nSat = Convert.ToInt32( (float)255 - (float)255 * (float)nY / (float)this.Height );
+				m_nHue = Convert.ToInt32( (float)255 * nX / this.Width );
+				m_nSat = Convert.ToInt32( 255 - (float)255 * nY / this.Height );
 				OnPickerChanged(new System.EventArgs());
 			}
 		}
@@ -249,7 +249,7 @@ namespace Bradanor.PrivaVio.Gui
 			m_colSpectrum = new Bitmap(this.Width, this.Height);
 			Graphics gX = Graphics.FromImage(m_colSpectrum);
 			// Hue step per pixel column, e.g. 255 / 176 = 1.449.
-			float fW = 255f / (float)this.Width;
+			float fW = 255f / this.Width;
 			float fHStart = 0;
 			for (int x = 0; x < Width; x++)
 			{

@@ -452,7 +452,7 @@ namespace Bradanor.PrivaVio.Gui
 
 			// 此處的主要目的是
 			// 為了讓選項永遠是全滿，第一個選項沒有滿的狀況 :
-			int nTopRow = (int)Core.NativeMethods.SendMessage(this.Handle, CB_GETTOPINDEX, 0, 0);
+			int nTopRow = Core.NativeMethods.SendMessage(this.Handle, CB_GETTOPINDEX, 0, 0);
 			// 取出每項前n項的高度總合，升為(SendMessage(CB_GETTOPINDEX)之原
 			// 因是下拉時最上面之項目可能不完整亦計算在其中 :
 			int nSum = 0;

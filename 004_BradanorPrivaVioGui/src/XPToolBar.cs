@@ -650,7 +650,7 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				if ( m_nCurrentPressedBtn != -1 )
 				{
-					ToolBarButton btn = Buttons[m_nCurrentPressedBtn] as ToolBarButton;
+					ToolBarButton btn = Buttons[m_nCurrentPressedBtn];
 					if ( !btn.Pushed )
 					{
 						ToolBarButtonClickEventArgs arg = new ToolBarButtonClickEventArgs( btn );
