@@ -231,7 +231,7 @@ namespace Bradanor.PrivaVio.IO
                                 Destination[DestPos + i] = Destination[DestPos - Pos + i];
                             }
                             SrcPos += 2;
-                            DestPos += (int)Size + 1;
+                            DestPos += Size + 1;
                         }
                     }
 

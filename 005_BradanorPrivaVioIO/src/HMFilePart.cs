@@ -624,7 +624,7 @@ namespace Bradanor.PrivaVio.IO
                 return new byte[0];
 
             Bitmap originalImage = new Bitmap(ConvertByteArrayToImage(binOriginalImage));
-            Bitmap newImage = originalImage as Bitmap;
+            Bitmap newImage = originalImage;
 
             // creates output bitmap
             MemoryStream ms = new MemoryStream();
@@ -760,7 +760,7 @@ namespace Bradanor.PrivaVio.IO
                 //Proceed SPartInfo class to serialize privat fields
                 SPartInfoSurrogate pia = new SPartInfoSurrogate(false);
                 ss.AddSurrogate(typeof(Bradanor.PrivaVio.IO.SPartInfo), binF.Context,
-                                (System.Runtime.Serialization.ISerializationSurrogate)pia);
+                                pia);
                 binF.SurrogateSelector = ss;
                 //Proceed SPartInfo class to serialize privat fields
 
@@ -852,7 +852,7 @@ namespace Bradanor.PrivaVio.IO
                 //Proceed SPartInfo class to serialize privat fields
                 SPartInfoSurrogate pia = new SPartInfoSurrogate(true);
                 ss.AddSurrogate(typeof(Bradanor.PrivaVio.IO.SPartInfo), binF.Context,
-                                (System.Runtime.Serialization.ISerializationSurrogate)pia);
+                                pia);
                 binF.SurrogateSelector = ss;
                 //Proceed SPartInfo class to serialize privat fields
 

@@ -140,7 +140,7 @@ namespace Bradanor.PrivaVio.IO
 				right = binReader.ReadInt32();
 				bottom = binReader.ReadInt32();
 				this.DisplayRectangle = RectangleF.FromLTRB(left,top,right,bottom);
-				this.Active = (bool)binReader.ReadBoolean();
+				this.Active = binReader.ReadBoolean();
 				ShiftRed = binReader.ReadInt32();
 				ShiftGreen = binReader.ReadInt32();
 				ShiftBlue = binReader.ReadInt32();
@@ -178,7 +178,7 @@ namespace Bradanor.PrivaVio.IO
 				{
 					binImage = binReader.ReadBytes(binByteCount);
 					
-					img = (Image)(HMFilePart.ConvertByteArrayToImage(binImage));
+					img = HMFilePart.ConvertByteArrayToImage(binImage);
 					if (img == null)
 						return false;
 					//alpha
@@ -187,7 +187,7 @@ namespace Bradanor.PrivaVio.IO
 					{
 						binImage = binReader.ReadBytes(binByteCount);
 						
-						Image alpha = (Image)(HMFilePart.ConvertByteArrayToImage(binImage));
+						Image alpha = HMFilePart.ConvertByteArrayToImage(binImage);
 						if (alpha == null)
 							return false;
 						//there were jpeges

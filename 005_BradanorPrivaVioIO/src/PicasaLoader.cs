@@ -27,7 +27,7 @@ namespace Bradanor.PrivaVio.IO
 				googleAuthToken = token;
 				user			= name;
 
-				((Google.GData.Client.Service)picasaService).SetAuthenticationToken(token);
+				picasaService.SetAuthenticationToken(token);
 
 				return true;
 			}
@@ -66,7 +66,7 @@ namespace Bradanor.PrivaVio.IO
 			{
 				// The index follows the order of GetAlbumsNames. An out-of-range index, or no
 				// earlier query, returns null.
-				return (Google.GData.Photos.PicasaEntry)picasaFeed.Entries[index];
+				return picasaFeed.Entries[index];
 			}
 			catch
 			{

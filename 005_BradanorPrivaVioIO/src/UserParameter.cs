@@ -7,22 +7,22 @@ namespace Bradanor.PrivaVio.IO
 		/// <summary>
 		/// These default ids can be replaced by Localize with the ids from the UI-description file.
 		/// </summary>
-		public static int Face_form				= (int)1;	public static int Skin_quality	 		= (int)2;
-		public static int Eyes_form				= (int)3;	public static int Lips_form		 		= (int)4;
-		public static int Hair_length			= (int)5;	public static int Hair_length_changeability	= (int)6;
-		public static int Hair_type				= (int)7;	public static int Hair_quality			= (int)8;
-		public static int Glasses_present		= (int)9;	public static int Other_features		= (int)10;
-		public static int Figure				= (int)11;	public static int Skin_color			= (int)12;
-		public static int Eyes_color			= (int)13;	public static int Hair_color			= (int)14;
-		public static int Lips_color			= (int)15;	public static int Freckles				= (int)16;
-		public static int Sunburn_type			= (int)17;	public static int Hair_color_changeability	= (int)18;
-		public static int Hair_subtype			= (int)19;  public static int Fringe				= (int)20;
-		public static int Hair_height			= (int)21;  public static int Accessory_size			= (int)22;
-		public static int Accessory_thickness	= (int)23;  public static int Accessory_type			= (int)24;
-		public static int Gender				= (int)25;  public static int Eyelash_location		= (int)26;
+		public static int Face_form				= 1;	public static int Skin_quality	 		= 2;
+		public static int Eyes_form				= 3;	public static int Lips_form		 		= 4;
+		public static int Hair_length			= 5;	public static int Hair_length_changeability	= 6;
+		public static int Hair_type				= 7;	public static int Hair_quality			= 8;
+		public static int Glasses_present		= 9;	public static int Other_features		= 10;
+		public static int Figure				= 11;	public static int Skin_color			= 12;
+		public static int Eyes_color			= 13;	public static int Hair_color			= 14;
+		public static int Lips_color			= 15;	public static int Freckles				= 16;
+		public static int Sunburn_type			= 17;	public static int Hair_color_changeability	= 18;
+		public static int Hair_subtype			= 19;  public static int Fringe				= 20;
+		public static int Hair_height			= 21;  public static int Accessory_size			= 22;
+		public static int Accessory_thickness	= 23;  public static int Accessory_type			= 24;
+		public static int Gender				= 25;  public static int Eyelash_location		= 26;
 		// Parameters, that change location in Form Collection
-		public static int Color_type			= (int)100;
-		public static int User_name				= (int)101;
+		public static int Color_type			= 100;
+		public static int User_name				= 101;
 
 	    #region ILocalizable Members
 

@@ -222,7 +222,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 			}
 
 			SHFILEINFO shinfo = new SHFILEINFO();
-			NativeMethods.SHGetFileInfo(System.IO.Path.GetExtension(szFileName), 128, ref shinfo, Marshal.SizeOf(shinfo), (uint) ((int) 0x000000100 | (int) 0x000000010));
+			NativeMethods.SHGetFileInfo(System.IO.Path.GetExtension(szFileName), 128, ref shinfo, Marshal.SizeOf(shinfo), 0x000000100 | 0x000000010);
 
 			if (shinfo.hIcon != IntPtr.Zero) 
 			{
@@ -324,7 +324,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 				}
 			}
 			strsName = new string[list.Count];
-			list.CopyTo((Array)strsName);
+			list.CopyTo(strsName);
 			return strsName;
 		}
 
@@ -562,7 +562,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
                     // Panels are resized on every notification, before the notification itself is
                     // decoded.
                     FindAndResizePanels(this.Handle);
-					IntPtr ptr = (IntPtr) lparam;
+					IntPtr ptr = lparam;
 					ofnotify = (OfNotify)Marshal.PtrToStructure(ptr, typeof(OfNotify));
 					code = ofnotify.hdr.code;
 					ofn = (OPENFILENAME)Marshal.PtrToStructure(ofnotify.ipOfn, typeof(OPENFILENAME));
@@ -847,7 +847,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		public override bool CloseDialog()
 		{
 			return (Handle != IntPtr.Zero && NativeMethods.IsWindow(Handle) &&
-				NativeMethods.EndDialog(Handle, (int) 0x00000003));
+				NativeMethods.EndDialog(Handle, 0x00000003));
 		}
 
 		/// <summary>
