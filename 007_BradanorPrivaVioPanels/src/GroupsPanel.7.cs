@@ -68,7 +68,7 @@ namespace Bradanor.PrivaVio.Panels
                     // one replaces it. Dispose is never called on the table that is still bound.
                     if (combo.DataSource != null)
                     {
-                        (combo.DataSource as DataTable).Dispose();
+                        combo.DataSource.Dispose();
                     }
 
                     combo.DataSource = colours;
@@ -84,7 +84,7 @@ namespace Bradanor.PrivaVio.Panels
                                 makeup_pattern_id,
                                 baseImage,
                                 sz,
-                                (ColorizePtr)null
+                                null
                                 );
                     }
                     else
@@ -163,7 +163,7 @@ namespace Bradanor.PrivaVio.Panels
 
                             if (hairColorCombo.DataSource != null)
                             {
-                                (hairColorCombo.DataSource as DataTable).Dispose();
+                                hairColorCombo.DataSource.Dispose();
                             }
 
                             hairColorCombo.DataSource = colours;
@@ -389,7 +389,7 @@ namespace Bradanor.PrivaVio.Panels
 					{
 						Layer l = obj as Layer;
 
-						((IUndoRedo)obj).AddUndo();
+						obj.AddUndo();
 
 						// The two-slider mode keeps the stored HSB values. With single keys it
 						// clears the colour and applies the RGB shifts instead.

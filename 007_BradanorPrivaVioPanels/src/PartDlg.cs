@@ -36,7 +36,7 @@ namespace Bradanor.PrivaVio.Panels
         /// </summary>
         private void partCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            DataTable dt = partCombo.DataSource as DataTable;
+            DataTable dt = partCombo.DataSource;
             if (dt == null || partCombo.SelectedItem == null) return;
             // Single quotes are doubled because the name is placed inside a quoted literal in a
             // DataTable.Select filter. An unescaped apostrophe in a name would break the
@@ -335,7 +335,7 @@ namespace Bradanor.PrivaVio.Panels
                 saveDlg.Title = Localizer.Instance.GetString(XmlNodes.SavePart);
                 saveDlg.InitialDirectory = defPath;
                 saveDlg.Filter = Localizer.Instance.GetString(XmlNodes.HmPartFilter);
-                string lname = (string)workArea.ActiveLayer.LayerInfo.FileName;
+                string lname = workArea.ActiveLayer.LayerInfo.FileName;
                 if (lname != string.Empty)
                 {
                     lname = defPath + "\\" + Path.GetFileNameWithoutExtension(lname) + ".hmp";
@@ -467,7 +467,7 @@ namespace Bradanor.PrivaVio.Panels
             {
                 if (partCombo.SelectedItem != null)
                 {
-                    DataTable dt = partCombo.DataSource as DataTable;
+                    DataTable dt = partCombo.DataSource;
                     return dt.Rows[partCombo.SelectedIndex]["part_item_id"];
                 }
                 else return 0;
@@ -484,7 +484,7 @@ namespace Bradanor.PrivaVio.Panels
             {
                 if (genderCombo.SelectedItem != null)
                 {
-                    DataTable dt = genderCombo.DataSource as DataTable;
+                    DataTable dt = genderCombo.DataSource;
                     return dt.Rows[genderCombo.SelectedIndex]["user_parameter_value_id"];
                 }
                 return 0;
@@ -500,7 +500,7 @@ namespace Bradanor.PrivaVio.Panels
             try
             {
                 if (usrParamCombo.SelectedItem == null || !paramValuesCombo.IsChanged) return;
-                DataTable dt = usrParamCombo.DataSource as DataTable;
+                DataTable dt = usrParamCombo.DataSource;
                 DataRow[] rows = dt.Select(string.Format("user_parameter = '{0}'", usrParamCombo.SelectedItem.ToString().Replace("'", "''")));
 
                 using (OleDbConnection connection = new OleDbConnection(HMHelper.ConnectionString))
@@ -620,7 +620,7 @@ namespace Bradanor.PrivaVio.Panels
             try
             {
                 if (genderCombo.SelectedItem == null) return;
-                DataTable dt = genderCombo.DataSource as DataTable;
+                DataTable dt = genderCombo.DataSource;
                 DataRow[] rows = dt.Select(string.Format("value_name = '{0}'", genderCombo.SelectedItem.ToString().Replace("'", "''")));
 
                 using (OleDbConnection connection = new OleDbConnection(HMHelper.ConnectionString))

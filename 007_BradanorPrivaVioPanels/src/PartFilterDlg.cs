@@ -480,7 +480,7 @@ namespace Bradanor.PrivaVio.Panels
                                 chb.Text = dtColorTypes.Rows[i]["color_type"].ToString();
                                 colorTypeCombo.Items.Add(chb);
                             }
-                            ((SkinCombo)colorTypeCombo).DataSource = dtColorTypes;
+                            colorTypeCombo.DataSource = dtColorTypes;
                         }
                         else
                         {
@@ -572,7 +572,7 @@ namespace Bradanor.PrivaVio.Panels
                 if (ctrl is CheckComboBox)
                 {
                     CheckComboBox ct = ctrl as CheckComboBox;
-                    System.Data.DataTable baseDt = ((SkinCombo)ct).DataSource as System.Data.DataTable;
+                    System.Data.DataTable baseDt = ct.DataSource;
                     if (baseDt == null)
                         return string.Empty;
                     System.Data.DataRow[] rows = baseDt.Select(string.Format("user_parameter_id = {0}", Convert.ToInt32(ct.Tag)), "user_parameter_value_id ASC");
@@ -597,7 +597,7 @@ namespace Bradanor.PrivaVio.Panels
                 if (ctrl is SkinCombo)
                 {
                     SkinCombo ct = ctrl as SkinCombo;
-                    System.Data.DataTable baseDt = ct.DataSource as System.Data.DataTable;
+                    System.Data.DataTable baseDt = ct.DataSource;
                     if (baseDt == null || ct.SelectedIndex == -1)
                         return string.Empty;
                     if (baseDt.Columns.Contains("user_parameter_value_id") && baseDt.Columns.Contains("value_name"))
@@ -627,7 +627,7 @@ namespace Bradanor.PrivaVio.Panels
             if (ctrl is CheckComboBox)
             {
                 CheckComboBox ct = ctrl as CheckComboBox;
-                System.Data.DataTable baseDt = ((SkinCombo)ct).DataSource as System.Data.DataTable;
+                System.Data.DataTable baseDt = ct.DataSource;
                 if (baseDt == null || upvid == null || upvid.ToString() == string.Empty)
                     return 0;
                 System.Data.DataRow[] rows = baseDt.Select(string.Format("user_parameter_id = {0}", Convert.ToInt32(ct.Tag)), "user_parameter_value_id ASC");
@@ -657,7 +657,7 @@ namespace Bradanor.PrivaVio.Panels
             if (ctrl is SkinCombo)
             {
                 SkinCombo ct = ctrl as SkinCombo;
-                System.Data.DataTable baseDt = ct.DataSource as System.Data.DataTable;
+                System.Data.DataTable baseDt = ct.DataSource;
                 if (baseDt == null || upvid == null || upvid.ToString() == string.Empty)
                     return -1;
                 System.Data.DataRow[] rows = baseDt.Select(string.Format("user_parameter_id = {0}", Convert.ToInt32(ct.Tag)), "user_parameter_value_id ASC");
@@ -699,7 +699,7 @@ namespace Bradanor.PrivaVio.Panels
                             if (ctrl is CheckComboBox)
                             {
                                 CheckComboBox ct = ctrl as CheckComboBox;
-                                System.Data.DataTable dt = ((SkinCombo)ct).DataSource as System.Data.DataTable;
+                                System.Data.DataTable dt = ct.DataSource;
                                 if (dt == null || !dt.Columns.Contains("user_parameter_value_id"))
                                     continue;
                                 ct.BitwiseValue64 = UPVID2Selindex(ct, entry.Value);
@@ -707,7 +707,7 @@ namespace Bradanor.PrivaVio.Panels
                             else if (ctrl is SkinCombo)
                             {
                                 SkinCombo ct = ctrl as SkinCombo;
-                                System.Data.DataTable dt = ((SkinCombo)ct).DataSource as System.Data.DataTable;
+                                System.Data.DataTable dt = ct.DataSource;
                                 if (dt == null || !dt.Columns.Contains("user_parameter_value_id"))
                                     continue;
                                 ct.SelectedIndex = UPVID2Selindex(ct, entry.Value);
@@ -850,7 +850,7 @@ namespace Bradanor.PrivaVio.Panels
                 if (ctrl is CheckComboBox)
                 {
                     CheckComboBox ct = ctrl as CheckComboBox;
-                    System.Data.DataTable dt = ((SkinCombo)ct).DataSource as System.Data.DataTable;
+                    System.Data.DataTable dt = ct.DataSource;
                     if (dt == null)
                         continue;
                     System.Data.DataRow[] rows = dt.Select(string.Format("user_parameter_id = {0}", Convert.ToInt32(ct.Tag)), "user_parameter_value_id ASC");
@@ -873,7 +873,7 @@ namespace Bradanor.PrivaVio.Panels
                     if (ctrl is SkinCombo)
                     {
                         SkinCombo ct = ctrl as SkinCombo;
-                        System.Data.DataTable dt = ct.DataSource as System.Data.DataTable;
+                        System.Data.DataTable dt = ct.DataSource;
                         if (dt == null || ct.SelectedIndex == -1)
                             continue;
                         if (dt.Columns.Contains("part_item_id") && ct.SelectedIndex != -1)
@@ -906,7 +906,7 @@ namespace Bradanor.PrivaVio.Panels
                     }
             }
             // Checked colour checkboxes are matched back to color_types rows by their text.
-            System.Data.DataTable dtColorType = ((SkinCombo)colorTypeCombo).DataSource as System.Data.DataTable;
+            System.Data.DataTable dtColorType = colorTypeCombo.DataSource;
             {
                 for (int i = 0; i < colorTypeCombo.Items.Count; i++)
                 {
@@ -931,7 +931,7 @@ namespace Bradanor.PrivaVio.Panels
             FilterDlgSelections selections = new FilterDlgSelections();
             foreach (SkinCombo combo in comboContainer.Controls)
             {
-                System.Data.DataTable dt  = combo.DataSource as System.Data.DataTable;
+                System.Data.DataTable dt  = combo.DataSource;
                 if (dt == null)
                     continue;
                 if (dt.Columns.Contains("part_item_id"))

@@ -140,14 +140,14 @@ namespace Bradanor.PrivaVio.Panels
 			RectangleF rect = workArea.StrechImage( workArea.BaseLayer, false);
 			if( workArea.BaseLayer.PaintImage.Height>= workArea.BaseLayer.PaintImage.Width)
 			{
-				ratio = (float)workArea.BaseLayer.PaintImage.Height/(float)workArea.BaseLayer.PaintImage.Width;
+				ratio = (float)workArea.BaseLayer.PaintImage.Height/workArea.BaseLayer.PaintImage.Width;
 				// Portrait or square: the width comes from the stretched height. A 300x600 image
 				// with a 400-high rectangle gives ratio 2 and 200x400.
 				workArea.BaseLayer.DisplayRectangle = new RectangleF( rect.Location, new SizeF ((float)(rect.Height/ratio), rect.Height));
 			}
 			else
 			{
-				ratio = (float) workArea.BaseLayer.PaintImage.Width/(float)workArea.BaseLayer.PaintImage.Height;
+				ratio = (float) workArea.BaseLayer.PaintImage.Width/workArea.BaseLayer.PaintImage.Height;
 				// Landscape: the width is the work area's screen width, and the height is scaled
 				// from it.
 				workArea.BaseLayer.DisplayRectangle = new RectangleF( rect.Location, new SizeF ( oldTo.Width, (oldTo.Width/ratio)));

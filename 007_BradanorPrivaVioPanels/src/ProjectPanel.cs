@@ -838,8 +838,8 @@ namespace Bradanor.PrivaVio.Panels
 				// The MaxPictureSize attributes act as a minimum here: with 640 x 480, an 800 x
 				// 400 photo is rejected because 400 < 480. A non-numeric attribute makes int.Parse
 				// throw.
-				Size size = new Size(int.Parse(((object)m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Width)).ToString()), 
-					int.Parse(((object)m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Height)).ToString()));
+				Size size = new Size(int.Parse(m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Width).ToString()), 
+					int.Parse(m_localizer.GetAttribute(XmlNodes.MaxPictureSize, XmlAttributes.Height).ToString()));
 				// Read through managed file access, which Mono maps (MONO_IOMAP); the native picture
 				// library takes a path as it is.
 				Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(openDlg.FileName)));

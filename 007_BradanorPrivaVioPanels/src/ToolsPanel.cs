@@ -1589,7 +1589,7 @@ namespace Bradanor.PrivaVio.Panels
 			
 			this.toolsManager.CurrentTool = Bradanor.PrivaVio.Tools.Tool.Nope;
 			funBlurBtn.Pushed = true;
-			((Control)funBlurBtn).Cursor = HMCursors.DefaultCursor;
+			funBlurBtn.Cursor = HMCursors.DefaultCursor;
 
 			if( workArea.HasObjects )
 				sliderBlur.SetWorkArea(workArea);

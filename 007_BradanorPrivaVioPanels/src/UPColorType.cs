@@ -161,7 +161,7 @@ namespace Bradanor.PrivaVio.Panels
                 return;
             Hashtable up = WorkArea.Instance.UserProfile;
             SkinCombo combo = sender as SkinCombo;
-            DataTable dt = (DataTable)combo.DataSource;
+            DataTable dt = combo.DataSource;
 
             string path = Preferencer.CurrentDir;
             if (path.EndsWith("\\"))
@@ -217,11 +217,11 @@ namespace Bradanor.PrivaVio.Panels
 
             try
             {
-                ColorTypeDefiner definer = new ColorTypeDefiner(indexProperty[(int)UserParameter.Hair_color],
-                    indexProperty[(int)UserParameter.Skin_color],
-                    indexProperty[(int)UserParameter.Eyes_color],
-                    indexProperty[(int)UserParameter.Lips_color],
-                    indexProperty[(int)UserParameter.Sunburn_type]);
+                ColorTypeDefiner definer = new ColorTypeDefiner(indexProperty[UserParameter.Hair_color],
+                    indexProperty[UserParameter.Skin_color],
+                    indexProperty[UserParameter.Eyes_color],
+                    indexProperty[UserParameter.Lips_color],
+                    indexProperty[UserParameter.Sunburn_type]);
             }
             catch (ColorTypeException)
             {

@@ -400,7 +400,7 @@ namespace Bradanor.PrivaVio.Panels
 
 					if(cmb.ImageList != null && cmb.DataSource != null)
 					{
-						DataTable dt = (DataTable)cmb.DataSource;
+						DataTable dt = cmb.DataSource;
 						ImageList imgLst = cmb.ImageList;
 						// Starts with no choice, so a fresh page shows nothing in the preview.
 						cmb.SelectedIndex = -1;

@@ -115,7 +115,7 @@ namespace Bradanor.PrivaVio.Panels {
 					CheckComboBox combo = ctrl as CheckComboBox;
 					// A multi-choice combo takes its selection as a 64-bit mask instead of a
 					// single index.
-					combo.BitwiseValue64 = (long)(PartFilterDlg.UPVID2Selindex (combo, up[combo.Tag]));
+					combo.BitwiseValue64 = PartFilterDlg.UPVID2Selindex (combo, up[combo.Tag]);
 				} else if (ctrl is SkinCombo) {
 					SkinCombo combo = ctrl as SkinCombo;
 					combo.SelectedIndex = PartFilterDlg.UPVID2Selindex (combo, up[combo.Tag]);
