@@ -337,9 +337,9 @@ namespace Bradanor.PrivaVio.Print
 
 			// These run after the start page is brought to the front, so the explicit indices
 			// decide the final step order.
-			SetPage((Control) wizPrintStartPage,PrintWizardPages.Start);
-			SetPage((Control) wizPrintOptionsPage,PrintWizardPages.Options);
-			SetPage((Control) wizPrintTemplatePage,PrintWizardPages.Templates);
+			SetPage(wizPrintStartPage,PrintWizardPages.Start);
+			SetPage(wizPrintOptionsPage,PrintWizardPages.Options);
+			SetPage(wizPrintTemplatePage,PrintWizardPages.Templates);
 			// The page list is filled after the reordering, so Pages keeps the same order as the
 			// steps.
 			foreach(Control page in animationPanel.Controls)

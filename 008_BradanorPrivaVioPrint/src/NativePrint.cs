@@ -87,7 +87,7 @@ namespace Bradanor.PrivaVio.Print
 			{
 				Marshal.FreeHGlobal(pAddr);
 			}
-			return (PRINTER_INFO_2[]) new PRINTER_INFO_2[0];
+			return new PRINTER_INFO_2[0];
 		}
 
 	}

@@ -667,11 +667,11 @@ namespace Bradanor.PrivaVio.Print
 		/// </summary>
 		private void curImageBtn_CheckedChanged(object sender, System.EventArgs e)
 		{ 
-			catalogTextBox.Enabled = ((SkinRadioButton) selCatalogBtn).Checked;
+			catalogTextBox.Enabled = selCatalogBtn.Checked;
 			selAllBtn.Enabled = selCatalogBtn.Checked || allImagesBtn.Checked;
 			browseBtn.Enabled = selCatalogBtn.Checked;
 			ClearDrawImages();
-			if(this.m_workArea != null && ((SkinRadioButton) curImageBtn).Checked)
+			if(this.m_workArea != null && curImageBtn.Checked)
 			{
 				customListView.Scrollable = false;
 				Image img = this.m_workArea.CreateFlatImage();
@@ -717,11 +717,11 @@ namespace Bradanor.PrivaVio.Print
 		private void allImages_CheckedChanged(object sender, System.EventArgs e)
 		{
 			ClearDrawImages();
-			catalogTextBox.Enabled = ((SkinRadioButton) selCatalogBtn).Checked;
+			catalogTextBox.Enabled = selCatalogBtn.Checked;
 			selAllBtn.Enabled = selCatalogBtn.Checked || allImagesBtn.Checked;
 			browseBtn.Enabled = selCatalogBtn.Checked;
 
-			if(this.m_workArea != null && ((SkinRadioButton) allImagesBtn).Checked)
+			if(this.m_workArea != null && allImagesBtn.Checked)
 			{
 				customListView.Scrollable = true;
 				IniListViewFromProject();
@@ -782,7 +782,7 @@ namespace Bradanor.PrivaVio.Print
 
 		private void selCatalogBtn_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(this.m_workArea != null && ((SkinRadioButton) selCatalogBtn).Checked)
+			if(this.m_workArea != null && selCatalogBtn.Checked)
 			{
 				customListView.Scrollable = true;
 				IniListViewFromCatalog();
@@ -898,7 +898,7 @@ namespace Bradanor.PrivaVio.Print
 		/// </summary>
 		private void workArea_ActiveLayerChanged(object sender, System.EventArgs args)
 		{
-			if(this.m_workArea != null && ((SkinRadioButton) curImageBtn).Checked && Visible)
+			if(this.m_workArea != null && curImageBtn.Checked && Visible)
 			{
 				Image img = this.m_workArea.CreateFlatImage();
 				this.customListView.BackgroundImage = img;
@@ -1120,7 +1120,7 @@ namespace Bradanor.PrivaVio.Print
 				{
 					customListView.ClearItems();
 				}
-				if(((SkinRadioButton) curImageBtn).Checked)
+				if(curImageBtn.Checked)
 				{
 					Image img = m_workArea.CreateFlatImage();
 					customListView.BackgroundImage = PrivaVio.Core.DrawHelper.GetResampleThumb(img, customListView.Size);
@@ -1133,7 +1133,7 @@ namespace Bradanor.PrivaVio.Print
 					{
 						if(customListView.IsChecked(i))
 						{
-							if((this.allImagesBtn as SkinRadioButton).Checked)
+							if(this.allImagesBtn.Checked)
 							{
 								DrawImages.Add(i.ToString());
 							}
@@ -1171,12 +1171,12 @@ namespace Bradanor.PrivaVio.Print
 				printersCombo.Enabled = false;
 			}
 
-			if(((SkinRadioButton) curImageBtn).Checked)
+			if(curImageBtn.Checked)
 			{
 				curImageBtn_CheckedChanged(this, System.EventArgs.Empty);
 			}
 
-			if((this.allImagesBtn as SkinRadioButton).Checked)
+			if(this.allImagesBtn.Checked)
 			{
 				customListView.BackgroundImage = null;
 				selAllBtn.Text = m_localizer.GetString(XmlNodes.BO_SELECTALL);

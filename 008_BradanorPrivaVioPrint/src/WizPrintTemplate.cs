@@ -414,7 +414,7 @@ namespace Bradanor.PrivaVio.Print
 					templatesView.ResetItems();
 					string paperKind = WizPrintTemplatesPreview.PrintDocument.DefaultPageSettings.PaperSize.Kind.ToString();
 
-					string itemName = ((GroupsItem)templatesView.Items[args.ItemIndex]).Text;
+					string itemName = templatesView.Items[args.ItemIndex].Text;
 					MessageShower.ShowWarningOK(String.Format(m_localizer.GetString(XmlNodes.NOT_ENOUGH_SPACE), 
 						itemName, paperKind));
 				}
