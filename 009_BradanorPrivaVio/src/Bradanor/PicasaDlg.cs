@@ -631,7 +631,7 @@ namespace Bradanor
                         {
                             if (e.Feed != null)
                             {
-                                photoFeed = e.Feed as PicasaFeed;
+                                photoFeed = e.Feed;
 
                                 foreach (string imageName in images.Keys)
                                 {

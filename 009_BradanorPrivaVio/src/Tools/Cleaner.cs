@@ -131,10 +131,10 @@ namespace Bradanor.PrivaVio.Tools
                                 p1 = iPixelSize * iSX + iSY * bmpData.Stride;
                                 p2 = iPixelSize * brushPixels + kY * maskData.Stride;
                                 
-                                byte alpha = (byte)(img[p1 + 3]);
+                                byte alpha = img[p1 + 3];
                                 // The alpha limit is the mask's first byte in memory, which is
                                 // blue in 32-bit ARGB.
-                                byte iMask = (byte)mask[p2];
+                                byte iMask = mask[p2];
                                 // Taking the smaller alpha makes repeated passes idempotent.
                                 if (iMask < alpha)
                                 {
@@ -230,7 +230,7 @@ namespace Bradanor.PrivaVio.Tools
                         maskColor = m_imgMask.GetPixel(x1, y1);
                         imageColor = bmp.GetPixel(x, y);
                         // Uses the mask's red channel as the target alpha.
-                        if ((Int32)maskColor.R < imageColor.A)
+                        if (maskColor.R < imageColor.A)
                         {
                             imageColor = Color.FromArgb(maskColor.R, imageColor.R, imageColor.G, imageColor.B);
                             bmp.SetPixel(x, y, imageColor);

@@ -225,8 +225,8 @@ namespace Bradanor.PrivaVio.Tools
                             {
                                 /// Computation
                                 /// 1. get work and back image RGB
-                                Color work = Color.FromArgb((int)(byte)(pWork[index] >> 16), (int)(byte)(pWork[index] >> 8), (int)(byte)(pWork[index]));
-                                Color back = Color.FromArgb((int)(byte)(pBack[index] >> 16), (int)(byte)(pBack[index] >> 8), (int)(byte)(pBack[index]));
+                                Color work = Color.FromArgb((byte)(pWork[index] >> 16), (byte)(pWork[index] >> 8), (byte)(pWork[index]));
+                                Color back = Color.FromArgb((byte)(pBack[index] >> 16), (byte)(pBack[index] >> 8), (byte)(pBack[index]));
                                 // Green byte of the mask pixel (bits 8..15). 255 keeps the
                                 // original lightness and 0 applies the full brightening.
                                 byte maskValue = (byte)(pMask[index2] >> 8);

@@ -207,10 +207,10 @@ namespace Bradanor.PrivaVio.Tools
                                         blue = Math.Max(0.0f, Math.Min((1.0f - fTransparency) * (byte)(pWork[nWorkIndex]) + blue * fTransparency, 255.0f));
 
                                         // The original alpha byte is preserved.
-                                        pWork[nWorkIndex] = (uint)((pWork[nWorkIndex] & 0xFF000000)
+                                        pWork[nWorkIndex] = (pWork[nWorkIndex] & 0xFF000000)
                                                                     | (uint)red << 16
                                                                     | (uint)green << 8
-                                                                    | (uint)blue);
+                                                                    | (uint)blue;
                                         if (lstTmpTransparency == null)
                                             m_lst.Add(nWorkIndex, fTransparency);
                                         else

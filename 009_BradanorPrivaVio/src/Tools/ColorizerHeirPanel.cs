@@ -823,7 +823,7 @@ namespace Bradanor.PrivaVio.Tools
 					// bound.
 					if (cbo.DataSource != null)
 					{
-						((DataTable)cbo.DataSource).Dispose();
+						cbo.DataSource.Dispose();
 					}
 					cbo.DataSource = dtC;
 					cbo.Items.Clear();
@@ -856,7 +856,7 @@ namespace Bradanor.PrivaVio.Tools
 			// Swatch images are drawn at one and a half times the image list size, so the 32x24
 			// list gives 48x36 swatches.
 			Size sz = new Size(3 * colorList.ImageSize.Width / 2, 3 * colorList.ImageSize.Height / 2);
-			DataTable dtC = colorizerPaletteCombo.DataSource as DataTable;
+			DataTable dtC = colorizerPaletteCombo.DataSource;
 			if (null == dtC ||  null == colorizerPaletteCombo.SelectedItem) { return; }
 			// The palette name goes into a DataTable filter expression, so single quotes are
 			// doubled to keep a name like O'Hara from ending the string literal early.
@@ -897,7 +897,7 @@ namespace Bradanor.PrivaVio.Tools
 					}
 					if (cbo.DataSource != null)
 					{
-						((DataTable)cbo.DataSource).Dispose();
+						cbo.DataSource.Dispose();
 					}
 					cbo.DataSource = dtC;
 					ColorizePtr pClrz = null;
@@ -927,7 +927,7 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				if(colorizerColorCombo.SelectedItem != null)
 				{
-                    DataTable dtC = colorizerColorCombo.DataSource as DataTable;
+                    DataTable dtC = colorizerColorCombo.DataSource;
                     if (dtC == null) { return Color.Empty; }
 					// Tag is set as a side effect whenever a colour item is selected and the combo
 					// has a DataTable source.

@@ -32,7 +32,7 @@ namespace Bradanor.PrivaVio.Tools {
 			}
 		}
 		public float Fade {
-			get { return (float)fadeScroll.Value/(float)fadeScroll.Maximum; }
+			get { return (float)fadeScroll.Value/fadeScroll.Maximum; }
 			set {
 				try {
 					// Fade is stored as a track-bar step, value * Maximum. With a Maximum of 100,

@@ -945,10 +945,10 @@ namespace Bradanor.PrivaVio.Tools
 			// The colourised colour's channels, 0..255, become shifts of -128..127. The slider
 			// lines below then map those shifts to 0..100 the same way AlignScrollBars does.
 			// Example: R = 200 gives a shift of 72 and a slider value of 78.
-			int redShift = (int)workArea.ActiveLayer.ColorizedColor.R - 128;
-			int g = (int)workArea.ActiveLayer.ColorizedColor.G;
+			int redShift = workArea.ActiveLayer.ColorizedColor.R - 128;
+			int g = workArea.ActiveLayer.ColorizedColor.G;
 			int greenShift = g - 128;
-			int blueShift = (int)workArea.ActiveLayer.ColorizedColor.B - 128;
+			int blueShift = workArea.ActiveLayer.ColorizedColor.B - 128;
 
 			// The selection is cleared and listeners are told before the sliders move and the
 			// layer is re-tuned.

@@ -192,9 +192,9 @@ namespace Bradanor.PrivaVio.Tools {
                 int limiter = 0;
                 // Ellipse height is clipped to the preview height; width follows Length alone.
                 if( pictureBox.Height < Length )
-                    limiter = (int)pictureBox.Height;
+                    limiter = pictureBox.Height;
                 else
-                    limiter = (int)Length;
+                    limiter = Length;
                 e.AddEllipse(0,0,Length,limiter);
                 Region reg = new Region(e);
                 reg.Intersect(temp);

@@ -35,7 +35,7 @@ namespace Bradanor.PrivaVio.Tools
 				{
 					if (AllItems || item.Active)
 					{
-						Layer lay = (Layer)item as Layer;
+						Layer lay = (Layer)item;
 						if (lay.HasMakeup) lay.ApplyMakeups();
 						
 						// Layers without an entry in m_layRects, which this class never fills on its

@@ -292,7 +292,7 @@ namespace Bradanor.PrivaVio.Tools
 
 								// The alpha byte of the destination is preserved and only the RGB
 								// channels are replaced.
-								pBmp[curInd] = (uint)((pBmp[curInd] & 0xFF000000) | (uint)(hslPix.R<<16)|(uint)(hslPix.G<<8)|(uint)(hslPix.B));
+								pBmp[curInd] = (pBmp[curInd] & 0xFF000000) | (uint)(hslPix.R<<16)|(uint)(hslPix.G<<8)|hslPix.B;
 							}
 						}
 					}

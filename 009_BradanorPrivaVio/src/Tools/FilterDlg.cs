@@ -209,7 +209,7 @@ namespace Bradanor.PrivaVio.Tools
 				{
 					continue;
 				}
-				DataTable table = combo.DataSource as DataTable;
+				DataTable table = combo.DataSource;
 				for (int i = 0; i < combo.Items.Count; i++)
 				{
 					if (((CheckBox)combo.Items[i]).Checked)
@@ -237,7 +237,7 @@ namespace Bradanor.PrivaVio.Tools
 				// criteria", not null.
 				return new ArrayList();
 			}
-			DataTable table = colorTypeCombo.DataSource as DataTable;
+			DataTable table = colorTypeCombo.DataSource;
 			for (int i = 0; i < colorTypeCombo.Items.Count; i++)
 			{
 				if (((CheckBox)colorTypeCombo.Items[i]).Checked)

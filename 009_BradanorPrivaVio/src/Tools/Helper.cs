@@ -246,7 +246,7 @@ namespace Bradanor.PrivaVio.Tools
 							src = ToolHelper.HSLtoRGB(model.R, model.G, src.B);
 							// Альфу я сохраняю
 							ptr[i] = (ptr[i]&0xff000000)|(uint)(src.R<<16)
-								|(uint)(src.G<<8)|(uint)(src.B);
+								|(uint)(src.G<<8)|src.B;
 						}
 
 					}

@@ -56,8 +56,8 @@ namespace Bradanor.PrivaVio.Tools
 			{
 				PointF loc = workArea.ToScreen(obj.Location);
 				RectangleF dispRect = workArea.ToScreen(obj.DisplayRectangle);
-				float fAddX = (float)((Layer)obj).PaintImage.Width/(float)dispRect.Width;
-				float fAddY = (float)((Layer)obj).PaintImage.Height/(float)dispRect.Height;
+				float fAddX = ((Layer)obj).PaintImage.Width/(float)dispRect.Width;
+				float fAddY = ((Layer)obj).PaintImage.Height/(float)dispRect.Height;
 
 				// Converts the mouse position from screen space to PaintImage pixels by scaling
 				// the offset from the layer origin by image size over display size; for example a
@@ -101,8 +101,8 @@ namespace Bradanor.PrivaVio.Tools
 
 					PointF loc = workArea.ToScreen(l.Location);
 					RectangleF dispRect = workArea.ToScreen(l.DisplayRectangle);
-					float fAddX = (float)l.PaintImage.Width / dispRect.Width;
-					float fAddY = (float)l.PaintImage.Height / dispRect.Height;
+					float fAddX = l.PaintImage.Width / dispRect.Width;
+					float fAddY = l.PaintImage.Height / dispRect.Height;
 
 					m_toolCenter = Point.Round(
 						new PointF(

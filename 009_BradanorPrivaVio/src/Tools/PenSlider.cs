@@ -319,7 +319,7 @@ namespace Bradanor.PrivaVio.Tools {
 		        brush = new PathGradientBrush(path) {
 		            CenterColor = Color.FromArgb(244, 154, 193),
 		            SurroundColors = new Color[] { Color.Transparent },
-		            FocusScales = new PointF((float)Intensivity / 100f, (float)Intensivity / 100f)
+		            FocusScales = new PointF(Intensivity / 100f, Intensivity / 100f)
 		        };
 		    }
 		    e.Graphics.FillEllipse(brush, x, y, penWidth, penWidth);

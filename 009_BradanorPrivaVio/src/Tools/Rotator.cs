@@ -46,7 +46,7 @@ namespace Bradanor.PrivaVio.Tools
 				{
 					if (AllItems || item.Active)
 					{
-						Layer lay = (Layer)item as Layer;
+						Layer lay = (Layer)item;
                         if (lay.HasMakeup) lay.ApplyMakeups();
 						
 						// Throws if a layer appeared after construction, because the lookup

@@ -220,7 +220,7 @@ namespace Bradanor.PrivaVio.Tools
             {
                // Example: scaling 1.5 and a 40 px wide image give a 60 px wide target.
                int nScaledWidth = Convert.ToInt32((float)SymbolImageScaling * SymbolImage.Width);
-               int nScaledHeight = Convert.ToInt32((float)SymbolImage.Height * SymbolImageScaling);
+               int nScaledHeight = Convert.ToInt32(SymbolImage.Height * SymbolImageScaling);
                recImage = new Rectangle(10, 10, nScaledWidth, nScaledHeight);
             }
             // The source rectangle is the whole image, so it is stretched into recImage and drawn

@@ -47,7 +47,7 @@ namespace Bradanor.PrivaVio.Tools {
         /// <returns>A new pixel value</returns>
         public static uint SetLight(uint pixel, int nBrightness, int nContrast) {
             Byte _r, _g, _b;
-            float _fContrast = (float)nContrast / 100.0f;
+            float _fContrast = nContrast / 100.0f;
 
             _r  = (Byte)((pixel & 0x00FF0000) >> 16);
             _g  = (Byte)((pixel & 0x0000FF00) >>  8);
@@ -59,7 +59,7 @@ namespace Bradanor.PrivaVio.Tools {
             _g  = (Byte)Math.Max(0, Math.Min(255, ((_g-128)*_fContrast+128)+nBrightness));
             _b  = (Byte)Math.Max(0, Math.Min(255, ((_b-128)*_fContrast+128)+nBrightness));
 
-            return (uint)((pixel & 0xFF000000)|((uint)_r << 16)|((uint)_g << 8)|(uint)_b);
+            return (pixel & 0xFF000000)|((uint)_r << 16)|((uint)_g << 8)|_b;
         }//SetLight
 
         #endregion
@@ -85,7 +85,7 @@ namespace Bradanor.PrivaVio.Tools {
             _r  = (Byte)Math.Max(0, Math.Min(255, _r+r));
             _g  = (Byte)Math.Max(0, Math.Min(255, _g+g));
             _b  = (Byte)Math.Max(0, Math.Min(255, _b+b));
-            return (uint)((pixel & 0xFF000000)|((uint)_r << 16)|((uint)_g << 8)|(uint)_b);
+            return (pixel & 0xFF000000)|((uint)_r << 16)|((uint)_g << 8)|_b;
         }//SetRGB
 
         #endregion
@@ -126,7 +126,7 @@ namespace Bradanor.PrivaVio.Tools {
             _color = HSLtoRGB(_r, _g, _color.B);
 
             // The original alpha byte is kept unchanged.
-            return (uint)((pixel & 0xFF000000)|((uint)_color.R << 16)|((uint)_color.G << 8)|_color.B);
+            return (pixel & 0xFF000000)|((uint)_color.R << 16)|((uint)_color.G << 8)|_color.B;
         }//SetHueSat
 
         /// <summary>
@@ -333,7 +333,7 @@ namespace Bradanor.PrivaVio.Tools {
 
             }
 
-            return Color.FromArgb((byte)_H, (byte)_S, (byte)_L);
+            return Color.FromArgb(_H, _S, _L);
    
         }//RGBtoHSL
 
@@ -381,7 +381,7 @@ namespace Bradanor.PrivaVio.Tools {
 
             }
 
-            return Color.FromArgb((byte)_H, (byte)_S, (byte)_L);
+            return Color.FromArgb(_H, _S, _L);
    
         }//RGBtoHSL
 
@@ -396,7 +396,7 @@ namespace Bradanor.PrivaVio.Tools {
         public static uint Colorize(uint p, Color color, Byte hue, Byte sat) {
             color = RGBtoHSL(color);
             color = HSLtoRGB(hue, sat, color.B);
-            p = (uint)(p & 0xFF000000) | ((uint)color.R << 16)|((uint)color.G << 8)|color.B;
+            p = (p & 0xFF000000) | ((uint)color.R << 16)|((uint)color.G << 8)|color.B;
             return p;
         }//Colorize
 
