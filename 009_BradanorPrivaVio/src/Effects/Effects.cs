@@ -268,8 +268,8 @@ namespace Bradanor.PrivaVio.Effects
       byte b = 0;
       // A CyclesCount of 0 makes these widths infinite and the outer loop runs zero times, so the
       // image is returned unchanged.
-      float cycleWidth = (float)bmp.Width / (float)CyclesCount;
-      float cycleHeight = (float)bmp.Height / (float)CyclesCount;
+      float cycleWidth = (float)bmp.Width / CyclesCount;
+      float cycleHeight = (float)bmp.Height / CyclesCount;
       // Each palette colour gets one band of stepWidth pixels inside a cycle. For example, a 700
       // px wide image with 2 cycles gives cycleWidth 350 and stepWidth 50.
       float stepWidth = (float)cycleWidth / Palette.Length;
@@ -323,7 +323,7 @@ namespace Bradanor.PrivaVio.Effects
                        currentColor = ToolHelper.HSLtoRGB(colorHSL.R, colorHSL.G, currentColor.B );
            
 					             // заполняем массивы
-                       pix[ nIndex ] = pix[ nIndex ] & 0xFF000000 | (uint)currentColor.R << 16 | (uint)currentColor.G << 8 | (uint)currentColor.B; //Red,Green,Blue
+                       pix[ nIndex ] = pix[ nIndex ] & 0xFF000000 | (uint)currentColor.R << 16 | (uint)currentColor.G << 8 | currentColor.B; //Red,Green,Blue
                      }
                   }
                 }
@@ -354,7 +354,7 @@ namespace Bradanor.PrivaVio.Effects
                       currentColor = ToolHelper.HSLtoRGB(colorHSL.R, colorHSL.G, currentColor.B );
            
 					            // заполняем массивы
-                      pix[ nIndex ] = pix[ nIndex ] & 0xFF000000 | (uint)currentColor.R << 16 | (uint)currentColor.G << 8 | (uint)currentColor.B; //Red,Green,Blue
+                      pix[ nIndex ] = pix[ nIndex ] & 0xFF000000 | (uint)currentColor.R << 16 | (uint)currentColor.G << 8 | currentColor.B; //Red,Green,Blue
                     }
                   }
               }

@@ -484,8 +484,8 @@ namespace Bradanor.PrivaVio.Effects
 						// The zoom is set to the smaller of the two ratios between the background
 						// image size and the draw area size. This keeps the zoom the same
 						// whichever side is the larger ratio.
-						float wScale	= ((float)imSize.Width)/drbSize.Width;
-						float hScale	= ((float)imSize.Height)/drbSize.Height;
+						float wScale	= imSize.Width/drbSize.Width;
+						float hScale	= imSize.Height/drbSize.Height;
 
 						if (wScale > hScale)
 							wa.Zoom = (double)hScale;

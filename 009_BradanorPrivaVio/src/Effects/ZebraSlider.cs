@@ -307,8 +307,8 @@ namespace Bradanor.PrivaVio.Effects
 						// The smaller of the two ratios is used for both axes so the whole draw
 						// area fits the box with its aspect kept: a 418x155 area in a 209x155 box
 						// gives fx 0.5, fy 1.0, so both become 0.5 and the preview is 209x77.
-						double fx = (double)previewBox.Width / (double)target.Width;
-						double fy = (double)previewBox.Height / (double)target.Height;
+						double fx = (double)previewBox.Width / target.Width;
+						double fy = (double)previewBox.Height / target.Height;
 						
 						int width, height;
 						

@@ -1103,7 +1103,7 @@ namespace Bradanor.PrivaVio.Makeups
 			if (b)
 			{
 				this.intenScroll.Value = this.intenScroll.Minimum;
-				((ComboBox)this.colorCombo).SelectedIndex = -1;
+				this.colorCombo.SelectedIndex = -1;
 				SelectedColor = Color.Transparent;
 				this.SetEnables();
 			}
@@ -1137,7 +1137,7 @@ namespace Bradanor.PrivaVio.Makeups
 			colorCombo.Enabled = colorCombo.Items.Count > 0;
 
 			if (!colorCombo.Enabled || SelectedColor.Equals(Color.Transparent))
-				((ComboBox)colorCombo).SelectedIndex = -1;
+				colorCombo.SelectedIndex = -1;
 		}
 
 		#region Events

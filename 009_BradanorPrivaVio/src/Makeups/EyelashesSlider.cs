@@ -707,8 +707,8 @@ namespace Bradanor.PrivaVio.Makeups
                 if (wai.Contours != null && wai.Contours.Contains("LeftEye") && wai.Contours.Contains("RightEye"))
 				{
 					// Scaling factor
-					float ssx = (float)wa.BaseLayer.BaseImage.Width / wa.BaseLayer.Width;
-					float ssy = (float)wa.BaseLayer.BaseImage.Height / wa.BaseLayer.Height;
+					float ssx = wa.BaseLayer.BaseImage.Width / wa.BaseLayer.Width;
+					float ssy = wa.BaseLayer.BaseImage.Height / wa.BaseLayer.Height;
 					
 					// Move to base layer
 					PointF[] left_rgn_e = (PointF[])((Array)wai.Contours["LeftEye"]).Clone();

@@ -806,7 +806,7 @@ namespace Bradanor.PrivaVio.Makeups
 					{
 						count ++;
 						Offset = bData.Stride * j + i * PixelSize;
-						mean = mean + (float)pPixel[Offset];
+						mean = mean + pPixel[Offset];
 					}
 				}
 			}
@@ -1623,11 +1623,11 @@ namespace Bradanor.PrivaVio.Makeups
 				for (int x = 0; x < bData.Width; x++)
 				{
 					Offset = bData.Stride * y + x * PixelSize;
-					mask_value	= (float)pmask[Offset+3];
+					mask_value	= pmask[Offset+3];
 
 					if(!rgn.IsVisible(x, y))
 					{
-						pPixel[Offset+3]	= (byte)0; 
+						pPixel[Offset+3]	= 0; 
 						continue;
 					}
 
@@ -1683,7 +1683,7 @@ namespace Bradanor.PrivaVio.Makeups
 			{
 				if(this.colorCombo.SelectedItem != null)
 				{
-					DataTable data		= colorCombo.DataSource as DataTable;
+					DataTable data		= colorCombo.DataSource;
 					if(data == null)
 						return;
 

@@ -1133,7 +1133,7 @@ namespace Bradanor.PrivaVio.Makeups
 					PathGradientBrush pgb = new PathGradientBrush(path2ndEyeshadow);
 					pgb.CenterColor = bordColor;
 					pgb.FocusScales = new PointF(0.8f, 0.2f);
-					pgb.SurroundColors = new Color[]{Color.FromArgb((int)(byte)Math.Sqrt(intensity), bordColor)};
+					pgb.SurroundColors = new Color[]{Color.FromArgb((byte)Math.Sqrt(intensity), bordColor)};
 					pgb.SurroundColors = new Color[]{Color.Transparent};
 					pgb.CenterPoint = new PointF(leftEye ? path2ndEyeshadow.GetBounds().Right - path2ndEyeshadow.GetBounds().Width / 2 : path2ndEyeshadow.GetBounds().Left + path2ndEyeshadow.GetBounds().Width / 2, path2ndEyeshadow.GetBounds().Bottom - path2ndEyeshadow.GetBounds().Height / 4);
 
@@ -1256,7 +1256,7 @@ namespace Bradanor.PrivaVio.Makeups
 				gp.AddClosedCurve(pts, 0.5f);
 				gp.Flatten();
 				RectangleF rc = gp.GetBounds();
-				PointF leftTop = (PointF)rc.Location;
+				PointF leftTop = rc.Location;
 
 				rc.Inflate(3, 3);
 				using (Bitmap bmp = new Bitmap((int)rc.Width, (int)rc.Height))
@@ -1491,7 +1491,7 @@ namespace Bradanor.PrivaVio.Makeups
 					}
 				}
 
-				Bitmap tmpBmp = baseBmp.Clone(Rectangle.Round(rc), System.Drawing.Imaging.PixelFormat.Format32bppArgb) as Bitmap;
+				Bitmap tmpBmp = baseBmp.Clone(Rectangle.Round(rc), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
 				Colorize(tmpBmp,
 					alphaMask,

@@ -363,8 +363,8 @@ namespace Bradanor.PrivaVio.Makeups
 				WorkAreaInfo waInfo = work.WorkAreaInfo;
 				if (waInfo.Contours != null && waInfo.Contours.Contains("Lips"))
 				{
-					float wScale = (float)work.BaseLayer.BaseImage.Width / (float)work.BaseLayer.DisplayRectangle.Width;
-					float hScale = (float)work.BaseLayer.BaseImage.Height / (float)work.BaseLayer.DisplayRectangle.Height;
+					float wScale = work.BaseLayer.BaseImage.Width / (float)work.BaseLayer.DisplayRectangle.Width;
+					float hScale = work.BaseLayer.BaseImage.Height / (float)work.BaseLayer.DisplayRectangle.Height;
 					// The stored contour is cloned so the transform below does not move the shared
 					// contour points.
 					PointF[] points = (PointF[])((Array)waInfo.Contours["Lips"]).Clone();
@@ -555,10 +555,10 @@ namespace Bradanor.PrivaVio.Makeups
 									}
 									#endregion
 
-									b = Math.Min(255, Math.Max(0, (int)b/(int)actualKernel));
-									g = Math.Min(255, Math.Max(0, (int)g/(int)actualKernel));
-									r = Math.Min(255, Math.Max(0, (int)r/(int)actualKernel));
-									a = Math.Min(255, Math.Max(0, (int)a/(int)actualKernel));
+									b = Math.Min(255, Math.Max(0, b/actualKernel));
+									g = Math.Min(255, Math.Max(0, g/actualKernel));
+									r = Math.Min(255, Math.Max(0, r/actualKernel));
+									a = Math.Min(255, Math.Max(0, a/actualKernel));
 
 									int index = gx * 4 + srcBmData.Stride * gy;
 
@@ -607,7 +607,7 @@ namespace Bradanor.PrivaVio.Makeups
 			{
 				if (colorCombo.SelectedItem != null)
 				{
-					DataTable dt = colorCombo.DataSource as DataTable;
+					DataTable dt = colorCombo.DataSource;
 					if (dt == null) return;
 					if (intenScroll.Value == 0)
 						intenScroll.Value = intenScroll.Maximum * 3 / 10;

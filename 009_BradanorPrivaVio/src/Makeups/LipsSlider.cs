@@ -632,8 +632,8 @@ namespace Bradanor.PrivaVio.Makeups
       // by the contrast spread. Example: devBr 10, shine 50 gives 5. With maxBr 200, minBr 100 and
       // meanBr 150 the factor is 1 + 100/300 + max(50/250, 50/350) = 1.533, giving 7.67, so
       // threshold = 200 - 8 = 192.
-      float thresholdRange = devBr * ((float)glitterScroll.Value / 100f);
-      thresholdRange *= 1 + ((float)(maxBr - minBr) / (float)(maxBr + minBr)) + Math.Max((float)(meanBr - minBr) / (float)(meanBr + minBr), (float)(maxBr - meanBr) / (float)(maxBr + meanBr));
+      float thresholdRange = devBr * (glitterScroll.Value / 100f);
+      thresholdRange *= 1 + ((float)(maxBr - minBr) / (maxBr + minBr)) + Math.Max((float)(meanBr - minBr) / (meanBr + minBr), (float)(maxBr - meanBr) / (maxBr + meanBr));
       threshold = maxBr - (int)Math.Round(thresholdRange);
       BitmapData pData = bmp.LockBits(new Rectangle(0, 0, bmp.Width,
               bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
@@ -738,8 +738,8 @@ namespace Bradanor.PrivaVio.Makeups
       pixelHsl = plHsl = Color.Empty;
       hsl = ToolHelper.RGBtoHSL(this.SelectedColor);
       // This is the same threshold formula as in ColorizeLips. See the worked example there.
-      float thresholdRange = devBr * ((float)glitterScroll.Value / 100f);
-      thresholdRange *= 1 + ((float)(maxBr - minBr) / (float)(maxBr + minBr)) + Math.Max((float)(meanBr - minBr) / (float)(meanBr + minBr), (float)(maxBr - meanBr) / (float)(maxBr + meanBr));
+      float thresholdRange = devBr * (glitterScroll.Value / 100f);
+      thresholdRange *= 1 + ((float)(maxBr - minBr) / (maxBr + minBr)) + Math.Max((float)(meanBr - minBr) / (meanBr + minBr), (float)(maxBr - meanBr) / (maxBr + meanBr));
       threshold = maxBr - (int)Math.Round(thresholdRange);
       BitmapData pData = bmp.LockBits(new Rectangle(0, 0, bmp.Width,
               bmp.Height), ImageLockMode.ReadWrite, bmp.PixelFormat);
@@ -822,10 +822,10 @@ namespace Bradanor.PrivaVio.Makeups
       // The gradient peaks at the average of the highlight points and fades to transparent at the
       // lip outline. With no points the centre is Point.Empty. With shine 0 it is int.MaxValue,
       // but then the centre alpha is 0 anyway.
-      pgb.CenterPoint = (Point)FindLightSource(lights);
+      pgb.CenterPoint = FindLightSource(lights);
       pgb.SurroundColors = new Color[] { Color.Transparent };
       // Peak glitter alpha is intensity times shine over max shine. Example: 125 * 100 / 200 = 62.
-      pgb.CenterColor = Color.FromArgb((int)(this.Intensivity* glitterScroll.Value / glitterScroll.Maximum), Color.Red);//add glitter intensivity
+      pgb.CenterColor = Color.FromArgb(this.Intensivity* glitterScroll.Value / glitterScroll.Maximum, Color.Red);//add glitter intensivity
 
       using (Graphics g = Graphics.FromImage(backLayer))//fill backLayer with gradient brush
       {
@@ -860,7 +860,7 @@ namespace Bradanor.PrivaVio.Makeups
             // changes.
             if (lights.Count == 0)//light only outline
             {
-              lightness = (byte)pix.B;//do not light
+              lightness = pix.B;//do not light
             }
             else//light as well outline as glitter
               lightness = (byte)Math.Min(pix.B + (pg[rgn_location+3]>>1), 254);//mask glitter intensivity (byte range divided by two is enough to have giltter affects lightness)
@@ -1002,7 +1002,7 @@ namespace Bradanor.PrivaVio.Makeups
             // The lift is (255 - target lightness) / (distance / log_base(distance)). Example:
             // target 128, so check is 127; distance 10 with base 7 gives 10 / 1.183 = 8.45 and a
             // lift of about 15. The lift falls off with distance.
-            lightness = (double)check / divider;
+            lightness = check / divider;
             lightness = returnHsl.B + (int)Math.Round(lightness);
             // Overflow is clamped to 254. A negative result also becomes 254, not 0.
             if (lightness < 0 || lightness > 254)
@@ -1095,7 +1095,7 @@ namespace Bradanor.PrivaVio.Makeups
 
           if (nPixel > nThreshold && nPixel > *p)
           {
-            *p = (byte)Math.Max(*p, (int)nPixel);
+            *p = (byte)Math.Max(*p, nPixel);
           }
           ++p;
           ++pSrc;
@@ -1261,7 +1261,7 @@ namespace Bradanor.PrivaVio.Makeups
             else
             {
               divider = length / Math.Log(length, 1.5);
-              lightness = (double)check / divider;
+              lightness = check / divider;
               lightness = returnHsl.B + (int)lightness;
             }
             if (lightness < 0 || lightness > 254)
@@ -2093,7 +2093,7 @@ namespace Bradanor.PrivaVio.Makeups
       mu["Shine"] = Shine;
       mu["Color"] = ColorTranslator.ToWin32(SelectedColor);
       mu["Palette"] = Palette;
-      mu["Intensity"] = (int)Intensivity;
+      mu["Intensity"] = Intensivity;
       OnMakeupReady(mu);
       // The lip outline is updated without undo and without recursion, so it is drawn against the
       // new lips.
@@ -2113,7 +2113,7 @@ namespace Bradanor.PrivaVio.Makeups
       {
         if (colorCombo.SelectedItem != null)
         {
-          DataTable dt = (DataTable)colorCombo.DataSource;
+          DataTable dt = colorCombo.DataSource;
           if (dt == null) return;
           // Picking a shade with shine at 0 sets shine to 20% of max (40), so the shade shows some
           // glitter.

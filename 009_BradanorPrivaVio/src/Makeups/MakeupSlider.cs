@@ -85,7 +85,7 @@ namespace Bradanor.PrivaVio.Makeups
                     return Color.Empty;
                 }
 
-                DataTable dt = cmb.DataSource as DataTable;
+                DataTable dt = cmb.DataSource;
                 ColorConverter cnv = new ColorConverter();
                 // The combo items can be a subset of the table rows, so the row is found by the
                 // selected item text rather than by the index.
@@ -131,7 +131,7 @@ namespace Bradanor.PrivaVio.Makeups
 
         public static bool SelectIndexForPattern(SkinCombo palCmb, SkinCombo colCmb, Color color)
         {
-            DataTable table = colCmb.DataSource as DataTable;
+            DataTable table = colCmb.DataSource;
             if (table == null) { return false; }
 
             // The lookup text uses the "R;G;B" form stored in makeup_color_value. For example, a
@@ -146,7 +146,7 @@ namespace Bradanor.PrivaVio.Makeups
 
             if (o == null || o == DBNull.Value) { return false; }
 
-            DataTable palTable = palCmb.DataSource as DataTable;
+            DataTable palTable = palCmb.DataSource;
 
             if (palTable == null) { return false; }
 
@@ -165,7 +165,7 @@ namespace Bradanor.PrivaVio.Makeups
 
         public static bool SelectIndexForColor(SkinCombo cmb, Color color)
         {
-            DataTable table = cmb.DataSource as DataTable;
+            DataTable table = cmb.DataSource;
             if (table == null) { return false; }
 
             DataRow[] row = table.Select(
@@ -232,7 +232,7 @@ namespace Bradanor.PrivaVio.Makeups
             }
             else
             {
-                DataTable palTable = paletteCombo.DataSource as DataTable;
+                DataTable palTable = paletteCombo.DataSource;
 
                 if ( (palTable == null) || (paletteCombo == null) || ((paletteCombo.SelectedItem == null) && (!filterByColorType))){ return; }
 
@@ -273,7 +273,7 @@ namespace Bradanor.PrivaVio.Makeups
                     // The combo owns whatever table it is bound to.
                     if (cmb.DataSource != null)
                     {
-                        ((DataTable)cmb.DataSource).Dispose();
+                        cmb.DataSource.Dispose();
                     }
                     cmb.DataSource = dt;
 
@@ -380,7 +380,7 @@ namespace Bradanor.PrivaVio.Makeups
                     // The previous data source is disposed here, the same way as in LoadPatterns.
                     if (cmb.DataSource != null)
                     {
-                        ((DataTable)cmb.DataSource).Dispose();
+                        cmb.DataSource.Dispose();
                     }
                     cmb.DataSource = dt;
 

@@ -305,8 +305,8 @@ namespace Bradanor.PrivaVio.Makeups
 		public void Localize(Localizer localizer)
 		{
 			colorAnimator.Cursor = HMCursors.HandCursor;
-			colorAnimator.BaseImage = (Image)localizer.GetImage(XmlNodes.AgePaleData);
-			colorAnimator.BackgroundImage = (Image)localizer.GetImage(XmlNodes.MakeupColorPalette);
+			colorAnimator.BaseImage = localizer.GetImage(XmlNodes.AgePaleData);
+			colorAnimator.BackgroundImage = localizer.GetImage(XmlNodes.MakeupColorPalette);
 			this.toolTip.SetToolTip(colorAnimator, localizer.GetHint(XmlNodes.MakeupColorPalette));
 
 			intenLabel.Text = localizer.GetString(XmlNodes.LstringMakeupIntensity);
@@ -314,13 +314,13 @@ namespace Bradanor.PrivaVio.Makeups
 			colorLabel.Text = localizer.GetString(XmlNodes.LstringMakeupColor);
 
 
-			applyBtn.NormalSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply);
-			applyBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.ActiveBitmap);
-			applyBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.PressedBitmap);
+			applyBtn.NormalSkin = localizer.GetImage(XmlNodes.MakeupApply);
+			applyBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.ActiveBitmap);
+			applyBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupApply, XmlAttributes.PressedBitmap);
 
-			removeBtn.NormalSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove);
-			removeBtn.ActiveSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.ActiveBitmap);
-			removeBtn.PressedSkin = (Image)localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.PressedBitmap);
+			removeBtn.NormalSkin = localizer.GetImage(XmlNodes.MakeupRemove);
+			removeBtn.ActiveSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.ActiveBitmap);
+			removeBtn.PressedSkin = localizer.GetImage(XmlNodes.MakeupRemove, XmlAttributes.PressedBitmap);
 
 			this.applyBtn.Text = localizer.GetString(XmlNodes.MakeupApply);
 			this.removeBtn.Text = localizer.GetString(XmlNodes.MakeupRemove);
