@@ -26,7 +26,7 @@ namespace Bradanor.Wh3D
 				// The aspect ratio is taken from whichever device viewport is active when the
 				// matrix is read; 800x600 gives 1.333. A height of zero produces an unusable
 				// ratio.
-				float aspect = (float)device.Viewport.Width / (float)device.Viewport.Height;
+				float aspect = (float)device.Viewport.Width / device.Viewport.Height;
 				//create perspective projection
 				return Matrix.PerspectiveFovLH(FOV,aspect,NearPlane,FarPlane);
 		}}

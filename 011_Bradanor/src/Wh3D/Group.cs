@@ -26,7 +26,7 @@ namespace Bradanor.Wh3D
 		public Node this[int index]
 		{
 			get{return (Node)children[index];}
-			set{children[index] = (object)value;}
+			set{children[index] = value;}
 		}
 		public void RemoveAt(int index) {children.RemoveAt(index);}
 		/// <summary>

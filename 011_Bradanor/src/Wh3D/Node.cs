@@ -327,7 +327,7 @@ namespace Bradanor.Wh3D {
 		private IEnumerable getLights(IDictionary ldict) {
 			if (ldict==null)
 				return null;
-			return (IEnumerable) ldict.Keys;
+			return ldict.Keys;
 		}
 
 		public void ApplyLightingContext() {
