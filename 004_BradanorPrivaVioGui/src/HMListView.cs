@@ -220,7 +220,6 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				if((destinationType == typeof(string)) && value is SkinGroups)
 				{
-					SkinGroups paneSG = (SkinGroups) value;
 				return "Expand for values";
 			}
 			else if (destinationType.Equals(typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor)))

@@ -286,7 +286,6 @@ namespace Bradanor.PrivaVio.Gui
 			// its bounds are given in screen coordinates.
 			if (Parent is SnapShot)
 			{
-				SnapShot child = (SnapShot)this.Parent;
 				OnShowBigImage(new ShowBigImageEventArgs(Image, this.RectangleToScreen(this.ClientRectangle)));
 			}
 		}

@@ -84,7 +84,6 @@ namespace Bradanor.PrivaVio.Gui
             if (ImageList != null)
             {
                 imageSize = ImageList.ImageSize.Width;
-                Int32 nIconHeight = ImageList.ImageSize.Height;
             }
 
             // Text starts 10 pixels right of the icon width, or at x = 10 with no ImageList.
