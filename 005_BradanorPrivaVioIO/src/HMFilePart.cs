@@ -381,8 +381,6 @@ namespace Bradanor.PrivaVio.IO
         public static bool ExistInCDROM(string relativePath, out string cdPath)
         {
             cdPath = string.Empty;
-            ConnectionOptions co = new ConnectionOptions();
-            ManagementScope ms = new ManagementScope("\\\\" + Environment.MachineName + "\\root\\cimv2", co);
             ManagementObjectSearcher query =
                 new ManagementObjectSearcher("SELECT * FROM Win32_LogicalDisk WHERE DriveType=" +
                     5.ToString());

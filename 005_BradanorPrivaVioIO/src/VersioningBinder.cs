@@ -12,9 +12,7 @@ namespace Bradanor.PrivaVio.IO
 
 		public override Type BindToType(string assemblyName, string typeName) 
 		{
-			Type typeToDeserialize = null;
-			typeToDeserialize = System.Type.GetType(String.Format("{0}, {1}", typeName, assemblyName)); 
-			return typeToDeserialize;
+			return System.Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
 		}
 	}
 }

@@ -140,7 +140,6 @@ namespace Bradanor.PrivaVio.IO {
 		
 		public bool SaveProject102(String strFileName)
 		{
-			CompressionLZ lz = new CompressionLZ();
 			bool bSucceeded = false;
 			string strTempFileName = strFileName + ".tmp";
 			try
@@ -336,34 +335,34 @@ namespace Bradanor.PrivaVio.IO {
 		{
 			if(FindValueFromInfo(info, "XLEyes"))
 			{
-				int XLEyes = info.GetInt32("XLEyes");
+				info.GetInt32("XLEyes");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 6));
 			}
 
 			if(FindValueFromInfo(info, "XREyes"))
 			{
-				int XREyes = info.GetInt32("XREyes");
+				info.GetInt32("XREyes");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 8));
 			}
 
 			if(FindValueFromInfo(info, "XLLips"))
 			{
-				int XLLips = info.GetInt32("XLLips");
+				info.GetInt32("XLLips");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 10));
 			}
 			if(FindValueFromInfo(info, "XRLips"))
 			{
-				int XRLips = info.GetInt32("XRLips");
+				info.GetInt32("XRLips");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 12));
 			}
 			if(FindValueFromInfo(info, "YEyes"))
 			{
-				int YEyes = info.GetInt32("YEyes");
+				info.GetInt32("YEyes");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 14));
 			}
 			if(FindValueFromInfo(info, "YLips"))
 			{
-				int YLips = info.GetInt32("YLips");
+				info.GetInt32("YLips");
 				OnSerializeHookEvent(new SerializeProgressEventArgs(info.MemberCount, 16));
 			}
 		}

@@ -122,7 +122,6 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		{
 			if ((destinationType == typeof(string)) && (value is DialogLayout) )
 			{
-				DialogLayout Layout = (DialogLayout)value;
 				// The grid shows this text instead of a summary of the four names.
 				return "Define layout here";
 			}		

@@ -511,7 +511,7 @@ namespace Bradanor.PrivaVio.MarshalDialogs
 		private string ToNullTerminate(string str)
 		{
 			// The marshalled native string ends with this extra null plus its own terminator.
-			return str = str + '\x00';
+			return str + '\x00';
 		}
     
 		public override void Reset()
