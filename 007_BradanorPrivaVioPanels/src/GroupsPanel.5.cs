@@ -359,7 +359,6 @@ namespace Bradanor.PrivaVio.Panels
 		private void RefreshBase(ThumbView thumbViewer, int styleCategory, string pathNew)
 		{
 			
-			SPartInfo sPart = GroupTypeToSPartInfo(m_eCurrentGroup);
 			OleDbConnection conn = null;
 			
 			try
@@ -848,8 +847,6 @@ namespace Bradanor.PrivaVio.Panels
 			
 			thumbViewer.BeginInit();
 			
-			SPartInfo partInfo = GroupTypeToSPartInfo(this.m_eCurrentGroup);
-			
 			string fileNameColumn = "part_file_name";
 			
 			string headerColumn	= "part_file_name";
@@ -868,10 +865,6 @@ namespace Bradanor.PrivaVio.Panels
 				foreach (DictionaryEntry de in foldersToSearch)
 				{
 					string fileName = de.Value.ToString() + "\\" + rd[fileNameColumn].ToString() + styleExtension;
-					
-					string szHint = m_eCurrentGroup == GroupType.Style
-						                ? string.Empty
-						                : rd["part_item_name"].ToString() + ": {0}";
 					
 					if (File.Exists(fileName))
 					{

@@ -81,9 +81,7 @@ namespace Bradanor.PrivaVio.Panels
                 this.SetEnables();
                 return;
             }
-            Layer activeLayer = wa.ActiveLayer;
             hairPaletteCombo.Tag = null;
-            MakeupCollection makeups = activeLayer.Makeups;
             this.SetEnables();
         }
         private void colorTuneBtn_Click(object sender, EventArgs e)
@@ -314,8 +312,6 @@ namespace Bradanor.PrivaVio.Panels
                 return;
             }
 
-            ColourerDlg cdlg = sender as ColourerDlg;
-            Color newColor = cdlg.SelectedColor;
             foreach (IWAObject obj in workArea.Items)
             {
                 if (obj is Layer && (obj as Layer).Active)

@@ -1377,7 +1377,6 @@ namespace Bradanor.PrivaVio.Panels
 				break;
 
 				case Bradanor.PrivaVio.Tools.Tool.Free:
-					object obj = toolsManager.ToolObject;
 					break;
 			}			
 		}
@@ -1802,10 +1801,6 @@ namespace Bradanor.PrivaVio.Panels
 
 		private void sliderComb_TuningChanged(object sender, System.EventArgs e)
 		{
-			if( toolsManager.CurrentTool == Bradanor.PrivaVio.Tools.Tool.Comb )
-			{
-				object obj = toolsManager.ToolObject;
-			}
 		}
 
 		private void sliderScissor_TuningChanged(object sender, System.EventArgs e)
@@ -1870,7 +1865,6 @@ namespace Bradanor.PrivaVio.Panels
 		private void tabCtrl_PageActivated(object sender, TabPageEventArgs e)
 		{
 			workArea.RemoveItems(typeof(Outline));
-			SkinButton pb = e.TabPage.Tag as SkinButton;
 
 			if (e.TabPage.Equals(paintPage))
 			{

@@ -159,7 +159,6 @@ namespace Bradanor.PrivaVio.Panels
         {
             if (WorkArea.Instance == null)
                 return;
-            Hashtable up = WorkArea.Instance.UserProfile;
             SkinCombo combo = sender as SkinCombo;
             DataTable dt = combo.DataSource;
 
@@ -258,8 +257,6 @@ namespace Bradanor.PrivaVio.Panels
             WorkArea wa = WorkArea.Instance;
             if ((wa == null) || (wa.UserProfile == null))
                 return;
-
-            Hashtable UP = wa.UserProfile;
         }
 
         private void workArea_NewProjectCreated(object sender, EventArgs e)
@@ -315,7 +312,7 @@ namespace Bradanor.PrivaVio.Panels
             Hashtable UP = wa.UserProfile;
             if (UP.Contains(UserParameter.Color_type))
             {
-                ColorTypeDefiner definer = new ColorTypeDefiner(
+                new ColorTypeDefiner(
                     Convert.ToInt32(UP[UserParameter.Color_type]));
 
                 colorTypeCombo.SelectedIndex = colorTypeCombo.FindStringExact(

@@ -266,7 +266,6 @@ namespace Bradanor.PrivaVio.Panels
 		
 		public void OnPageSetActive(IWizardSheet wizSheet)
 		{
-			WorkArea workArea = WorkArea.Instance;
 			// Lets pending messages run before the view switch and the combo refresh.
 			Application.DoEvents();
 			

@@ -340,7 +340,6 @@ namespace Bradanor.PrivaVio.Panels
 
             Object gender = Localizer.Instance.GetID(XmlNodes.Parameter_GenderIgnore);
             Object female = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameFemale);
-            Object male = Localizer.Instance.GetID(XmlNodes.LocalizationKeyUPUNameMale);
             bool hasGender = userProfile.Contains(gender);
             Object storedGender = hasGender ? userProfile[gender] : null;
 

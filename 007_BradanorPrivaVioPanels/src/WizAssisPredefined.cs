@@ -219,7 +219,6 @@ namespace Bradanor.PrivaVio.Panels
 			xmlFile = appPath + fName;
 			this.predSymbol.Image = WorkArea.Instance.Localizer.GetImage(m_bMale == true ? XmlNodes.MALE_PROP_BODY : XmlNodes.FEMALE_PROP_BODY);
 			ParseAndInitialize( xmlFile );			
-			int iW = this.thumbView.ItemSize.Width;
 			thumbView.BeginInit();					
 
 			foreach(PredefinedInfo p in m_lstPred )
