@@ -1164,7 +1164,6 @@ namespace Bradanor.PrivaVio.Print
 		/// </summary>
 		public void OnPageSetActive(IWizardSheet wizSheet)
 		{
-			WorkArea workArea = WorkArea.Instance;
 			if(PrinterSettings.InstalledPrinters.Count == 0)
 			{
 				printersCombo.Items.Clear();
@@ -1342,12 +1341,8 @@ namespace Bradanor.PrivaVio.Print
 				return e.MarginBounds;
 			}
 			// These variables declare the region to print text into.
-			float leftMargin = e.MarginBounds.Left;
-			float rightMargin = e.MarginBounds.Right;
 			float topMargin = e.MarginBounds.Top;
 			float bottomMargin = e.MarginBounds.Bottom;
-			float width = e.MarginBounds.Width;
-			float height = e.MarginBounds.Height;
 
 			float curYPos = topMargin;
 			object logoPath = Preferencer.Instance.GetAttribute(XmlNodes.LOGOPRN_LOGOPATH, XmlAttributes.Text);
