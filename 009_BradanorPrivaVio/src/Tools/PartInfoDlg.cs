@@ -763,7 +763,6 @@ namespace Bradanor.PrivaVio.Tools
 
 			if(work != null && work.HasActiveLayer && !this.AsFilterDialog)
 			{
-				string partName = Path.GetFileNameWithoutExtension(work.ActiveLayer.LayerInfo.FileName);
 				// The catalogue folder comes from PartInfo, so it is created on demand before the
 				// save dialog opens in it.
 				string path = HMFilePart.CatalogFromPart(this.PartInfo);
