@@ -721,7 +721,6 @@ namespace Bradanor.PrivaVio.Effects
 				return;
 
 			foneCombo.Enabled = foneCombo.Items.Count > 0;
-			bool bg = (foneCombo.SelectedIndex != -1);
 		}
 
 		private void applyBtn_Click(object sender, EventArgs e)
@@ -780,8 +779,6 @@ namespace Bradanor.PrivaVio.Effects
 			{
 				return;
 			}
-
-			MakeupCollection makObjs = workArea.BaseLayer.Makeups;
 
 			SetEnables();
 		}

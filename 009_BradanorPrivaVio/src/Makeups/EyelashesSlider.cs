@@ -555,7 +555,6 @@ namespace Bradanor.PrivaVio.Makeups
 			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType((int)EpiTypes.PitEyelash));
 			if (wa.HasFrontPhoto)
 			{
-				PointF pt = wa.BaseLayer.Location;
 				WorkAreaInfo wai = wa.WorkAreaInfo;
                 if (wai.Contours != null && wai.Contours.Contains("LeftEye") && wai.Contours.Contains("RightEye"))
 				{
@@ -699,10 +698,9 @@ namespace Bradanor.PrivaVio.Makeups
 			mup["Color"] = ColorTranslator.ToWin32(SelectedColor);
 			OnMakeupReady(mup);
 
-			string dir = HMFilePart.CatalogFromPart(SPartInfo.FromType((int)EpiTypes.PitEyelash));
+			HMFilePart.CatalogFromPart(SPartInfo.FromType((int)EpiTypes.PitEyelash));
 			if (wa.HasFrontPhoto)				
 			{
-				PointF pt = wa.BaseLayer.Location;
 				WorkAreaInfo wai = wa.WorkAreaInfo;
                 if (wai.Contours != null && wai.Contours.Contains("LeftEye") && wai.Contours.Contains("RightEye"))
 				{
@@ -726,8 +724,6 @@ namespace Bradanor.PrivaVio.Makeups
 					// Eye bounds
 					RectangleF left_prc_e = DrawHelper.GetPointsBound(left_rgn_e, 0.35f);
 					RectangleF right_prc_e = DrawHelper.GetPointsBound(right_rgn_e, 0.35f);
-					PointF left_point_e = new PointF(left_prc_e.Left + left_prc_e.Width / 2, left_prc_e.Top + left_prc_e.Height / 2);
-					PointF right_point_e = new PointF(right_prc_e.Left + right_prc_e.Width / 2, right_prc_e.Top + right_prc_e.Height / 2);
 
 					// Undo is recorded after the new makeups are raised but before any image is
 					// rebuilt.

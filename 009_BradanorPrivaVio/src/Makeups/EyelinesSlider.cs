@@ -627,7 +627,6 @@ namespace Bradanor.PrivaVio.Makeups
 				!SelectedColor.Equals(Color.Transparent) && 
 										!SelectedColor.IsEmpty)
 			{
-				PointF loc		= work.BaseLayer.Location;
 				WorkAreaInfo wai= work.WorkAreaInfo;
 
 				if(wai.Contours == null || 

@@ -786,8 +786,6 @@ namespace Bradanor.PrivaVio.Makeups
 
 			if (workArea.HasFrontPhoto)
 			{
-				PointF r = workArea.BaseLayer.Location;
-
 				WorkAreaInfo info = workArea.WorkAreaInfo;
 
 				if (info.Contours != null

@@ -1543,7 +1543,6 @@ namespace Bradanor.PrivaVio.Makeups
       while (idictEnumerator.MoveNext())
       {
         Point location = (Point)idictEnumerator.Key;
-        Color pixel = ToolHelper.RGBtoHSL((Color)idictEnumerator.Value);
         returnPoint.X += location.X;
         returnPoint.Y += location.Y;
       }
@@ -2065,7 +2064,6 @@ namespace Bradanor.PrivaVio.Makeups
 
       // The crop is 5 px larger on each side, matching the 5 px widened outline in LightPixels4.
       rcLips.Inflate(5, 5);
-      Rectangle IntRect = Rectangle.Truncate(rcLips);
       ArrayList lst = new ArrayList();
       lst.Add(Makeup.ElementType.Undefined);
       using (Bitmap b = EnumMakeup(wArea.BaseLayer, lst))
