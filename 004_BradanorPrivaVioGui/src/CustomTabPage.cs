@@ -310,8 +310,7 @@ namespace Bradanor.PrivaVio.Gui {
 			try   {
 				OpenFileDialog dlg = new OpenFileDialog();
 				if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
-					object img = Image.FromFile(dlg.FileName);
-					return img;
+					return Image.FromFile(dlg.FileName);
 				}
 				return null;
 			} catch {
@@ -437,8 +436,7 @@ namespace Bradanor.PrivaVio.Gui {
 			  }
 			}
 
-			StandardValuesCollection coll = new StandardValuesCollection(objects);
-			return coll;
+			return new StandardValuesCollection(objects);
 		}
 
 		public override bool GetStandardValuesSupported(ITypeDescriptorContext context) {

@@ -90,8 +90,7 @@ namespace Bradanor.PrivaVio.Gui
                     objects.Add(-1);
                 }
             }
-            TypeConverter.StandardValuesCollection retValue = new TypeConverter.StandardValuesCollection(objects);
-            return retValue;
+            return new TypeConverter.StandardValuesCollection(objects);
         }
 
         public override bool GetStandardValuesSupported(ITypeDescriptorContext context)

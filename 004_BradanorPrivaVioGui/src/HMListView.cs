@@ -161,8 +161,7 @@ namespace Bradanor.PrivaVio.Gui
 				if (ItemSize.IsEmpty) return 0;
 				// Counts only rows that fit completely. For Height 129, header 20, spacing 5 and
 				// item height 40: 109 / 45 = 2.42, which gives 2.
-				int ret = (int)Math.Floor((float)(Height - m_headerRect.Height) / (ItemSpacing + ItemSize.Height));
-				return ret;
+				return (int)Math.Floor((float)(Height - m_headerRect.Height) / (ItemSpacing + ItemSize.Height));
 			}
 		}
 		protected int VisibleRows

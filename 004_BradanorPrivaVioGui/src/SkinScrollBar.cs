@@ -330,8 +330,7 @@ namespace Bradanor.PrivaVio.Gui
 						return new Rectangle(0,0, m_skinGroup.LeftNormalSkin.Width-6, m_skinGroup.LeftNormalSkin.Height);
 					else
 					{
-						Rectangle rect = new Rectangle(0,0, m_skinGroup.LeftNormalSkin.Width, m_skinGroup.LeftNormalSkin.Height);
-						return rect;
+						return new Rectangle(0,0, m_skinGroup.LeftNormalSkin.Width, m_skinGroup.LeftNormalSkin.Height);
 					}
 				}
 				// These fallbacks are 20 px buttons used while no skin image is loaded.

@@ -679,8 +679,7 @@ namespace Bradanor.PrivaVio.IO
             }
 
             MemoryStream ms = new MemoryStream(bytes);
-            Image image = Image.FromStream(ms);
-            return image;
+            return Image.FromStream(ms);
         }
 
         #endregion

@@ -605,8 +605,7 @@ namespace Bradanor.PrivaVio.IO
 
 			try
 			{
-				Icon ico = new Icon(dir + objFolderName.ToString() + objName.ToString());
-				return ico;
+				return new Icon(dir + objFolderName.ToString() + objName.ToString());
 			}
 			catch(Exception exp)
 			{

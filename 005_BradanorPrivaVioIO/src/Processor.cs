@@ -37,8 +37,7 @@ namespace Bradanor.PrivaVio.IO
 			 SYSTEM_INFO SysInfo = new SYSTEM_INFO();
 			 GetSystemInfo(ref SysInfo);
 
-			 ProcessorArchitecture PA = Convert(SysInfo.wProcessorArchitecture);
-			 return PA;
+			 return Convert(SysInfo.wProcessorArchitecture);
 		  }
 	   }
 	}

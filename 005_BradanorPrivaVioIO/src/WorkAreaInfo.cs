@@ -190,8 +190,7 @@ namespace Bradanor.PrivaVio.IO {
 			format.SurrogateSelector = sSelector;
 			format.Binder = new VersioningBinder();
 			format.SurrogateSelector = sSelector;
-			WorkAreaInfo wai = (WorkAreaInfo)format.Deserialize(stream);
-			return wai;
+			return (WorkAreaInfo)format.Deserialize(stream);
 		}
 		
 		public bool LoadProject102(String strFileName)

@@ -260,8 +260,7 @@ namespace Bradanor.PrivaVio.Panels
 
 					if (rows.Length > 0)
 					{
-						int id = Convert.ToInt32(rows[0]["makeup_color_id"].ToString());
-						return id;
+						return Convert.ToInt32(rows[0]["makeup_color_id"].ToString());
 					}
 
 					return -1;
@@ -301,8 +300,7 @@ namespace Bradanor.PrivaVio.Panels
 						// The stored value goes through RegionalColor before ColorConverter parses
 						// it.
 						string col = ColorHelper.RegionalColor(rows[0]["makeup_color_value"].ToString());
-						Color c = (Color)conv.ConvertFrom(col);
-						return c;
+						return (Color)conv.ConvertFrom(col);
 					}
 
 					return Color.Empty;

@@ -254,8 +254,7 @@ namespace Bradanor.PrivaVio.Panels
 						int index = Convert.ToInt32(UPvals[up]) - 1;
 						if(index < rows.Length && index >= 0)
 						{
-							object id = rows[index]["user_parameter_value_id"];
-							return id;
+							return rows[index]["user_parameter_value_id"];
 						}
 					}
 				}

@@ -942,8 +942,7 @@ namespace Bradanor.PrivaVio.Tools
 						// ColorConverter parses it; a conversion failure is caught below and
 						// yields Color.Empty.
 						string colorString = ColorHelper.RegionalColor(rows[0]["makeup_color_value"].ToString());
-						Color col = (Color)colConv.ConvertFrom(colorString);
-						return col;
+						return (Color)colConv.ConvertFrom(colorString);
 					}
 					return Color.Empty;
 				}
