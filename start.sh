@@ -5,7 +5,7 @@
 # opened at start. A reinstall rewrites the shipped files (stage-data.sh); what the user saved stays.
 set -e
 top="$(cd "$(dirname "$0")" && pwd)"
-name=$(sed -n 's/.*<OutputFileName Name="\([^"]*\)".*/\1/p' "$top/001_PrivaVio/data/data.dat")
+name=$(sed -n 's/.*<OutputFileName Name="\([^"]*\)".*/\1/p' "$top/data/data.dat")
 dest="/usr/share/$name"
 
 dotnet build -c Release "$top/PrivaVio.csproj"

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX / Direct3D), which does not exist under Mono.
-// Only the members 011_Bradanor calls. No renderer: the device holds the states it is given, reports
+// Only the members Bradanor.Wh3D calls. No renderer: the device holds the states it is given, reports
 // plain caps, draws nothing and is never lost.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX / Direct3D), which does not exist under Mono.
-// Holders of the device states 011_Bradanor sets; they only keep what they are given.
+// Holders of the device states Bradanor.Wh3D sets; they only keep what they are given.
 using System.Collections;
 
 namespace Microsoft.DirectX.Direct3D

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX / Direct3D), which does not exist under Mono.
-// Only the values 011_Bradanor names, with Direct3D 9's numbers.
+// Only the values Bradanor.Wh3D names, with Direct3D 9's numbers.
 using System;
 
 namespace Microsoft.DirectX.Direct3D

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX / Direct3D), which does not exist under Mono.
-// Only the members 011_Bradanor calls; a device light holds its values and Update draws nothing.
+// Only the members Bradanor.Wh3D calls; a device light holds its values and Update draws nothing.
 namespace Microsoft.DirectX.Direct3D
 {
 	public class Light

@@ -1,5 +1,5 @@
 // Stand-in for Managed DirectX (Microsoft.DirectX / Direct3D), which does not exist under Mono.
-// Only the members 011_Bradanor calls; the maths computes for real.
+// Only the members Bradanor.Wh3D calls; the maths computes for real.
 using System;
 
 namespace Microsoft.DirectX

@@ -3,7 +3,7 @@
 namespace mshtml
 {
 	/// <summary>
-	/// The event object of an HTML document event. 004's WebBrowserEx event data only carries it;
+	/// The event object of an HTML document event. The Gui's WebBrowserEx event data only carries it;
 	/// no member of it is read.
 	/// </summary>
 	public interface IHTMLEventObj

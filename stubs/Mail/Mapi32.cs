@@ -1,6 +1,6 @@
 // Stand-in for the mail client behind Simple MAPI (mapi32.dll), which Linux has not: it takes each message and
 // leaves it, with copies of its attachments, in the outbox folder that the preferences name (Outbox@Location).
-// Only the functions the program's Mapi wrapper (008) calls, with mapi32's arguments and return codes.
+// Only the functions the program's Mapi wrapper (Print) calls, with mapi32's arguments and return codes.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;

@@ -44,9 +44,9 @@ namespace PrivaVio.Tests.IO
 			Regex read = new Regex(@"(?:GetString|MessageShower\.\w+|MessageDlg\.Show)\s*\((?:\s*\w+\s*,)?\s*(?:[\w.]*\.)?XmlNodes\s*\.\s*(\w+)");
 			SortedSet<string> missing = new SortedSet<string>();
 			int reads = 0;
-			foreach (string dir in Directory.GetDirectories(root, "0*"))
+			foreach (string dir in Directory.GetDirectories(Path.Combine(root, "src")))
 			{
-				foreach (string file in Directory.GetFiles(Path.Combine(dir, "src"), "*.cs", SearchOption.AllDirectories))
+				foreach (string file in Directory.GetFiles(dir, "*.cs", SearchOption.AllDirectories))
 				{
 					string path = file.Substring(root.Length).TrimStart('/');
 					if (skipped.Exists(delegate(Regex r) { return r.IsMatch(path); }))

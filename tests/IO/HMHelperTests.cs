@@ -26,7 +26,7 @@ namespace PrivaVio.Tests.IO
 		public void HiddenNodeIsNotVisible()
 		{
 			string dir = TestData.Install();
-			string plain = File.ReadAllText(Path.Combine(TestData.RepositoryRoot, "001_PrivaVio/data/Data/Languages/English.xml"));
+			string plain = File.ReadAllText(Path.Combine(TestData.RepositoryRoot, "data/Data/Languages/English.xml"));
 			File.WriteAllText(Path.Combine(dir, "Data/Languages/Hidden.xml"), plain.Replace("<JAES ", "<JAES Visibility=\"hidden\" "));
 			Localizer.Instance = new Localizer("Data\\Languages\\Hidden.xml", 0);
 
