@@ -69,21 +69,13 @@ namespace Bradanor.PrivaVio.IO
 
         public Stream Compress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length - stream.Position];
-            int offset = 0, read;
-            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
-                offset += read;
-            Array.Resize(ref bytes, offset);
+            byte[] bytes = new BinaryReader(stream).ReadBytes((int)(stream.Length - stream.Position));
             return new MemoryStream(Compress(bytes));
         }
 
         public Stream Decompress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length - stream.Position];
-            int offset = 0, read;
-            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
-                offset += read;
-            Array.Resize(ref bytes, offset);
+            byte[] bytes = new BinaryReader(stream).ReadBytes((int)(stream.Length - stream.Position));
             return new MemoryStream(Decompress(bytes));
         }
 
@@ -165,21 +157,13 @@ namespace Bradanor.PrivaVio.IO
 
         public Stream Compress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length - stream.Position];
-            int offset = 0, read;
-            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
-                offset += read;
-            Array.Resize(ref bytes, offset);
+            byte[] bytes = new BinaryReader(stream).ReadBytes((int)(stream.Length - stream.Position));
             return new MemoryStream(Compress(bytes));
         }
 
         public Stream Decompress(Stream stream)
         {
-            byte[] bytes = new byte[stream.Length - stream.Position];
-            int offset = 0, read;
-            while (offset < bytes.Length && (read = stream.Read(bytes, offset, bytes.Length - offset)) > 0)
-                offset += read;
-            Array.Resize(ref bytes, offset);
+            byte[] bytes = new BinaryReader(stream).ReadBytes((int)(stream.Length - stream.Position));
             return new MemoryStream(Decompress(bytes));
         }
 
