@@ -290,6 +290,7 @@ namespace Bradanor.PrivaVio.Gui
 			{
 				IntPtr hrgn = NativeMethods.CreateRoundRectRgn(0,0,Width,Height,10,10);
 				Region = Region.FromHrgn(hrgn);
+				Region.ReleaseHrgn(hrgn);
 			}
 		}
 		/// <summary>
