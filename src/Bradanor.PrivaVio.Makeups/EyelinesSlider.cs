@@ -1692,9 +1692,6 @@ namespace Bradanor.PrivaVio.Makeups
 						intenScrollBar.Maximum * 8 / 10;
 					}
 					Tag					= 1;	//it should not reset scrollbars
-					// The items are the chosen palette's colours only, while the table holds every
-					// colour of the element, so the row is found by the item's name.
-					DataRow dr			= data.Select(string.Format("makeup_color = '{0}'", colorCombo.SelectedItem))[0];
 
 					// Example: range 128..255 gives DX 127, so an intensity at its minimum moves
 					// to 128 + 42 = 170.
@@ -1706,11 +1703,9 @@ namespace Bradanor.PrivaVio.Makeups
 							intenScrollBar.Minimum + DX / 3;
 					}
 
-					ColorConverter cc = new ColorConverter();
-					string cs = dr["makeup_color_value"].ToString();
-					cs = ColorHelper.RegionalColor(cs);
-					SelectedColor		= 
-								(Color)cc.ConvertFrom(cs);
+					// The items are the chosen palette's colours only, while the table holds every
+					// colour of the element: GetColorFromCombo finds the row by the item's name.
+					SelectedColor		= GetColorFromCombo(colorCombo);
 				}
 				SetEnables();
 			}
