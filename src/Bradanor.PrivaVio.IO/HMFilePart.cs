@@ -357,8 +357,8 @@ namespace Bradanor.PrivaVio.IO
 
                 if (createIfNotExist)
                 {
-                    Directory.CreateDirectory(currentDir + catalog);
-                    return currentDir + catalog;
+                    Directory.CreateDirectory(fixedCatalog);
+                    return fixedCatalog;
                 }
                 else
                 {
@@ -472,6 +472,7 @@ namespace Bradanor.PrivaVio.IO
             MemoryStream ms = new MemoryStream(binImage);
             Image img = Image.FromStream(ms);
 
+            ms = new MemoryStream();
             img.Save(ms, imgFormat);
             img = Image.FromStream(ms);
 

@@ -222,6 +222,7 @@ namespace Bradanor.PrivaVio.IO
 						alpha.Dispose();
 						return (true);
 					}
+					return (true);
 				}
 				return (false);
 			}

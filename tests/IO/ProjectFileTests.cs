@@ -1,5 +1,8 @@
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using Bradanor.PrivaVio.IO;
 using Xunit;
 
@@ -54,6 +57,38 @@ namespace PrivaVio.Tests.IO
 			}
 			Assert.Null(ProjectPreviewInfo.GetProjectPreview(file));
 			Assert.False(new WorkAreaInfo().LoadProject102(file));
+
+			// Content that names a type no project holds is refused before any of it is made.
+			using (MemoryStream other = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(other, new System.Text.StringBuilder("text"));
+				other.Position = 0;
+				Assert.Throws<SerializationException>(() => WorkAreaInfo.Deserialize(other));
+			}
+		}
+
+		/// <summary>
+		/// An image of an old project file that has no alpha block is read; an image is given
+		/// back in another format.
+		/// </summary>
+		[Fact]
+		public void ImageBlocksAreReadAndConverted()
+		{
+			string dir = TestData.Install();
+			byte[] png = HMFilePart.ConvertImageToByteArray(new Bitmap(8, 6));
+			string file = Path.Combine(dir, "old.img");
+			using (BinaryWriter writer = new BinaryWriter(File.Create(file)))
+			{
+				writer.Write(png.Length);
+				writer.Write(png);
+				writer.Write(0);
+			}
+			Image image;
+			using (FileStream stream = File.OpenRead(file))
+				Assert.True(new LayerInfo().OldPrjFileLoadImage(stream, out image));
+			Assert.Equal(new Size(8, 6), image.Size);
+
+			Assert.Equal(ImageFormat.Jpeg, HMFilePart.ChangeImageFormat(png, ImageFormat.Jpeg).RawFormat);
 		}
 	}
 }
