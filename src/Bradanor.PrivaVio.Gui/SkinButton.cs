@@ -507,10 +507,8 @@ namespace Bradanor.PrivaVio.Gui
                 {
                     g.TranslateTransform(-1 * Location.X, -1 * Location.Y);
 
-                    // Here the parent's content is painted before its background, the reverse of
-                    // TaskItem.
-                    InvokePaint(Parent, e);
                     InvokePaintBackground(Parent, e);
+                    InvokePaint(Parent, e);
                 }
                 finally
                 {

@@ -49,6 +49,29 @@ namespace PrivaVio.Tests.Gui
 			form.Dispose();
 		}
 
+		/// <summary>
+		/// A skinned button with a transparent back colour over a panel that draws a picture: the
+		/// button shows the picture, not only the panel's back colour.
+		/// </summary>
+		[Fact]
+		public void TransparentSkinButtonShowsWhatItsParentDraws()
+		{
+			Panel panel = new Panel();
+			panel.BackColor = Color.Blue;
+			panel.Size = new Size(100, 100);
+			panel.Paint += delegate(object sender, PaintEventArgs e) { e.Graphics.FillRectangle(Brushes.Red, 0, 0, 100, 100); };
+			SkinButton button = new SkinButton();
+			button.BackColor = Color.Transparent;
+			button.NormalSkin = new Bitmap(30, 30);
+			button.Bounds = new Rectangle(20, 20, 30, 30);
+			panel.Controls.Add(button);
+			Bitmap shown = new Bitmap(30, 30);
+			using (Graphics g = Graphics.FromImage(shown))
+				typeof(SkinButton).GetMethod("OnPaint", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(button, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 30, 30)) });
+			Assert.Equal(Color.Red.ToArgb(), shown.GetPixel(15, 15).ToArgb());
+		}
+
 		[Fact]
 		public void SkinTrackBarReportsTheUsersMovesNotTheCodes()
 		{
