@@ -112,9 +112,8 @@ namespace Bradanor.PrivaVio.Effects
 		public Blur( WorkArea workArea )
 		{
 			m_workArea = workArea;
-			// Intensity is not set here and stays 0, so the blur loop does not run until Intensity
-			// is assigned.
 			Weight = 4;
+			Intensity = 1;
 		}
 
 		public int Weight

@@ -25,6 +25,9 @@ namespace PrivaVio.Tests.Core
 			Assert.Equal(Color.White.ToArgb(), blur.GetPixel(1, 1).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), blur.GetPixel(10, 10).ToArgb());
 			Assert.InRange(blur.GetPixel(5, 10).R, 1, 254);
+			// The Blur effect as made, with no intensity set, blurs once.
+			Bitmap effect = new Bradanor.PrivaVio.Effects.Blur(null).Transform(Square(Color.White, Color.Black));
+			Assert.InRange(effect.GetPixel(5, 10).R, 1, 254);
 
 			Bitmap sharp = Square(Color.Gray, Color.Gray);
 			Assert.True(BitmapFilter.Sharpen(sharp, 13));
