@@ -1304,7 +1304,7 @@ namespace Bradanor.PrivaVio.Core
                     { 
                         File.Move(strNewImage, strDirImagePath + Path.GetFileName(strNewImage));
                     }
-                    else { File.Delete(strDirImagePath + Path.GetFileName(strNewImage)); }
+                    else { File.Delete(strDirImagePath + Path.GetFileName(strNewImage)); File.Move(strNewImage, strDirImagePath + Path.GetFileName(strNewImage)); }
                     
                 }
             }

@@ -78,6 +78,30 @@ namespace PrivaVio.Tests.Core
 			Assert.True(wa.CheckLayerAsFavourite("Glasses"));
 		}
 
+		/// <summary>
+		/// A part saved anew from another image moves that image among the replaced templates,
+		/// also over an older image of the same name there.
+		/// </summary>
+		[Fact]
+		public void PartSavedFromAnotherImageMovesItAmongTheReplacedTemplates()
+		{
+			string dir = TestData.Install();
+			HMHelper.DataLocationInReg = dir;
+			Directory.CreateDirectory(Path.Combine(dir, "Data/My Parts"));
+			WorkArea wa = new WorkArea();
+			wa.AddLayer(Photo(dir, 200, 160, Color.Red), false);
+			wa.AddLayer(EyePart(dir), true);
+			string image = Photo(dir, 40, 20, Color.Green);
+			string kept = Path.Combine(Path.Combine(dir, "Replaced Templates"), Path.GetFileName(image));
+			Directory.CreateDirectory(Path.GetDirectoryName(kept));
+			File.WriteAllText(kept, "older");
+
+			Assert.True(wa.ActiveLayer.SaveAsPart(Path.Combine(dir, "green.hmp"), image));
+			Assert.False(File.Exists(image));
+			using (Bitmap moved = new Bitmap(kept))
+				Assert.Equal(Color.Green.ToArgb(), moved.GetPixel(0, 0).ToArgb());
+		}
+
 		[Fact]
 		public void MovedLayerComesBackOnUndoAndGoesAgainOnRedo()
 		{
