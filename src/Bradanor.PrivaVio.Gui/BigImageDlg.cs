@@ -261,6 +261,7 @@ namespace Bradanor.PrivaVio.Gui
             {
                 IntPtr ptr = NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 5, 5);
                 Region = Region.FromHrgn(ptr);
+                Region.ReleaseHrgn(ptr);
             }
             
             base.OnResize(e);

@@ -92,6 +92,7 @@ namespace Bradanor.PrivaVio.Panels
 				// current size, so it must follow every resize.
 				IntPtr hW = NativeMethods.CreateRoundRectRgn(0,0,this.Width,this.Height,10,10);
 				this.Region = Region.FromHrgn(hW);
+				this.Region.ReleaseHrgn(hW);
 				this.Tag = "";
 				WorkArea workArea = WorkArea.Instance; 
 				if (workArea != null)

@@ -784,6 +784,7 @@ namespace Bradanor.PrivaVio.Panels
 			{
 				IntPtr regionPointer = Core.NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
 				Region = Region.FromHrgn(regionPointer);
+				Region.ReleaseHrgn(regionPointer);
 			}
 			base.OnResize(e);
 		}

@@ -1293,6 +1293,7 @@ namespace Bradanor.PrivaVio.Tools
 				// outline follows the drawn panel.
 				IntPtr rgnPtr = Core.NativeMethods.CreateRoundRectRgn(0, 0, Width, Height, 10, 10);
 				Region = Region.FromHrgn(rgnPtr);
+				Region.ReleaseHrgn(rgnPtr);
 			}
 			base.OnResize (e);
 		}
