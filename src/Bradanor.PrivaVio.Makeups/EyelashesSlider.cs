@@ -668,7 +668,7 @@ namespace Bradanor.PrivaVio.Makeups
                             rdr.Close();
                         }
 					}
-					catch (Exception) { }
+					catch (Exception ex) { MessageShower.ShowError(ex.Message); }
 					finally { if (conn != null) conn.Close(); }
 				}
 			}

@@ -141,13 +141,14 @@ namespace Bradanor.PrivaVio.Panels
 		private void necklaceItem_Click(object sender, System.EventArgs e)
 		{
 			// Repeated clicks are detected through the current group rather than a button's Pushed
-			// state. No button is pushed or released here.
+			// state.
 			if (m_eCurrentGroup == GroupType.NeckLaces)
 				return;
 
 			if (!workArea.HasObjects)
 				return;
 			
+			SetPush(sender);
 			m_eCurrentGroup = GroupType.NeckLaces;
 			LoadThumbImages(accessView);
 
@@ -161,6 +162,7 @@ namespace Bradanor.PrivaVio.Panels
 			if (!workArea.HasObjects)
 				return;
 
+			SetPush(sender);
 			m_eCurrentGroup = GroupType.EarRings;
 			LoadThumbImages(accessView);
 		}

@@ -376,8 +376,8 @@ namespace Bradanor.PrivaVio.Panels
 
         /// <summary>
         /// Writes or updates the parts row for the current id with the chosen file name (without
-        /// extension), then saves the active layer to that file. Errors are swallowed, so a failure
-        /// part way can leave the row written without the file.
+        /// extension), then saves the active layer to that file. An error is shown; a failure part
+        /// way can leave the row written without the file.
         /// </summary>
         private void SaveData(string fileName)
         {
@@ -451,9 +451,9 @@ namespace Bradanor.PrivaVio.Panels
                     connection.Close();
                 }
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                
+                MessageShower.ShowError(ex.Message);
             }
         }
 

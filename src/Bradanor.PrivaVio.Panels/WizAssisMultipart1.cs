@@ -344,9 +344,9 @@ namespace Bradanor.PrivaVio.Panels {
 				if (combo.SelectedIndex > 0) {
 					switch (CurrentPart) {
 					case EpiTypes.PitBeard:
-					case EpiTypes.Moustache:
 						filter += " AND size_id=";
 						break;
+					case EpiTypes.Moustache:
 					case EpiTypes.PitHair:
 					case EpiTypes.PitHat:
 					case EpiTypes.PitGlasses:
