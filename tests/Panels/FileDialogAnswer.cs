@@ -8,13 +8,15 @@ namespace PrivaVio.Tests.Panels
 	/// Answers the next file dialog that shows (Mono's FileDialog behind ExOpenFileDialog and
 	/// ExSaveFileDialog) as a user does: picks the file type, types the file name and presses the
 	/// Open/Save button, again on each tick while it stays open; with no file name it presses
-	/// Cancel.
+	/// Cancel. It answers a second after the dialog shows, as a user does: Mono's dialog
+	/// deadlocks when it is closed while its thread still makes the thumbnails of the files.
 	/// </summary>
 	public class FileDialogAnswer : IDisposable
 	{
 		private Timer m_timer = new Timer();
 		private string m_fileName;
 		private int m_filterIndex;
+		private int m_ticksShown;
 
 		public FileDialogAnswer(string fileName, int filterIndex)
 		{
@@ -38,6 +40,8 @@ namespace PrivaVio.Tests.Panels
 				FileDialog dialog = owner == null ? null : owner.GetValue(form) as FileDialog;
 				if (dialog == null || !form.Visible)
 					continue;
+				if (++m_ticksShown < 10)
+					return;
 				if (m_fileName == null)
 				{
 					((Button)Field(dialog, "cancelButton")).PerformClick();
