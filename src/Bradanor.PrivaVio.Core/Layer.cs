@@ -1300,11 +1300,11 @@ namespace Bradanor.PrivaVio.Core
                     {
                         Directory.CreateDirectory(strDirImagePath);
                     }
-                    if (File.Exists(strDirImagePath + Path.GetFileName(strNewImage)) == false)
-                    { 
-                        File.Move(strNewImage, strDirImagePath + Path.GetFileName(strNewImage));
+                    if (File.Exists(strDirImagePath + Path.GetFileName(strNewImage)))
+                    {
+                        File.Delete(strDirImagePath + Path.GetFileName(strNewImage));
                     }
-                    else { File.Delete(strDirImagePath + Path.GetFileName(strNewImage)); File.Move(strNewImage, strDirImagePath + Path.GetFileName(strNewImage)); }
+                    File.Move(strNewImage, strDirImagePath + Path.GetFileName(strNewImage));
                     
                 }
             }
